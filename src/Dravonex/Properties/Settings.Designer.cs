@@ -1,0 +1,34 @@
+namespace Dravonex.Properties
+{
+    using System.CodeDom.Compiler;
+    using System.Configuration;
+    using System.Diagnostics;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+
+    [CompilerGenerated, GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
+    internal sealed class Settings : ApplicationSettingsBase
+    {
+        private static Settings defaultInstance = ((Settings) SettingsBase.Synchronized(new Settings()));
+        public static Settings Default
+        {
+            get
+            {
+                return defaultInstance;
+            }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode, DefaultSettingValue("200, 200")]
+        public Point TermLoc
+        {
+            get
+            {
+                return (Point) this["TermLoc"];
+            }
+            set
+            {
+                this["TermLoc"] = value;
+            }
+        }
+    }
+}
