@@ -8,8 +8,9 @@ namespace Dravonex
     public static class Utils
     {
         //берет на вход байт-массив, переводит его в строку чар-кодов
-        public static string BytesToHexString(byte[] Val, char R = new char(), bool Reverse = false)
+        public static string BytesToHexString(byte[] Val, char R = new char(), bool Reverse = false, bool ignoreBytes = false)
         {
+            if (ignoreBytes) R = new char(); // byte boundaries ignored: one run of hex digits, no separator
             // Bytes are written as two upper-case hex digits each, with R after every byte when R
             // is given. For {0x12, 0xAB} and R = ' ', the result is "12 AB", or "AB 12" when
             // Reverse is set. A null array gives an empty string.

@@ -1,6 +1,6 @@
 namespace Dravonex.Checksums
 {
-    internal class BinCRC : Checksum<byte>
+    public class BinCRC : Checksum<byte>
     {
         public BinCRC(byte initval) : base(initval)
         {

@@ -289,7 +289,7 @@ namespace Dravonex.Protocols
             return UnPackCommand(buf, ProtocolType.BIN);
         }
 
-        private byte[] PackCommand(byte[] Comm, ProtocolType Protokol, bool Compress = true, bool WithBrkts = true)
+        public static byte[] PackCommand(byte[] Comm, ProtocolType Protokol, bool Compress = true, bool WithBrkts = true)
         {
             if (Comm.Length == 0)
                 return Comm;
@@ -390,7 +390,7 @@ namespace Dravonex.Protocols
             return result;
         }
 
-        private byte[] UnPackCommand(byte[] Comm, ProtocolType Protokol, bool Compress = true)
+        public static byte[] UnPackCommand(byte[] Comm, ProtocolType Protokol, bool Compress = true)
         {
             if (Comm.Length == 0)
                 return Comm;

@@ -301,6 +301,15 @@ namespace Dravonex.Protocols
             return list.ToArray();
         }
 
+        /// <summary>Frame with the opening (1B 01) and closing (1B 00) brackets and byte stuffing each on demand.</summary>
+        public byte[] GetByteCommand(bool start, bool stop, bool escaped, bool withCRC = true)
+        {
+            List<byte> list = new List<byte>(escaped ? this.GetByteCommand(false, withCRC) : this.ByteStaff(this.GetByteCommand(false, withCRC), false));
+            if (start) list.InsertRange(0, new byte[] { 0x1b, 1 });
+            if (stop) list.AddRange(new byte[] { 0x1b, 0 });
+            return list.ToArray();
+        }
+
         public byte[] GetBytes4Send(bool byte_staffing = true, int answer_count = 1, bool withoutAnswer = false)
         {
             this._AnswerCount = (byte) answer_count;

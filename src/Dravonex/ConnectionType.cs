@@ -1,0 +1,13 @@
+namespace Dravonex
+{
+    /// <summary>
+    /// How an IOStream reaches the device.
+    /// </summary>
+    public enum ConnectionType
+    {
+        Pipe,
+        COMPort,
+        Socket,
+        None
+    }
+}

@@ -1,0 +1,95 @@
+namespace Dravonex.Devices.SmartOn
+{
+    /// <summary>
+    /// Parameter of an archive (journal) record. The value is the index into
+    /// Parameter._defaultNames and the bit number in Map.BD.BString (78 bits), so the order must
+    /// stay as it is. Energy names: A/R = active/reactive, 1..4 = tariff, Plus/Minus = direction.
+    /// </summary>
+    public enum TypeParameter
+    {
+        // статус счетчика (полный)
+        FullStatus = 0,
+        // статус счетчика (краткий)
+        ShortStatus = 1,
+        // A+ ... R4-: показания (итоги)
+        APlus = 2,
+        A1Plus = 3,
+        A2Plus = 4,
+        A3Plus = 5,
+        A4Plus = 6,
+        AMinus = 7,
+        A1Minus = 8,
+        A2Minus = 9,
+        A3Minus = 10,
+        A4Minus = 11,
+        RPlus = 12,
+        R1Plus = 13,
+        R2Plus = 14,
+        R3Plus = 15,
+        R4Plus = 16,
+        RMinus = 17,
+        R1Minus = 18,
+        R2Minus = 19,
+        R3Minus = 20,
+        R4Minus = 21,
+        // приращения, первый блок (4 байта в Map.BDPar)
+        IncAPlus = 22,
+        IncA1Plus = 23,
+        IncA2Plus = 24,
+        IncA3Plus = 25,
+        IncA4Plus = 26,
+        IncAMinus = 27,
+        IncA1Minus = 28,
+        IncA2Minus = 29,
+        IncA3Minus = 30,
+        IncA4Minus = 31,
+        IncRPlus = 32,
+        IncR1Plus = 33,
+        IncR2Plus = 34,
+        IncR3Plus = 35,
+        IncR4Plus = 36,
+        IncRMinus = 37,
+        IncR1Minus = 38,
+        IncR2Minus = 39,
+        IncR3Minus = 40,
+        IncR4Minus = 41,
+        // приращения, второй блок (2 байта в Map.BDPar)
+        ShortIncAPlus = 42,
+        ShortIncA1Plus = 43,
+        ShortIncA2Plus = 44,
+        ShortIncA3Plus = 45,
+        ShortIncA4Plus = 46,
+        ShortIncAMinus = 47,
+        ShortIncA1Minus = 48,
+        ShortIncA2Minus = 49,
+        ShortIncA3Minus = 50,
+        ShortIncA4Minus = 51,
+        ShortIncRPlus = 52,
+        ShortIncR1Plus = 53,
+        ShortIncR2Plus = 54,
+        ShortIncR3Plus = 55,
+        ShortIncR4Plus = 56,
+        ShortIncRMinus = 57,
+        ShortIncR1Minus = 58,
+        ShortIncR2Minus = 59,
+        ShortIncR3Minus = 60,
+        ShortIncR4Minus = 61,
+        // средние, минимальные и максимальные значения
+        VoltageAvg = 62,
+        VoltageMin = 63,
+        VoltageMax = 64,
+        PhaseCurrentAvg = 65,
+        PhaseCurrentMin = 66,
+        PhaseCurrentMax = 67,
+        NeutralCurrentAvg = 68,
+        NeutralCurrentMin = 69,
+        NeutralCurrentMax = 70,
+        FrequencyAvg = 71,
+        FrequencyMin = 72,
+        FrequencyMax = 73,
+        CurrentDifferenceAvg = 74,
+        ActivePowerAvg = 75,
+        ReactivePowerAvg = 76,
+        PowerFactorAvg = 77
+    }
+}

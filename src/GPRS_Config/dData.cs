@@ -1,0 +1,7 @@
+namespace GPRS_Config
+{
+	/// <summary>
+	/// Обработчик входящих данных
+	/// </summary>
+	public delegate void dData(byte[] data);
+}
