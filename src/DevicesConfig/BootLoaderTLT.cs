@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Text;
-using SmartOn;
 using Dravonex;
 using System.Linq;
 using Dravonex.Protocols;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Dravonex;
-using Dravonex.Translation;
 
 namespace DevicesConfig
 {

@@ -434,7 +434,7 @@ namespace DevicesConfig
                 {
                     StatusColor = Color.Red;
                 }
-                else if (Error == StatusType.OK)
+                else if (Error == StatusType.Ok)
                 {
                     StatusColor = Color.Lime;
                 }

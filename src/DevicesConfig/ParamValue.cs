@@ -1,4 +1,3 @@
-using Dravonex.DeviceDatabase;
 using System;
 using System.Collections;
 using System.Collections.Generic;

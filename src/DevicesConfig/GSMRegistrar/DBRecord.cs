@@ -212,23 +212,23 @@ namespace DevicesConfig.GSMRegistrar{
             _header = DeviceWork.BCDToBytes(_header);
             _status = BitConverter.ToUInt32(buf, _lenHeader);
             fi = _lenHeader + 4;
-            if ((_params & IncludeParameters.Sensors) > 0){
+            if ((_params & IncludeParameters.Сенсоры) > 0){
                 _sensors = BitConverter.ToUInt16(buf, fi);
                 fi += 2;
             }
-            if ((_params & IncludeParameters.Value1) > 0){
+            if ((_params & IncludeParameters.Счетчик1) > 0){
                 Value1 = BitConverter.ToUInt32(buf, fi);
                 fi += 4;
             }
-            if ((_params & IncludeParameters.Value2) > 0){
+            if ((_params & IncludeParameters.Счетчик2) > 0){
                 Value2 = BitConverter.ToUInt32(buf, fi);
                 fi += 4;
             }
-            if ((_params & IncludeParameters.Value3) > 0){
+            if ((_params & IncludeParameters.Счетчик3) > 0){
                 Value3 = BitConverter.ToUInt32(buf, fi);
                 fi += 4;
             }
-            if ((_params & IncludeParameters.Value4) > 0){
+            if ((_params & IncludeParameters.Счетчик4) > 0){
                 Value4 = BitConverter.ToUInt32(buf, fi);
             }
         }
@@ -285,25 +285,25 @@ namespace DevicesConfig.GSMRegistrar{
                 _status = BitConverter.ToUInt32(buf, _lenHeader);
             }
             fi = _lenHeader + 4;
-            if ((_params & IncludeParameters.Sensors) > 0){
+            if ((_params & IncludeParameters.Сенсоры) > 0){
                 if (rewriteHeader){
                     _sensors = BitConverter.ToUInt16(buf, fi);
                 }
                 fi += 2;
             }
-            if ((_params & IncludeParameters.Value1) > 0){
+            if ((_params & IncludeParameters.Счетчик1) > 0){
                 MValue1 = Math.Round(BitConverter.ToDouble(buf, fi), 4);
                 fi += 8;
             }
-            if ((_params & IncludeParameters.Value2) > 0){
+            if ((_params & IncludeParameters.Счетчик2) > 0){
                 MValue2 = Math.Round(BitConverter.ToDouble(buf, fi), 4);
                 fi += 8;
             }
-            if ((_params & IncludeParameters.Value3) > 0){
+            if ((_params & IncludeParameters.Счетчик3) > 0){
                 MValue3 = Math.Round(BitConverter.ToDouble(buf, fi), 4);
                 fi += 8;
             }
-            if ((_params & IncludeParameters.Value4) > 0){
+            if ((_params & IncludeParameters.Счетчик4) > 0){
                 MValue4 = Math.Round(BitConverter.ToDouble(buf, fi), 4);
             }
         }

@@ -287,6 +287,26 @@ namespace DevicesConfig.GSMRegistrar
         }
     }
 
+    /// <summary>
+    /// Frame of the send group of a dispatch, marked as the cycle's begin, end or data frame.
+    /// </summary>
+    class SendFrame : Frame
+    {
+        public ModeSendFrame Mode { get; set; }
+
+        public SendFrame()
+        {
+        }
+
+        /// <summary>
+        /// Copies the frame through its byte image, so every stored field is kept.
+        /// </summary>
+        public SendFrame(Frame frame) : base(new BinaryReader(new MemoryStream(frame.GetData())))
+        {
+            Number = frame.Number;
+        }
+    }
+
     class Response
     {
         public byte SuccessFrame { get; set; }

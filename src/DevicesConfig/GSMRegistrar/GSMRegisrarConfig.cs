@@ -6,6 +6,7 @@ using System.Net.Configuration;
 using System.Text;
 using Dravonex;
 using Dravonex.Protocols;
+using DevicesConfig.GSM_ASUNO;
 using System.Windows.Forms;
 
 
@@ -81,7 +82,7 @@ namespace DevicesConfig.GSMRegistrar
 
 
 
-            cbStopDispatch.DataSource = Enum.GetValues(typeof(BlockIfOk));
+            cbStopDispatch.DataSource = Enum.GetValues(typeof(StoppedPeriods));
 
             Button bB = new Button();
             bB.Text = "...";
@@ -296,15 +297,15 @@ namespace DevicesConfig.GSMRegistrar
 
 
             lDTProblem.Visible = dsp.DispatchTableProblem;
-            chbInPause.Checked = ((byte)dsp.ModeControl & (byte)DispatchModeControl.InPause) > 0;
-            chbOnError.Checked = ((byte)dsp.ModeControl & (byte)DispatchModeControl.OnError) > 0;
-            chbOnNew.Checked = ((byte)dsp.ModeControl & (byte)DispatchModeControl.OnNew) > 0;
-            chbPadding.Checked = ((byte)dsp.ModeControl & (byte)DispatchModeControl.Padding) > 0;
-            cbDispPeriodic.Checked = dsp.BasePeriodOn || (((byte)dsp.ModeControl & (byte)DispatchModeControl.OnTable) > 0);
-            rbDispTable.Checked = ((byte)dsp.ModeControl & (byte)DispatchModeControl.OnTable) > 0;
+            chbInPause.Checked = ((byte)dsp.Mode & (byte)DispatchModes.DispatchInPause) > 0;
+            chbOnError.Checked = ((byte)dsp.Mode & (byte)DispatchModes.NoDispatchOnError) > 0;
+            chbOnNew.Checked = ((byte)dsp.Mode & (byte)DispatchModes.DispachAfterNewRec) > 0;
+            chbPadding.Checked = ((byte)dsp.Mode & (byte)DispatchModes.AddinDataBlock) > 0;
+            cbDispPeriodic.Checked = dsp.PeriodicDispatchOn || (((byte)dsp.Mode & (byte)DispatchModes.OnTable) > 0);
+            rbDispTable.Checked = ((byte)dsp.Mode & (byte)DispatchModes.OnTable) > 0;
 
             if (!rbDispTable.Checked)
-                rbDispPeriod.Checked = dsp.BasePeriodOn;
+                rbDispPeriod.Checked = dsp.PeriodicDispatchOn;
             if (dsp.BasePeriod == Periods.Отключено)
                 rbDispPeriod.Checked = false;
             else
@@ -319,7 +320,7 @@ namespace DevicesConfig.GSMRegistrar
             breakBS.DataSource = dsp.Break;
 
             if (cbVariantsIndex.Items.Count > 0)
-                cbVariantsIndex.SelectedIndex = (int)dsp.InitIndex;
+                cbVariantsIndex.SelectedIndex = (int)dsp.InitOptionOnBattery;
 
             changed = false;
 
@@ -336,11 +337,11 @@ namespace DevicesConfig.GSMRegistrar
             for (int i = 0; i < sf.Count; i++)
             {
                 SendFrame f = sf[i];
-                if (((byte)f.Mode & (byte)FrameMode.Beginner) > 0)
+                if (((byte)f.Mode & (byte)ModeSendFrame.Begin) > 0)
                     iBegin = i;
-                if (((byte)f.Mode & (byte)FrameMode.Finaller) > 0)
+                if (((byte)f.Mode & (byte)ModeSendFrame.End) > 0)
                     iEnd = i;
-                if (((byte)f.Mode & (byte)FrameMode.Data) > 0)
+                if (((byte)f.Mode & (byte)ModeSendFrame.Data) > 0)
                     iData = i;
             }
             if (iBegin >= 0 && iEnd < 0)

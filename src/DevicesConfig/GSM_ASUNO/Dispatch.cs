@@ -227,6 +227,10 @@ namespace DevicesConfig.GSM_ASUNO
             get { return _periodicTable; }
             set { _periodicTable = value; }
         }
+        /// <summary>
+        /// Table mode is on, but the table is missing or has no points.
+        /// </summary>
+        public bool DispatchTableProblem { get { return OnPeriodicTable && (_periodicTable == null || _periodicTable.PointsCount == 0); } }
         
         /// <summary>
         /// The group lists start empty, so an unloaded profile serializes with every index set to

@@ -335,7 +335,7 @@ namespace DevicesConfig.GSM_ASUNO
 			// Addresses are laid out consecutively: base block, init, dispatch, then the lighting
 			// table; each section's address and length are written into BaseParams before the base
 			// block is serialized again.
-			ushort address = (ushort) (withOffset ? BeginOffset : 0), next_address = address;
+			ushort address = BeginOffset, next_address = address;
 			BaseParams.Address = address;
 			// This first serialization only measures the base block's length; it is serialized
 			// again below after the section addresses are filled.

@@ -24,12 +24,16 @@ namespace DevicesConfig.GSM_ASUNO
         /// Bit masks inside _control: bits 0-2 are triggers, bits 3-6 hold the 4-bit error pass
         /// count, bit 7 selects schedule-driven start.
         /// </summary>
-        private const UInt16 _initOnPause = 1;
-        private const UInt16 _stopInitOnActiv = 2;
-        private const UInt16 _initOnStart = 4;
+        private const UInt16 _initOnPause = (UInt16)InitControl.InPause;
+        private const UInt16 _stopInitOnActiv = (UInt16)InitControl.InActive;
+        private const UInt16 _initOnStart = (UInt16)InitControl.OnStart;
         private const UInt16 _passCountOnError = 8;
         private const Byte _passCountOnErrorShift = 3;
-        private const UInt16 _initOnTable = 128;
+        private const UInt16 _initOnTable = (UInt16)InitControl.OnTable;
+        /// <summary>
+        /// Флаги управления инициализацией.
+        /// </summary>
+        public InitControl InitControl { get { return (InitControl)_control; } }
         /// <summary>
         /// Инициализировать, при постановке на охрану
         /// </summary>
@@ -295,6 +299,14 @@ namespace DevicesConfig.GSM_ASUNO
         /// </summary>
         public DispatchTable PeriodicTable { get { return _PeriodicTable; } set { _PeriodicTable = value; } }
         private DispatchTable _PeriodicTable = new DispatchTable();
+        /// <summary>
+        /// Расписание включено, но пусто.
+        /// </summary>
+        public Boolean InitTableProblem { get { return InitOnTable && (_PeriodicTable == null || _PeriodicTable.PointsCount == 0); } }
+        /// <summary>
+        /// Количество вариантов инициализации.
+        /// </summary>
+        public Int32 InitVariantCount { get { return FramesCollection.Count; } }
 
         internal InitModem()
         {
