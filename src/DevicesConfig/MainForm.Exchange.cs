@@ -112,10 +112,8 @@ namespace DevicesConfig
                 {
                     frame = ResultFromTransit(frame, Protokol);
                     if (frame == null || frame.Length == 0) continue;
-                    if (Protokol == ProtokolType.BIN || Protokol == ProtokolType.Variable)
-                        frame = new byte[] { 0x1B, 0x01 }.Concat(frame).Concat(new byte[] { 0x1B, 0x00 }).ToArray();
                 }
-                IDravonexProtocol answer = ParseFrame(frame, Protokol, AddressLen);
+                IDravonexProtocol answer = ParseFrame(frame, Protokol, AddressLen, UseTransit.Checked && TransitType == ETransitType.Registrar);
                 if (answer == null || answer.ErrorOnLoad) continue;
                 if (answer is PKU && ((PKU)answer).Id != TransactionId && TransactionId != 0) continue;
                 if (answer is Bin2)
@@ -131,8 +129,11 @@ namespace DevicesConfig
             return new Bin(new byte[0], 1);
         }
 
-        /// <summary>Parses one frame as read from the line; null when it is damaged.</summary>
-        private IDravonexProtocol ParseFrame(byte[] frame, ProtokolType Protokol, byte AddressLen)
+        /// <summary>
+        /// Parses one frame as read from the line (a BIN frame that transit already unpacked comes
+        /// without brackets); null when it is damaged.
+        /// </summary>
+        private IDravonexProtocol ParseFrame(byte[] frame, ProtokolType Protokol, byte AddressLen, bool unpacked)
         {
             switch (Protokol)
             {
@@ -150,7 +151,7 @@ namespace DevicesConfig
                     if (ascii.ErrorOnLoad || ascii.CRC.Length != 1 || ascii.CRC[0] != DeviceWork.CS1byte(ascii.FullBytes)) return null;
                     return ascii;
                 default:
-                    byte[] body = DeviceWork.UnPackCommand(frame, ProtokolType.BIN, mCompressBIN.Checked);
+                    byte[] body = unpacked ? frame : DeviceWork.UnPackCommand(frame, ProtokolType.BIN, mCompressBIN.Checked);
                     if (body.Length < 2 || DeviceWork.CRC(body.Take(body.Length - 1).ToArray()) != body[body.Length - 1]) return null;
                     return new Bin(body, AddressLen);
             }

@@ -121,7 +121,7 @@ namespace DevicesConfig.GSM_ASUNO
 				List<byte> adrData = new List<byte>();
 				// Each request carries a 4-byte start address and a 2-byte length, in the platform
 				// byte order of BitConverter.
-				adrData.AddRange(BitConverter.GetBytes(address + i));
+				adrData.AddRange(BitConverter.GetBytes((uint)(address + i)));
 				adrData.AddRange(BitConverter.GetBytes((ushort)len));
 				arrCmd.Add(adrData.ToArray());
 				i += len;
@@ -174,7 +174,7 @@ namespace DevicesConfig.GSM_ASUNO
 			foreach (byte[] data in dataFrom)
 			{
 				List<byte> sendData = new List<byte>();
-				sendData.AddRange(BitConverter.GetBytes(address + startmem)); //запись дреса (пор€дка пакета)
+				sendData.AddRange(BitConverter.GetBytes((uint)(address + startmem))); //запись дреса (пор€дка пакета)
 				sendData.AddRange(data);
 				sendMessage.Data = sendData.ToArray();
 				startmem += data.Length;
