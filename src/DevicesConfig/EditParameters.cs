@@ -10,8 +10,8 @@ namespace DevicesConfig
     /// <summary>
     /// Editor of a data block (DataStruct): name, length in bytes, default image (Default, hex),
     /// parameters (children of Parameters) and value types (children of Values). A value type's
-    /// attributes other than valtypeid and type are edited as "name=value; name=value" text and
-    /// its children (items, ranges, date parts) as XML text. The element is changed in place and
+    /// attributes other than valtypeid and type are edited as "name=value; name=value" text (a
+    /// ";" inside a value is written twice) and its children (items, ranges, date parts) as XML text. The element is changed in place and
     /// only on OK; attributes and children the dialog does not show are kept, and a value type
     /// whose text was not touched keeps its attributes and children as they were.
     /// </summary>
@@ -81,7 +81,7 @@ namespace DevicesConfig
 
         private static string AttributesText(XElement v)
         {
-            return string.Join("; ", v.Attributes().Where(a => !IsOwnAttribute(a)).Select(a => a.Name + "=" + a.Value));
+            return string.Join("; ", v.Attributes().Where(a => !IsOwnAttribute(a)).Select(a => a.Name + "=" + a.Value.Replace(";", ";;")));
         }
 
         private static string ItemsText(XElement v)
@@ -109,8 +109,16 @@ namespace DevicesConfig
 
         private static List<XAttribute> ParseAttributes(string text)
         {
+            // Split at single ";"; a doubled one stands for a ";" in a value.
+            List<string> parts = new List<string> { "" };
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] != ';') parts[parts.Count - 1] += text[i];
+                else if (i + 1 < text.Length && text[i + 1] == ';') parts[parts.Count - 1] += text[i++];
+                else parts.Add("");
+            }
             List<XAttribute> list = new List<XAttribute>();
-            foreach (string part in text.Split(';'))
+            foreach (string part in parts)
             {
                 if (part.Trim() == "") continue;
                 int eq = part.IndexOf('=');
@@ -237,14 +245,17 @@ namespace DevicesConfig
             HashSet<string> valIds = new HashSet<string>();
             foreach (DataGridViewRow r in valRows)
             {
+                // Text left as loaded is not parsed: the element keeps its own attributes and
+                // children for it.
+                XElement v = r.Tag as XElement;
                 string row = "Тип значения в строке " + (r.Index + 1) + ": ";
                 string id = CellText(r, cVtId);
                 if (id == "") return Fail(gValues, r, cVtId, row + "не задан код.");
                 if (!valIds.Add(id)) return Fail(gValues, r, cVtId, row + "код " + id + " уже есть.");
                 if (CellText(r, cVtType) == "") return Fail(gValues, r, cVtType, row + "не выбран тип.");
-                try { valAttrs.Add(ParseAttributes(CellText(r, cVtAttrs))); }
+                try { valAttrs.Add(v != null && CellText(r, cVtAttrs) == AttributesText(v).Trim() ? null : ParseAttributes(CellText(r, cVtAttrs))); }
                 catch (Exception ex) { return Fail(gValues, r, cVtAttrs, row + "ошибка в атрибутах: " + ex.Message); }
-                try { valItems.Add(ParseItems(Convert.ToString(r.Cells[cVtItems.Index].Value))); }
+                try { valItems.Add(v != null && Convert.ToString(r.Cells[cVtItems.Index].Value) == ItemsText(v) ? null : ParseItems(Convert.ToString(r.Cells[cVtItems.Index].Value))); }
                 catch (XmlException ex)
                 {
                     Fail(gValues, r, cVtId, row + "ошибка в элементах: " + ex.Message);
@@ -280,7 +291,9 @@ namespace DevicesConfig
                 SetAttribute(p, "name", CellText(r, cName));
                 SetAttribute(p, "paramid", CellText(r, cParamId));
                 SetFlag(p, "extend", CellFlag(r, cExtend), IsExtended);
-                SetFlag(p, "readonly", CellFlag(r, cReadOnly), IsReadOnly);
+                // "readonly" is optional: an absent one already means writable.
+                if (p.Attribute("readonly") != null || CellFlag(r, cReadOnly))
+                    SetFlag(p, "readonly", CellFlag(r, cReadOnly), IsReadOnly);
                 SetFlag(p, "reversebytes", CellFlag(r, cReverse), IsReversed);
                 SetChild(p, "valtypeid", CellText(r, cValTypeId));
                 SetChild(p, "adress", CellText(r, cAdress));
@@ -294,18 +307,15 @@ namespace DevicesConfig
             for (int i = 0; i < valRows.Count; i++)
             {
                 DataGridViewRow r = valRows[i];
-                XElement v = r.Tag as XElement;
-                bool attrsChanged = v == null || CellText(r, cVtAttrs) != AttributesText(v).Trim();
-                bool itemsChanged = v == null || Convert.ToString(r.Cells[cVtItems.Index].Value) != ItemsText(v);
-                if (v == null) v = new XElement("ValType");
+                XElement v = r.Tag as XElement ?? new XElement("ValType");
                 SetAttribute(v, "valtypeid", CellText(r, cVtId));
                 SetAttribute(v, "type", CellText(r, cVtType));
-                if (attrsChanged)
+                if (valAttrs[i] != null)
                 {
                     v.Attributes().Where(a => !IsOwnAttribute(a)).Remove();
                     v.Add(valAttrs[i]);
                 }
-                if (itemsChanged)
+                if (valItems[i] != null)
                 {
                     v.RemoveNodes();
                     v.Add(valItems[i]);
@@ -523,13 +533,13 @@ namespace DevicesConfig
             // 
             // cValTypeId
             // 
-            this.cValTypeId.HeaderText = "Код типа значения";
+            this.cValTypeId.HeaderText = "Тип значения";
             this.cValTypeId.Name = "cValTypeId";
-            this.cValTypeId.Width = 70;
+            this.cValTypeId.Width = 90;
             // 
             // cAdress
             // 
-            this.cAdress.HeaderText = "Адрес (байт)";
+            this.cAdress.HeaderText = "Адрес";
             this.cAdress.Name = "cAdress";
             this.cAdress.Width = 60;
             // 
@@ -543,19 +553,19 @@ namespace DevicesConfig
             // 
             this.cExtend.HeaderText = "Расширенный";
             this.cExtend.Name = "cExtend";
-            this.cExtend.Width = 80;
+            this.cExtend.Width = 90;
             // 
             // cReadOnly
             // 
             this.cReadOnly.HeaderText = "Только чтение";
             this.cReadOnly.Name = "cReadOnly";
-            this.cReadOnly.Width = 60;
+            this.cReadOnly.Width = 100;
             // 
             // cReverse
             // 
-            this.cReverse.HeaderText = "Обратный порядок байт";
+            this.cReverse.HeaderText = "Обр. порядок байт";
             this.cReverse.Name = "cReverse";
-            this.cReverse.Width = 70;
+            this.cReverse.Width = 120;
             // 
             // lParams
             // 

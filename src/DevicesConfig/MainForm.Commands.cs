@@ -198,13 +198,6 @@ namespace DevicesConfig
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return false;
             if (send.Contains("[REPEAT]")) repeatCommand = true;
-            // The preliminary command reads the block that this one then changes.
-            if (dc.Read != 0)
-            {
-                int read = DeviceCommands.FindIndex(c => c.ID == dc.Read);
-                if (read >= 0 && read != cid && !ExecuteCommand(read)) return false;
-                FillGridFromEPROM(false);
-            }
             if (UseRoute.Checked && !RouteWasOpen && !OpeningRoute()) return false;
             try
             {
@@ -223,7 +216,11 @@ namespace DevicesConfig
                 if (answer.Code != 0)
                 {
                     string text;
-                    WriteStatus(dc.Name + ": " + (dc.Errors.TryGetValue(answer.Code, out text) ? text : "ошибка " + answer.Code.ToString("X2")), StatusType.Error);
+                    string error = dc.Name + ": " + (dc.Errors.TryGetValue(answer.Code, out text) ? text : "ошибка " + answer.Code.ToString("X2"));
+                    // After an error the command's read command shows what the device holds.
+                    int read = DeviceCommands.FindIndex(c => c.ID == dc.Read);
+                    if (dc.Read != 0 && read >= 0 && read != cid) ExecuteCommand(read);
+                    WriteStatus(error, StatusType.Error);
                     return false;
                 }
                 byte[] data;
@@ -297,7 +294,7 @@ namespace DevicesConfig
         /// Builds the bytes of a command from its send structure; null when the user cancelled an
         /// input. A new password the command carries is handed back.
         /// </summary>
-        private byte[] CreateCommand(DeviceCommand dc, out byte[] newPass)
+        internal byte[] CreateCommand(DeviceCommand dc, out byte[] newPass)
         {
             newPass = null;
             InputCommand command = new InputCommand();
@@ -392,7 +389,10 @@ namespace DevicesConfig
                     break;
                 }
                 case "DATA":
-                    bytes = CreateEprom();
+                    // The shown command's block comes from the grid, another's from its image.
+                    if (DevCom.Data == null) break;
+                    bytes = GetCurrentCommandID() >= 0 && DeviceCommands[GetCurrentCommandID()] == DevCom ? CreateEprom()
+                        : ParametersDataGridView.BitArrayToBytes(DevCom.Data.EPROM);
                     break;
                 case "CS":
                     bytes = new[] { DeviceWork.CS1byte(Command.ValContainsElement(index)) };

@@ -34,10 +34,14 @@ namespace DevicesConfig
             Text = "Редактирование устройства";
         }
 
-        /// <summary>Full name of a description file, composed as the command editor loads it.</summary>
+        /// <summary>
+        /// Full name of a description file in the data folder. The folder setting is written with
+        /// backslashes; they are turned into this system's separator, so under Mono the file lands
+        /// where XDocument.Load of the backslash path (read as a URI) finds it.
+        /// </summary>
         private static string DataFile(string file)
         {
-            return MainForm.EXEPath + MainForm.sDataPath + @"\" + file;
+            return Path.Combine((MainForm.EXEPath + MainForm.sDataPath).Replace('\\', Path.DirectorySeparatorChar), file);
         }
 
         private void Warn(string text, Control focus)

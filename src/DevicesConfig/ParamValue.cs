@@ -83,15 +83,15 @@ namespace DevicesConfig
 		/// </summary>
 		public static void CheckMask(ref string mask)
 		{
+			byte b_mask;
+			// A string with other characters than 0 and 1 that parses as one hex byte is
+			// rewritten in binary, so "FF" becomes "11111111".
+			if (mask.Trim('0', '1').Length > 0 && byte.TryParse(mask, System.Globalization.NumberStyles.HexNumber, null, out b_mask))
+				mask = Convert.ToString(b_mask, 2);
 			for(int t=0;t<mask.Length;t++)
 			{				if (mask[t] != '0' && mask[t] != '1')
 					mask = mask.Remove(t, 1);
 			}
-			byte b_mask;
-			// A string that does not parse as a byte is read as one hex byte and rewritten in
-			// binary, so "FF" becomes "11111111"; a value above FF throws.
-			if(!byte.TryParse(mask,out b_mask))
-				mask = Convert.ToString(Convert.ToByte(mask, 16), 2);
 			if((mask.Length % 8) != 0)
 			{
 				int z = 8 - (mask.Length % 8);
@@ -99,7 +99,8 @@ namespace DevicesConfig
 			}
 		}
 		/// <summary>
-		/// Object overload of the same normalisation; a non-string leaves the reference unchanged.
+		/// Object overload of the same normalisation, giving the bits as a BitArray with the last
+		/// character as bit 0; a non-string leaves the reference unchanged.
 		/// </summary>
 		public static void CheckMask(ref object mask)
 		{
@@ -107,19 +108,19 @@ namespace DevicesConfig
 			string cmask = mask as string;
 			if (cmask == null)
 				return;
+			if (cmask.Trim('0', '1').Length > 0 && byte.TryParse(cmask, System.Globalization.NumberStyles.HexNumber, null, out b_mask))
+				cmask = Convert.ToString(b_mask, 2);
 			for (int t = 0; t < cmask.Length; t++)
 			{
 				if (cmask[t] != '0' && cmask[t] != '1')
 					cmask = cmask.Remove(t, 1);
 			}
-			if (!byte.TryParse(cmask, out b_mask))
-				cmask = Convert.ToString(Convert.ToByte(cmask, 16), 2);
 			if ((cmask.Length % 8) != 0)
 			{
 				int z = 8 - (cmask.Length % 8);
 				cmask = cmask.PadLeft(cmask.Length + z, '0');
 			}
-			mask = cmask;
+			mask = new BitArray(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Reverse(cmask), c => c == '1')));
 		}
 
 		/// <summary>

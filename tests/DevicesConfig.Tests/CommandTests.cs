@@ -1,0 +1,126 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Windows.Forms;
+using DeviceStandIn;
+using Dravonex.Protocols;
+using Xunit;
+
+namespace DevicesConfig.Tests
+{
+    /// <summary>The main window's work with a device, against the stand-in on 127.0.0.1.</summary>
+    public class CommandTests : IDisposable
+    {
+        readonly StandIn device = new StandIn(new StandInOptions { AddressLength = 2, Address = 7, Version = "2.0.0.0" });
+        readonly MainForm form;
+
+        public CommandTests()
+        {
+            device.Start(0);
+            MainForm.DeviceSets.DeviceID = 0xFFFFFFFF;
+            form = Ui.Start();
+            Ui.ConnectTo(form, device.Port);
+            Ui.Get<ComboBox>(form, "DeviceType").SelectedItem = "Контроллер (BIN)";
+        }
+
+        public void Dispose()
+        {
+            form.SwitchConnection(false);
+            form.Dispose();
+            device.Dispose();
+        }
+
+        int Command(string name)
+        {
+            return form.DeviceCommands.FindIndex(c => c.Name == name);
+        }
+
+        [Fact]
+        public void ChoosingADeviceLoadsItsSettingsCommandsVariantsAndQueues()
+        {
+            Assert.Equal(2, MainForm.DeviceSets.AddressLen);
+            Assert.Equal(ProtokolType.BIN, MainForm.DeviceSets.Protokol);
+            Assert.Equal(2, Ui.Get<ToolStripComboBox>(form, "cbVersion").Items.Count);
+            Assert.Equal(new[] { "Чтение версии", "Параметры" }, Ui.Get<TreeView>(form, "tvCommands").Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal("Опрос", Ui.Get<ComboBox>(form, "cbQueues").Text);
+            Assert.Equal(2, Ui.Get<ListView>(form, "lvQueueComms").Items.Count);
+        }
+
+        [Fact]
+        public void ReadingTheVersionSelectsTheVariantThatListsIt()
+        {
+            Ui.Invoke(form, "bReadVersion_Click", null, EventArgs.Empty);
+            Assert.Equal(1, Ui.Get<ToolStripComboBox>(form, "cbVersion").SelectedIndex);
+        }
+
+        [Fact]
+        public void WrittenParametersAreKeptByTheDeviceAndReadBackIntoTheGrid()
+        {
+            int write = Command("Запись параметров");
+            byte[] image = { 2, 30, 0x41, 0x42, 0, 0, 0, 0, 0, 0, 0x56, 0x12, 10, 0, 0, 1 };
+            form.DeviceCommands[write].Data.EPROM = new BitArray(image);
+            Assert.True(form.ExecuteCommand(write));
+            Assert.Equal(image, device.Device.Read(0x20));
+
+            int read = Command("Чтение параметров");
+            form.DeviceCommands[read].Data.EPROM = new BitArray(16);
+            Ui.Get<TreeView>(form, "tvCommands").SelectedNode = Ui.Get<TreeView>(form, "tvCommands").Nodes[1].Nodes[0];
+            Assert.True(form.ExecuteCommand(read));
+            var grid = Ui.Get<DataGridView>(form, "ParametersGrid");
+            Assert.Equal("Ручной", grid.Rows[0].Cells[1].Value);
+            Assert.Equal("AB", grid.Rows[2].Cells[1].Value);
+            Assert.Equal(new byte[] { 7, 0 }, MainForm.DDreceive);
+        }
+
+        [Fact]
+        public void AnErrorAnswerShowsTheDevicesTextForItsCode()
+        {
+            MainForm.Password = "01020304";
+            Assert.False(form.ExecuteCommand(Command("Сброс счётчиков")));
+            Assert.Equal("Сброс счётчиков: Команда не поддерживается устройством", Ui.Get<ToolStripStatusLabel>(form, "Status").Text);
+            MainForm.Password = "";
+        }
+
+        [Fact]
+        public void AQueueRunsEachOfItsCommandsAndMarksThem()
+        {
+            Ui.Get<TabControl>(form, "tcExecute").SelectedIndex = 1;
+            Ui.Invoke(form, "bExecute_Click", null, EventArgs.Empty);
+            Assert.All(Ui.Get<ListView>(form, "lvQueueComms").Items.Cast<ListViewItem>(), item => Assert.Equal(0, item.ImageIndex));
+        }
+
+        [Fact]
+        public void TheAnswersAddressBecomesTheRequestsAndBroadcastGoesBack()
+        {
+            form.ExecuteCommand(Command("Чтение версии"));
+            Ui.Invoke(form, "button1_Click", null, EventArgs.Empty);
+            Assert.Equal(7u, MainForm.DeviceSets.DeviceID);
+            Ui.Invoke(form, "button2_Click", null, EventArgs.Empty);
+            Assert.Equal(65535u, MainForm.DeviceSets.DeviceID);
+        }
+
+        [Fact]
+        public void TokensOfAStructureAreFilledAndAnAnswerThatDoesNotFitIsRefused()
+        {
+            MainForm.DeviceSets.DeviceID = 0x1234;
+            var dc = form.DeviceCommands[Command("Чтение версии")];
+            dc.StructSend = "[CRC8[02][Adress][Len:2][PacketID][Code]]";
+            byte[] newPass;
+            byte[] body = { 0x02, 0x34, 0x12, 0x02, 0x00, 0xAA, 0x0A };
+            Assert.Equal(body.Concat(new[] { DeviceWork.CRC8(body) }).ToArray(), form.CreateCommand(dc, out newPass));
+
+            var rcv = new InputCommand();
+            MainForm.FillCommand(ref rcv, "[DD][SS][Code][CS[Data]]");
+            byte[] data;
+            var good = new Bin(new byte[] { 0, 0, 7, 0, 0, 5, 6, 11, 0 }, 2);
+            Assert.True(MainForm.ParseAnswer(good, rcv, ProtokolType.BIN, out data));
+            Assert.Equal(new byte[] { 5, 6 }, data);
+            rcv = new InputCommand();
+            MainForm.FillCommand(ref rcv, "[DD][SS][Code][CS[Data]]");
+            Assert.False(MainForm.ParseAnswer(new Bin(new byte[] { 0, 0, 7, 0, 0, 5, 6, 12, 0 }, 2), rcv, ProtokolType.BIN, out data));
+            rcv = new InputCommand();
+            MainForm.FillCommand(ref rcv, "[DD][SS][Code][Data:4]");
+            Assert.False(MainForm.ParseAnswer(good, rcv, ProtokolType.BIN, out data));
+        }
+    }
+}
