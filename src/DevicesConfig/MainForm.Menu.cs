@@ -142,11 +142,6 @@ namespace DevicesConfig
             mExpert.Visible = !mExpert.Visible;
         }
 
-        private void mUpdate_Click(object sender, EventArgs e)
-        {
-            WriteStatus("Проверка обновлений недоступна", StatusType.Warning);
-        }
-
         #endregion
     }
 }
