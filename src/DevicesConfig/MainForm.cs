@@ -667,6 +667,7 @@ namespace DevicesConfig
                     return bb;
 
                 case ETransitType.SmartOn:
+                case ETransitType.LoRaServer:
                     return source;
 
                 default:

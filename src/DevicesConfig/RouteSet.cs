@@ -162,16 +162,16 @@ namespace DevicesConfig
             if (this.Devices.Rows.Count != 0)
             {
                 uint result = 0;
-                if (this.Devices.CurrentCell.Value != null)
+                if (this.Devices[e.ColumnIndex, e.RowIndex].Value != null)
                 {
                     // Text that does not parse as uint is replaced by 0; an empty cell is left for
                     // GetRoute to drop.
-                    bool flag = uint.TryParse(this.Devices.CurrentCell.Value.ToString(), out result);
+                    bool flag = uint.TryParse(this.Devices[e.ColumnIndex, e.RowIndex].Value.ToString(), out result);
                     if (flag && (result <= uint.MaxValue))
                     {
                         return;
                     }
-                    this.Devices.CurrentCell.Value = 0;
+                    this.Devices[e.ColumnIndex, e.RowIndex].Value = 0;
                 }
             }
         }

@@ -170,6 +170,20 @@ namespace DevicesConfig.GSMRegistrar
             this.pTop.SuspendLayout();
             this.statusStrip.SuspendLayout();
             this.tabControl.SuspendLayout();
+            this.tpMain.SuspendLayout();
+            this.tpInit.SuspendLayout();
+            this.tpDispatch.SuspendLayout();
+            this.tpDB.SuspendLayout();
+            this.pInit.SuspendLayout();
+            this.pInitTop.SuspendLayout();
+            this.tcInitFrames.SuspendLayout();
+            this.pDispTop.SuspendLayout();
+            this.tcDispatch.SuspendLayout();
+            this.tpConnect.SuspendLayout();
+            this.tpSend.SuspendLayout();
+            this.tpDisconnect.SuspendLayout();
+            this.tpBreak.SuspendLayout();
+            this.pDBTop.SuspendLayout();
             this.SuspendLayout();
             // 
             // binding sources
@@ -257,7 +271,9 @@ namespace DevicesConfig.GSMRegistrar
             // 
             this.tabControl.Controls.AddRange(new Control[] { this.tpMain, this.tpInit, this.tpDispatch, this.tpDB });
             this.tabControl.Dock = DockStyle.Fill;
+            this.tabControl.Location = new Point(0, 36);
             this.tabControl.Name = "tabControl";
+            this.tabControl.Size = new Size(920, 582);
             this.tpMain.Text = "Основные параметры";
             this.tpInit.Text = "Инициализация модема";
             this.tpDispatch.Text = "Рассылка";
@@ -365,6 +381,7 @@ namespace DevicesConfig.GSMRegistrar
             this.pInit.Controls.Add(this.pInitTop);
             this.pInit.Dock = DockStyle.Fill;
             this.pInit.Name = "pInit";
+            this.pInit.Size = new Size(912, 532);
             this.pInitTop.Controls.AddRange(new Control[] { this.cbInPause, this.cbInitOnStart, this.cbNoInitInActiv, this.lITProblem,
                 this.cbPeriodicInitOn, this.pInitPeriod, NewLabel("Вариант при запуске", 620, 8), this.numRunInitVariant });
             this.pInitTop.Dock = DockStyle.Top;
@@ -399,7 +416,7 @@ namespace DevicesConfig.GSMRegistrar
             this.splitFramesInit.Dock = DockStyle.Fill;
             this.splitFramesInit.Name = "splitFramesInit";
             this.splitFramesInit.Orientation = Orientation.Horizontal;
-            this.splitFramesInit.Size = new Size(900, 360);
+            this.splitFramesInit.Size = new Size(912, 406);
             this.splitFramesInit.SplitterDistance = 220;
             this.splitFramesInit.Panel1.Controls.Add(this.dgvFrameInit);
             this.splitFramesInit.Panel2.Controls.Add(this.dgvResponseInit);
@@ -438,8 +455,8 @@ namespace DevicesConfig.GSMRegistrar
             this.splitDispatch.Dock = DockStyle.Fill;
             this.splitDispatch.Name = "splitDispatch";
             this.splitDispatch.Orientation = Orientation.Horizontal;
-            this.splitDispatch.Size = new Size(900, 380);
-            this.splitDispatch.SplitterDistance = 240;
+            this.splitDispatch.Size = new Size(912, 452);
+            this.splitDispatch.SplitterDistance = 280;
             this.splitDispatch.Panel1.Controls.Add(this.tcDispatch);
             this.splitDispatch.Panel2.Controls.Add(this.dgvDispResponse);
             this.tcDispatch.Controls.AddRange(new Control[] { this.tpConnect, this.tpSend, this.tpDisconnect, this.tpBreak });
@@ -486,13 +503,13 @@ namespace DevicesConfig.GSMRegistrar
             this.tbStatus.ReadOnly = true;
             this.tbStatus.Size = new Size(150, 20);
             SetGrid(this.dgvDBRecs, "dgvDBRecs", this.DBRecordBS, new DataGridViewColumn[] {
-                Column(new DataGridViewTextBoxColumn(), "index", "№"),
-                Column(new DataGridViewTextBoxColumn(), "HeaderStr", "Дата, время"),
+                Column(new DataGridViewTextBoxColumn(), "index", "№", 50),
+                Column(new DataGridViewTextBoxColumn(), "HeaderStr", "Дата, время", 130),
                 Column(new DataGridViewTextBoxColumn(), "StatusHex", "Статус"),
-                Column(new DataGridViewCheckBoxColumn(), "Cur1", "Вх1"),
-                Column(new DataGridViewCheckBoxColumn(), "Cur2", "Вх2"),
-                Column(new DataGridViewCheckBoxColumn(), "Cur3", "Вх3"),
-                Column(new DataGridViewCheckBoxColumn(), "Cur4", "Вх4"),
+                Column(new DataGridViewCheckBoxColumn(), "Cur1", "Вх1", 40),
+                Column(new DataGridViewCheckBoxColumn(), "Cur2", "Вх2", 40),
+                Column(new DataGridViewCheckBoxColumn(), "Cur3", "Вх3", 40),
+                Column(new DataGridViewCheckBoxColumn(), "Cur4", "Вх4", 40),
                 Column(new DataGridViewTextBoxColumn(), "Value1", "Счетчик 1"),
                 Column(new DataGridViewTextBoxColumn(), "Value2", "Счетчик 2"),
                 Column(new DataGridViewTextBoxColumn(), "Value3", "Счетчик 3"),
@@ -529,6 +546,20 @@ namespace DevicesConfig.GSMRegistrar
             this.pTop.PerformLayout();
             this.statusStrip.ResumeLayout(false);
             this.statusStrip.PerformLayout();
+            this.pDBTop.ResumeLayout(false);
+            this.tpBreak.ResumeLayout(false);
+            this.tpDisconnect.ResumeLayout(false);
+            this.tpSend.ResumeLayout(false);
+            this.tpConnect.ResumeLayout(false);
+            this.tcDispatch.ResumeLayout(false);
+            this.pDispTop.ResumeLayout(false);
+            this.tcInitFrames.ResumeLayout(false);
+            this.pInitTop.ResumeLayout(false);
+            this.pInit.ResumeLayout(false);
+            this.tpDB.ResumeLayout(false);
+            this.tpDispatch.ResumeLayout(false);
+            this.tpInit.ResumeLayout(false);
+            this.tpMain.ResumeLayout(false);
             this.tabControl.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -583,11 +614,12 @@ namespace DevicesConfig.GSMRegistrar
             g.Name = name;
         }
 
-        private static DataGridViewColumn Column(DataGridViewColumn c, string property, string header)
+        private static DataGridViewColumn Column(DataGridViewColumn c, string property, string header, int width = 70)
         {
             c.DataPropertyName = property;
             c.HeaderText = header;
             c.Name = property;
+            c.Width = width;
             return c;
         }
 
@@ -600,14 +632,14 @@ namespace DevicesConfig.GSMRegistrar
             DataGridViewColumn query = Column(new DataGridViewTextBoxColumn(), "QueryString", "Запрос");
             query.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             return new DataGridViewColumn[] {
-                Column(new DataGridViewTextBoxColumn(), "Number", "№"),
+                Column(new DataGridViewTextBoxColumn(), "Number", "№", 40),
                 Column(new DataGridViewTextBoxColumn(), "PowerOffPause", "Пауза выкл."),
                 Column(new DataGridViewTextBoxColumn(), "PowerOnPause", "Пауза вкл."),
                 Column(new DataGridViewTextBoxColumn(), "Timeout4Answer", "Ожидание ответа"),
                 Column(new DataGridViewTextBoxColumn(), "AfterAnswerPause", "Пауза после ответа"),
                 Column(new DataGridViewTextBoxColumn(), "RepeatCount", "Повторов"),
-                Column(icTimeout, "ICTimeout", "Межсимв. таймаут"),
-                Column(new DataGridViewCheckBoxColumn(), "UseEndLimiter", "Огранич."),
+                Column(icTimeout, "ICTimeout", "Межсимв. таймаут", 80),
+                Column(new DataGridViewCheckBoxColumn(), "UseEndLimiter", "Огранич.", 55),
                 Column(new DataGridViewTextBoxColumn(), "EndLimiter", "Символ конца"),
                 Column(new DataGridViewTextBoxColumn(), "ErrorFrame", "Переход при ошибке"),
                 query };
@@ -617,7 +649,7 @@ namespace DevicesConfig.GSMRegistrar
         {
             DataGridViewColumn body = Column(new DataGridViewTextBoxColumn(), "BodyString", "Ответ");
             body.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            return new DataGridViewColumn[] { Column(new DataGridViewTextBoxColumn(), "SuccessFrame", "Переход при успехе"), body };
+            return new DataGridViewColumn[] { Column(new DataGridViewTextBoxColumn(), "SuccessFrame", "Переход при успехе", 120), body };
         }
 
         private BackgroundWorker backgroundStatus;

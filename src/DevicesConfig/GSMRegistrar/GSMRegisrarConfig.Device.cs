@@ -72,7 +72,12 @@ namespace DevicesConfig.GSMRegistrar
             for (int i = 0; i < 6; i++)
             {
                 Thread.Sleep(300);
-                Invoke((MethodInvoker)delegate { lStatus.ForeColor = lStatus.ForeColor == Color.Red ? statusStrip.BackColor : Color.Red; });
+                // A message without error (ControlText) written meanwhile stops the blinking.
+                Invoke((MethodInvoker)delegate
+                {
+                    if (lStatus.ForeColor != SystemColors.ControlText)
+                        lStatus.ForeColor = lStatus.ForeColor == Color.Red ? statusStrip.BackColor : Color.Red;
+                });
             }
         }
 

@@ -114,6 +114,8 @@ namespace DevicesConfig.GSM_ASUNO
         {
             if (!Prepare())
                 return;
+            // The view may have changed the switch count; the base block must carry it.
+            _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
             _device.WriteParams();
             if (!_error)
                 ShowMessage("Параметры записаны", false);
@@ -145,6 +147,7 @@ namespace DevicesConfig.GSM_ASUNO
                 sd.Filter = "Образ параметров (*.bin)|*.bin|Все файлы (*.*)|*.*";
                 if (sd.ShowDialog(this) != DialogResult.OK)
                     return;
+                _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
                 using (FileStream fs = File.Create(sd.FileName))
                 {
                     foreach (byte[] block in _device.GetParamsBytes(true))

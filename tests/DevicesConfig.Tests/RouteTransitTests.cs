@@ -1,0 +1,72 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Dravonex.Protocols;
+using Xunit;
+
+namespace DevicesConfig.Tests
+{
+    public class RouteTransitTests
+    {
+        [Fact]
+        public void RouteParametersBuildTheOpenAndCloseCommands()
+        {
+            var settings = new RouteSet.RouteSettings { Type = 0, idDevice = 0x0102, Route = new uint[] { 0x0304, 0x0506 }, Data = new BitArray(new byte[] { 9 }) };
+            using (Ui.Start())
+                Ui.Invoke(new RouteSet(ref settings), "bApply_Click", null, EventArgs.Empty);
+            // DD 02 01, SS 00 00, code 40, channel 9, route length 2, hops 04 03 06 05.
+            Assert.Equal(new byte[] { 0x02, 0x01, 0, 0, 0x40, 9, 2, 0x04, 0x03, 0x06, 0x05 }, settings.OpenRoute);
+            Assert.Equal(new byte[] { 0x02, 0x01, 0, 0, 0x41 }, settings.CloseRoute);
+        }
+
+        /// <summary>Sends a request through the transit and answers it from the line as the gateway would.</summary>
+        static byte[] Exchange(ETransitType transit, byte[] reply, out IDravonexProtocol answer)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var form = Ui.Start())
+            {
+                Ui.ConnectTo(form, ((IPEndPoint)listener.LocalEndpoint).Port);
+                MainForm.DeviceSets.AddressLen = 1;
+                MainForm.DeviceSets.DeviceID = 3;
+                MainForm.DeviceSets.Protokol = ProtokolType.BIN;
+                form.LoraTransSet.StartBytes = new byte[] { 0xA1, 0xA2, 0x05 };
+                Ui.Get<CheckBox>(form, "UseTransit").Checked = true;
+                Ui.Get<ComboBox>(form, "cbTransitType").SelectedIndex = (int)transit;
+                Assert.True(MainForm.WritingComm(new byte[] { 0x0A, 0x01 }, ProtokolType.BIN, false, true, 170));
+                using (var client = listener.AcceptTcpClient())
+                {
+                    System.Threading.Thread.Sleep(200);
+                    var sent = new byte[client.Available];
+                    client.GetStream().Read(sent, 0, sent.Length);
+                    client.GetStream().Write(reply, 0, reply.Length);
+                    answer = MainForm.ReadingAnswer(2000, ProtokolType.BIN, 1, 170);
+                    Ui.Get<CheckBox>(form, "UseTransit").Checked = false;
+                    form.SwitchConnection(false);
+                    listener.Stop();
+                    return sent;
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(ETransitType.SmartOn)]
+        [InlineData(ETransitType.LoRaServer)]
+        public void SmartOnAndLoRaTransitsWrapTheRequestAndPassTheAnswer(ETransitType transit)
+        {
+            byte[] reply = { 0x1B, 0x01, 0x00, 0x03, 0x00, 0x41, 0xBD, 0x1B, 0x00 };
+            IDravonexProtocol answer;
+            byte[] sent = Exchange(transit, reply, out answer);
+            if (transit == ETransitType.SmartOn)
+                Assert.Equal(new byte[] { 0x1B, 0x01, 0x03, 0x00, 0x0A, 0x01, 0xF7, 0x1B, 0x00 }, sent);
+            else
+                Assert.Equal(new byte[] { 0xA1, 0xA2, 0x05, 0x0A, 0x01 }, sent);
+            Assert.False(answer.ErrorOnLoad);
+            Assert.Equal(new byte[] { 0x41 }, answer.Data);
+        }
+    }
+}
