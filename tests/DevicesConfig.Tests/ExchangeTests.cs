@@ -122,5 +122,50 @@ namespace DevicesConfig.Tests
             }
             listener.Stop();
         }
+    
+        [Fact]
+        public void TheMonitorShowsRequestAndAnswerAndARefusedConnectionShowsInTheStatusLine()
+        {
+            using (var device = new StandIn(new StandInOptions { AddressLength = 2 }))
+            using (var form = Ui.Start())
+            {
+                device.Start(0);
+                Ui.ConnectTo(form, device.Port);
+                var menu = Ui.Get<ToolStripMenuItem>(form, "mMonitor");
+                menu.Checked = true;
+                Ui.Invoke(form, "mMonitor_Click", menu, EventArgs.Empty);
+                MainForm.WritingComm(new byte[] { 0x0A }, ProtokolType.BIN, false, true, 170);
+                MainForm.ReadingAnswer(2000, ProtokolType.BIN, 2, 170);
+                var monitor = Application.OpenForms.OfType<Monitor>().Single();
+                string log = Ui.Get<RichTextBox>(monitor, "tbView").Text;
+                Assert.Contains("Запрос:", log);
+                Assert.Contains("Ответ:", log);
+                monitor.Close();
+                Assert.False(menu.Checked);
+
+                form.SwitchConnection(false);
+                device.Stop();
+                Assert.False(form.SwitchConnection(true));
+                Assert.StartsWith("Нет соединения", Ui.Get<ToolStripStatusLabel>(form, "Status").Text);
+            }
+        }
+
+        [Fact]
+        public void DialAndHangUpRunTheModemDialogue()
+        {
+            using (var device = new StandIn())
+            using (var form = Ui.Start())
+            {
+                device.Start(0);
+                Ui.ConnectTo(form, device.Port);
+                form.SetUseModem(true, "84951234567", false);
+                Ui.Invoke(form, "bDial_Click", null, EventArgs.Empty);
+                Assert.Equal("84951234567", Ui.Get<ToolStripLabel>(form, "tlNumber").Text);
+                Ui.Invoke(form, "bBreakConn_Click", null, EventArgs.Empty);
+                Assert.Equal("Нет соединения", Ui.Get<ToolStripLabel>(form, "tlNumber").Text);
+                form.SetUseModem(false, "", false);
+                form.SwitchConnection(false);
+            }
+        }
     }
 }
