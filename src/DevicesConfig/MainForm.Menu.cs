@@ -66,7 +66,10 @@ namespace DevicesConfig
 
         private void toolStripMenuItem4_Click(object sender, EventArgs e)
         {
-            new TransitLoRaParams(LoraTransSet).ShowDialog(this);
+            var form = new PasswordForm(DeviceWork.BytesToHexString(LoraTransSet.StartBytes)) { Text = "Параметры транзита через LoRa" };
+            form.lPassword.Text = "Начальные байты (Hex):";
+            if (form.ShowDialog(this) == DialogResult.OK)
+                LoraTransSet.StartBytes = DeviceWork.HexStringToBytes(form.Password);
         }
 
         #endregion
@@ -75,13 +78,19 @@ namespace DevicesConfig
 
         private void mCommandsConfig_Click(object sender, EventArgs e)
         {
-            if (DeviceType.SelectedIndex < 0)
+            if (Devices.Count == 0)
             {
-                WriteStatus("Выберите устройство", StatusType.Warning);
+                WriteStatus("Нет описаний устройств", StatusType.Warning);
                 return;
             }
-            var config = new ComConfig(DeviceType.SelectedIndex, Math.Max(0, cbVersion.SelectedIndex));
-            config.SaveConfig += (s, a) => CreateDevicesTypes();
+            // With no device chosen yet (as at start) the editor opens at the first one.
+            var config = new ComConfig(Math.Max(0, DeviceType.SelectedIndex), Math.Max(0, cbVersion.SelectedIndex));
+            config.SaveConfig += (s, a) =>
+            {
+                int variant = cbVersion.SelectedIndex;
+                CreateDevicesTypes();
+                if (variant < cbVersion.Items.Count) cbVersion.SelectedIndex = variant;
+            };
             config.ShowDialog(this);
         }
 

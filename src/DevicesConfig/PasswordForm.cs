@@ -123,7 +123,7 @@ namespace DevicesConfig
 
         #endregion
 
-        private System.Windows.Forms.Label lPassword;
+        internal System.Windows.Forms.Label lPassword;
         private System.Windows.Forms.TextBox tbPassword;
         private System.Windows.Forms.Button bOK;
         private System.Windows.Forms.Button bCancel;
