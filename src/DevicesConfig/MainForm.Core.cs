@@ -296,8 +296,11 @@ namespace DevicesConfig
             SwitchConnection(!IsConnected);
         }
 
+        /// <summary>A double click on the indicator connects anew.</summary>
         private void osSwitch_DoubleClick(object sender, EventArgs e)
         {
+            SwitchConnection(false);
+            SwitchConnection(true);
         }
 
         private void lComPortStatus_Click(object sender, EventArgs e)
@@ -307,6 +310,7 @@ namespace DevicesConfig
 
         private void StatusCom_DoubleClick(object sender, EventArgs e)
         {
+            osSwitch_DoubleClick(sender, e);
         }
 
         private void sbAutoDisconnect_DoubleClick(object sender, EventArgs e)
