@@ -629,6 +629,7 @@ namespace DevicesConfig
             // backgroundStatus
             // 
             this.backgroundStatus.WorkerSupportsCancellation = true;
+            this.backgroundStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.StatusBlink);
             // 
             // statusStrip1
             // 

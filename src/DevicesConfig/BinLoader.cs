@@ -462,12 +462,12 @@ namespace DevicesConfig
                 }
 
                 // From here on, data holds the whole reply, and the elements below parse it in
-                // order.
+                // order. Element 0 is kept, as in the requests.
                 data = Answer.FullBytes;
                 byte Error = 0;
                 byte[] Data = new byte[0];
 
-                for (int i = 0; i < commandRead.Length; i++)
+                for (int i = 1; i < commandRead.Length; i++)
                 {
                     // An element with an empty id takes raw reply bytes of its declared length.
                     // The same element is then passed to ReadBlockComm as well.

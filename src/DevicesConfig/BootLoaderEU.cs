@@ -128,7 +128,7 @@ namespace DevicesConfig {
                 string type = "";
                 for (int i = 0; i < 4; i++)
                     type += bReader.ReadChar();
-                if (type != "DRAVONEX") {
+                if (type != "DRAV") {
                     MessageBox.Show("Неизвестный файл!");
                     bReader.Close();
                     return false;

@@ -416,7 +416,7 @@ namespace DevicesConfig
                 {
                     byte[] ggg = br.ReadBytes(4);
                     string sss;
-                    if ((sss = Encoding.ASCII.GetString(ggg)) != "DRAVONEX")
+                    if ((sss = Encoding.ASCII.GetString(ggg)) != "DRAV")
                     {
                         MessageBox.Show("Неправильный формат файла.");
                         br.Close();
@@ -522,7 +522,7 @@ namespace DevicesConfig
                     {
                         HEAD += br.ReadChar().ToString();
                     }
-                    if (HEAD != "DRAVONEX")
+                    if (HEAD != "DRAV")
                     {
                         MessageBox.Show("Неизвестный файл!");
                         br.Close();

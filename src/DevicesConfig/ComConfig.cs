@@ -83,8 +83,9 @@ namespace DevicesConfig
                 // are matched by enum name.
                 Protocol.SelectedItem = p == ProtokolType.Variable ? "BIN/ASCII" : p.ToString();
                 tbReadVerCode.Text = XDoc.Root.Element("Settings").Attribute("SoftVerCode").Value;
-                if (XDoc.Root.Element("Settings").Attribute("Broadband") != null)
-                    numBroadband.Value = decimal.Parse(XDoc.Root.Element("Settings").Attribute("Broadband").Value);
+                // A device without Broadband shows 0, not the value of the device loaded before.
+                numBroadband.Value = XDoc.Root.Element("Settings").Attribute("Broadband") != null ?
+                    decimal.Parse(XDoc.Root.Element("Settings").Attribute("Broadband").Value) : 0;
             }
             else
             {
@@ -194,9 +195,9 @@ namespace DevicesConfig
         {
             XElement E = new XElement("Command");
             // The ID is max + 1 and is assigned before the dialog. CommandMaxID grows only on OK,
-            // so a cancelled add reuses the same ID.
+            // so a cancelled add reuses the same ID. Data 0 (no block) is there for SetComms.
             CommandStructure NC = new CommandStructure(E, false, Protocol.SelectedIndex);
-            E.AddFirst(new XElement("ID", CommandMaxID + 1));
+            E.AddFirst(new XElement("ID", CommandMaxID + 1), new XElement("Data", 0));
             NC.SetComms(XVersion.Element("Commands"));
             NC.ShowDialog(this);
             if (NC.DialogResult == DialogResult.OK)
@@ -337,7 +338,9 @@ namespace DevicesConfig
         /// <summary>
         /// CommitEdit makes the checkbox's new value readable at once instead of after the cell
         /// loses focus. Only one row is checked at a time: all are cleared, then the clicked one is
-        /// restored. Unchecking stores "0" as the command's Data.
+        /// restored. Unchecking stores "0" as the command's Data. A checkbox click raises no
+        /// CurrentCellDirtyStateChanged under Mono, so CellContentClick runs this too; a second run
+        /// finds the value committed and leaves the same state.
         /// </summary>
         private void DataStrGrid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
@@ -682,6 +685,8 @@ namespace DevicesConfig
 
         private void cbVersions_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Removing the selected variant raises this once with no selection.
+            if (cbVersions.SelectedIndex < 0) return;
             // When CopyCommand was set by the new-variant button, the views are not cleared. The
             // new empty Version therefore starts with the current variant's commands, data blocks
             // and queues, and they are written into it on save.
@@ -794,7 +799,9 @@ namespace DevicesConfig
         private void button1_Click(object sender, EventArgs e)
         {
             // The new Version is added to the document in memory and reaches the file only through
-            // Save.
+            // Save. The current variant gets copies of its elements, so the views, whose Tags are
+            // the old ones, now edit the new variant only.
+            XVersion.ReplaceNodes(new XElement(XVersion).Nodes());
             cbVersions.Items.Add("Вариант " + (cbVersions.Items.Count+1));
             XVersion = new XElement("Version");
             XDoc.Root.Add(XVersion);
@@ -825,6 +832,9 @@ namespace DevicesConfig
             if (ND.ShowDialog() == DialogResult.OK)
             {
                 DeviceType.Items[DeviceType.SelectedIndex] = ND.Device;
+                // The file may have been renamed: later saves go to the new file under the new name.
+                xmlfile = ND.Device.file;
+                XDoc.Root.SetAttributeValue("name", ND.Device.Name);
                 ((MainForm)Owner).CreateDevicesTypes();
             }
         }

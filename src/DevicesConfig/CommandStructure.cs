@@ -120,6 +120,8 @@ namespace DevicesConfig
     /// </summary>
     public void SetComms(XElement comms)
     {
+      // A variant added but not yet saved has no Commands element.
+      if (comms == null) return;
       foreach (XElement el in comms.Elements())
       {
         if (el.Name == "Command")
@@ -455,9 +457,11 @@ namespace DevicesConfig
         {
           flag = false;
           // '[' is swallowed and opens the placeholder menu under the caret instead. Brackets
-          // therefore enter only through a menu item's Tag.
+          // therefore enter only through a menu item's Tag. The box goes in the menu's Tag, because
+          // Show does not set SourceControl under Mono.
           Point p = obj.GetPositionFromCharIndex(obj.SelectionStart);
           p.Y += 20;
+          cmStruct.Tag = obj;
           cmStruct.Show(obj, p);
         }
       }
@@ -469,7 +473,7 @@ namespace DevicesConfig
       // Untagged entries, such as the mBinLoader parent, are ignored. Its submenu entries insert
       // through toolStripMenuItem4_Click, which relies on rtbEdit being set in cmStruct_Opening.
       if (e.ClickedItem.Tag == null) return;
-      RichTextBox temp = ((ContextMenuStrip)sender).SourceControl as RichTextBox;
+      RichTextBox temp = rtbEdit;
       if (temp == null) return;
       temp.SelectedText = e.ClickedItem.Tag as string;
     }
@@ -504,7 +508,8 @@ namespace DevicesConfig
     /// </summary>
     private void cmStruct_Opening(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      rtbEdit = (RichTextBox)((ContextMenuStrip)sender).SourceControl;
+      rtbEdit = (RichTextBox)(cmStruct.Tag ?? ((ContextMenuStrip)sender).SourceControl);
+      cmStruct.Tag = null;
       rtbEdit.Focus();
       if (rtbEdit == tbDataStructSend)
        {

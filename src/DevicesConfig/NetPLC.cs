@@ -296,8 +296,9 @@ namespace DevicesConfig
                 return;
             }
 
-            // Removing the node also removes its subtree from the view.
-            treeView.Nodes.Remove( treeView.SelectedNode );
+            // Removing the node also removes its subtree from the view. The node removes itself:
+            // under Mono the tree's top-level collection removes only its own nodes.
+            treeView.SelectedNode.Remove( );
             
         }
         private void Transform ( TreeNode node, bool isHex )

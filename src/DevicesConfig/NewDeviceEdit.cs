@@ -28,7 +28,8 @@ namespace DevicesConfig
         {
             if (device == null) return;
             isNew = false;
-            Device = device.Value;
+            // Under Mono the main window's list keeps a separator before the file name.
+            Device = new RefDevice(device.Value.Name, Path.GetFileName(device.Value.file));
             tbName.Text = Device.Name;
             tbFile.Text = Device.file;
             Text = "Редактирование устройства";
@@ -78,7 +79,7 @@ namespace DevicesConfig
                 Warn("Это имя файла занято программой, выберите другое.", tbFile);
                 return;
             }
-            if (MainForm.Devices.Any(d => d.Name == name && (isNew || d.file != Device.file)))
+            if (MainForm.Devices.Any(d => d.Name == name && (isNew || Path.GetFileName(d.file) != Device.file)))
             {
                 Warn("Устройство с таким наименованием уже есть.", tbName);
                 return;

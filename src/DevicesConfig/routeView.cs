@@ -292,7 +292,7 @@ namespace DevicesConfig
                 id += (UInt32)ddata[i] << (i * 8);
             }
             Devices.Rows.Add(new object[] { id.ToString() });
-            Devices.Rows.Add(new object[] { tbAddress.Text });
+            Devices.Rows.Add(new object[] { tbAddress.Text.TrimEnd(tbAddress.PromptChar) });
         }
 
         /// <summary>
@@ -376,8 +376,9 @@ namespace DevicesConfig
             ushort address;
             // An address that does not parse is replaced by 65535, e.g. empty text or a five-digit
             // value above 65535 that the mask lets through. The replacement raises this event
-            // again, this time with a valid value.
-            if (!UInt16.TryParse(tbAddress.Text, out address)) tbAddress.Text = "65535";
+            // again, this time with a valid value. Under Mono the text read here still holds the
+            // prompt characters of the empty places, so they are trimmed.
+            if (!UInt16.TryParse(tbAddress.Text.TrimEnd(tbAddress.PromptChar), out address)) tbAddress.Text = "65535";
             // Rebuilding the end points clears any hops already entered.
             if (!cbEmptyRoute.Checked) InitRoute();
         }

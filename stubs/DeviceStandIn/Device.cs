@@ -12,6 +12,7 @@ namespace DeviceStandIn
         public const byte Ok = 0;
         public const byte UnknownCommand = 1;
         public const byte BadData = 2;
+        public const byte NoData = 4;
     }
 
     public sealed class Reply
@@ -27,7 +28,7 @@ namespace DeviceStandIn
     /// One device: a table of command handlers keyed by command code, and one memory of written
     /// blocks. Later screens add their commands to the table in the constructor.
     /// </summary>
-    public sealed class Device
+    public sealed partial class Device
     {
         /// <summary>Read codes R; the write code of each pair is R+1.</summary>
         public static readonly byte[] ReadWritePairs = { 0x20, 0x22, 0x24, 0x26 };
@@ -51,6 +52,7 @@ namespace DeviceStandIn
                 _commands[key] = data => Reply.Ok(Read(key));                       // read block
                 _commands[(byte)(key + 1)] = data => Write(key, data);               // write block
             }
+            AddScreenCommands();                                                 // Screens.cs
             // Room for later screens' commands: _commands[0xNN] = data => ...;
         }
 

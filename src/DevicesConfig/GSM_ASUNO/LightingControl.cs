@@ -304,6 +304,9 @@ namespace DevicesConfig.GSM_ASUNO
             {
                 // This expects exactly the 366 days Init creates.
                 ret.AddRange(this[i].GetBytes());
+                // Every day keeps MaxSwitch slots, as Length and LoadBytes count them; unused
+                // slots are empty items (00:00, outputs off), as RecalcSwitches adds them.
+                ret.AddRange(new byte[(2 + sizeReg) * Math.Max(0, MaxSwitch - this[i].Items.Count)]);
             }
 
             return ret.ToArray();

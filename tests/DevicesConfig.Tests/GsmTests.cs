@@ -1,0 +1,374 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DevicesConfig.GSM_ASUNO;
+using DevicesConfig.GSMRegistrar;
+using Dravonex;
+using Dravonex.Protocols;
+using Xunit;
+
+namespace DevicesConfig.Tests
+{
+    /// <summary>The memory images of the GSM registrar and GSM-ASUNO and the sunrise table, without a line.</summary>
+    public class GsmImageTests
+    {
+        internal static Frame Step(string query, string answer)
+        {
+            var f = new Frame { PowerOnPause = 2, Timeout4Answer = 3000, AfterAnswerPause = 100, RepeatCount = 3, UseEndLimiter = true, QueryString = query };
+            f.Responses.Add(new Response { SuccessFrame = 2, BodyString = answer });
+            return f;
+        }
+
+        [Fact]
+        public void RegistrarImagesRoundTripThroughMainParamsFrameAndDBRecord()
+        {
+            var mp = new MainParams { NetAdress = "7", DBRowCount = 100, DbRowHeaderLength = 6, Koeff1 = 0.25, PeriodsOnTable = true,
+                IncludeParams = IncludeParameters.Сенсоры | IncludeParameters.Счетчик1, InitGSMAdress = 300, InitGSMLength = 40,
+                DispatchTableAdress = 340, DispatchTableLength = 30, StartInit = "ATE0\r\nAT+CREG=1" };
+            mp.CycleTable = new DispatchTable { TypeTable = TypeTable.Суточная, PointsCount = 2 };
+            mp.CycleTable.Points[1].Hour = "21";
+            mp.CycleTable.Points[1].Minute = "15";
+            byte[] image = mp.GetData(false, false, 0);
+            var back = new MainParams();
+            string error;
+            Assert.True(back.LoadData(image, out error), error);
+            back.StartInit = Encoding.ASCII.GetString(image, back.StartInitAdress, back.StartInitLength - 1);
+            back.CycleTable = new DispatchTable { TypeTable = (TypeTable)image[back.CycleTableAdress], PointsCount = image[back.CycleTableAdress + 1] };
+            Assert.True(back.CycleTable.LoadData(image.Skip(back.CycleTableAdress).ToArray()));
+            Assert.Equal(image, back.GetData(false, false, 0));
+
+            byte[] step = Step("AT+CIPSTART=\"TCP\",\"10.0.0.1\",5000$0D", "CONNECT$0D").GetData();
+            Assert.Equal(step, new Frame(new BinaryReader(new MemoryStream(step))).GetData());
+
+            // BCD time, status, sensors (input 1 current, input 2 front), counter 1, one spare byte.
+            byte[] row = { 0x26, 0x06, 0x21, 0x12, 0x34, 0x56, 0x01, 0, 0, 0x80, 0x21, 0x00, 0x40, 0xE2, 0x01, 0x00, 0x00 };
+            var rec = new DBRecord(6, IncludeParameters.Сенсоры | IncludeParameters.Счетчик1);
+            rec.Load(row);
+            Assert.Equal(new DateTime(2026, 6, 21, 12, 34, 56), rec.Header);
+            Assert.Equal("80000001", rec.StatusHex);
+            Assert.Equal(new[] { true, false, false, true }, new[] { rec.Cur1, rec.Cur2, rec.Front1, rec.Front2 });
+            Assert.Equal(123456u, rec.Value1);
+        }
+
+        /// <summary>Sunset on, sunrise off, for every day of a leap year at the given place.</summary>
+        internal static void FillSunsetSunrise(LightingControl lc, float latitude, float longitude, byte zone)
+        {
+            var sun = new SunRiseSet(latitude, longitude, zone, -6);
+            foreach (LightingDay day in lc)
+            {
+                sun.Calc(new DateTime(2024, day.PointMonth, day.PointDay));
+                day.Items.Add(new LightingItem { Time = sun.SunSet, Register = new BitArray(new[] { true, true, false, false, false, false, false, false }) });
+                day.Items.Add(new LightingItem { Time = sun.SunRise });
+            }
+        }
+
+        [Fact]
+        public void LightingTableRoundTripsThroughLightingControl()
+        {
+            var lc = new LightingControl(1, 4);
+            FillSunsetSunrise(lc, 55.75f, 37.62f, 3);
+            byte[] image = lc.GetBytes();
+            Assert.Equal(lc.Length, image.Length);
+            var back = new LightingControl(1, 4);
+            Assert.True(back.LoadBytes(image), back.ErrorMessage);
+            Assert.Equal(image, back.GetBytes());
+        }
+
+        [Fact]
+        public void SunriseAndSunsetAreFilledForAPlaceAndDate()
+        {
+            // NOAA's general solar position formula (zenith 90.833°) gives 03:43 and 21:17 UTC+3
+            // in Moscow on 21 June 2026; the class adds the summer-time hour between the last
+            // Sundays of March and October, so local time is one hour later.
+            var sun = new SunRiseSet(55.75f, 37.62f, 3, -6);
+            sun.Calc(new DateTime(2026, 6, 21));
+            Assert.InRange(sun.SunRise, new DateTime(2026, 6, 21, 4, 40, 0), new DateTime(2026, 6, 21, 4, 47, 0));
+            Assert.InRange(sun.SunSet, new DateTime(2026, 6, 21, 22, 14, 0), new DateTime(2026, 6, 21, 22, 21, 0));
+            Assert.True(sun.TwilightBegin < sun.SunRise && sun.SunSet < sun.TwilightEnd);
+        }
+    }
+
+    /// <summary>
+    /// Both configurators against a memory device on 127.0.0.1: GSM-ASUNO's model through its own
+    /// stream, the registrar window through the main window's connection.
+    /// </summary>
+    public class GsmExchangeTests : IDisposable
+    {
+        readonly Responder device = new Responder();
+        readonly List<IOStream> streams = new List<IOStream>();
+        readonly MainForm form;
+
+        public GsmExchangeTests()
+        {
+            form = Ui.Start();
+            Ui.ConnectTo(form, device.Port);
+        }
+
+        public void Dispose()
+        {
+            CloseStreams();
+            form.SwitchConnection(false);
+            form.Dispose();
+            device.Dispose();
+        }
+
+        /// <summary>Answers BIN2 requests with a MemoryDevice until the stand-in does.</summary>
+        sealed class Responder : IDisposable
+        {
+            public readonly DeviceStandIn.MemoryDevice Memory = new DeviceStandIn.MemoryDevice();
+            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+
+            public Responder()
+            {
+                listener.Start();
+                new Thread(() =>
+                {
+                    try { while (true) { var c = listener.AcceptTcpClient(); new Thread(() => Serve(c)) { IsBackground = true }.Start(); } }
+                    catch (SocketException) { }
+                }) { IsBackground = true }.Start();
+            }
+
+            public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+            void Serve(TcpClient client)
+            {
+                var buffer = new List<byte>();
+                var chunk = new byte[4096];
+                int n, end;
+                using (client)
+                    try
+                    {
+                        var stream = client.GetStream();
+                        while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
+                            for (buffer.AddRange(chunk.Take(n)); (end = FrameEnd(buffer)) > 0; buffer.RemoveRange(0, end))
+                            {
+                                var request = new Bin2();
+                                if (!request.LoadCommand(buffer.Take(end).ToArray()) || request.IsReply)
+                                    continue;
+                                // Bin2 itself cannot build a reply (GetByteCommand clears IsReply and
+                                // GetBytes4Send moves the shared transaction), so the stand-in's framing does.
+                                var reply = Memory.Handle(request.Code, request.Data) ?? DeviceStandIn.Reply.Error(DeviceStandIn.ResultCode.UnknownCommand);
+                                byte[] frame = DeviceStandIn.Framing.Bin2Frame(request.SS, request.DS == 0xFF ? (byte)1 : request.DS,
+                                    (byte)(request.Transaction | 0x40), reply.Result, reply.Data);
+                                stream.Write(frame, 0, frame.Length);
+                            }
+                    }
+                    catch (IOException) { }
+            }
+
+            /// <summary>Length of the first whole frame (up to the first 1B 00: stuffing keeps it out of the body), 0 if none.</summary>
+            static int FrameEnd(List<byte> b)
+            {
+                for (int i = 1; i < b.Count; i++)
+                    if (b[i - 1] == 0x1B && b[i] == 0x00)
+                        return i + 1;
+                return 0;
+            }
+
+            public void Dispose()
+            {
+                listener.Stop();
+            }
+        }
+
+        byte[] Memory(int address, int length)
+        {
+            return device.Memory.Handle(0x21, BitConverter.GetBytes(address).Concat(BitConverter.GetBytes((ushort)length)).ToArray()).Data;
+        }
+
+        // ---- GSM-ASUNO model ----
+
+        GSM_ASUNO.GSM_ASUNO Asuno(List<string> errors)
+        {
+            var io = new IOStream(ConnectionType.Socket, "127.0.0.1", device.Port, 2000);
+            streams.Add(io);
+            var model = new GSM_ASUNO.GSM_ASUNO(io);
+            model.ErrorMessage += (s, e) => errors.Add(e.Message);
+            return model;
+        }
+
+        /// <summary>A start text, one init variant, a dispatch step and the lighting table, as the window leaves them.</summary>
+        static void Configure(GSM_ASUNO.GSM_ASUNO model)
+        {
+            model.BaseParams.NetAdress = 5;
+            model.BaseParams.StartInit = "ATE0\r\nAT+CREG=1";
+            model.BaseParams.HaveInit = model.BaseParams.HaveDispatch = true;
+            model.InitModem.NewVariant().Add(GsmImageTests.Step("AT+CSQ$0D", "OK$0D"));
+            model.InitModem.RenumFrames();
+            model.DispatchParams.Connect.Add(GsmImageTests.Step("ATD*99#$0D", "CONNECT$0D"));
+            GsmImageTests.FillSunsetSunrise(model.LightingControl, 55.75f, 37.62f, 3);
+            model.BaseParams.MaxSwitchInDay = model.LightingControl.MaxSwitch;
+        }
+
+        /// <summary>
+        /// Ends the streams' reader workers: xunit waits for the workers a test started before it
+        /// disposes the test, so a test that leaves them running never ends.
+        /// </summary>
+        void CloseStreams()
+        {
+            streams.ForEach(s => s.Dispose());
+            streams.Clear();
+        }
+
+        static byte[] Image(GSM_ASUNO.GSM_ASUNO model)
+        {
+            return model.GetParamsBytes().SelectMany(b => b).ToArray();
+        }
+
+        [Fact]
+        public void AsunoReadStatusGetsTheWorkMode()
+        {
+            var errors = new List<string>();
+            WorkModes? mode = Asuno(errors).ReadStatus();
+            CloseStreams();
+            Assert.Equal(WorkModes.Auto, mode);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void AsunoReadParamsLoadsAnEmptyDeviceAndAWrittenImage()
+        {
+            var errors = new List<string>();
+            Assert.True(Asuno(errors).ReadParams());
+            var source = Asuno(errors);
+            Configure(source);
+            byte[] image = Image(source);
+            device.Memory.Handle(0x24, BitConverter.GetBytes(32).Concat(image).ToArray());
+            var model = Asuno(errors);
+            Assert.True(model.ReadParams());
+            CloseStreams();
+            Assert.Empty(errors);
+            Assert.Equal(image, Image(model));
+        }
+
+        [Fact]
+        public void AsunoWriteParamsPutsTheImageAt32()
+        {
+            var errors = new List<string>();
+            var model = Asuno(errors);
+            Configure(model);
+            model.WriteParams();
+            CloseStreams();
+            Assert.Empty(errors);
+            byte[] image = Image(model);
+            Assert.Equal(image, Memory(32, image.Length));
+        }
+
+        [Fact]
+        public void AsunoImageRoundTripsThroughGetParamsBytesAndLoadParams()
+        {
+            var errors = new List<string>();
+            var source = Asuno(errors);
+            Configure(source);
+            byte[] image = source.GetParamsBytes(true).SelectMany(b => b).ToArray();
+            var model = Asuno(errors);
+            using (var read = new BinaryReader(new MemoryStream(image)))
+            {
+                read.BaseStream.Position = model.BeginOffset;
+                model.LoadParams(read);
+            }
+            Assert.Empty(errors);
+            Assert.Equal(image, model.GetParamsBytes(true).SelectMany(b => b).ToArray());
+        }
+
+        // ---- GSM registrar window ----
+
+        GSMRegisrarConfig Registrar()
+        {
+            var r = new GSMRegisrarConfig();
+            r.Show(form);
+            Application.DoEvents();
+            return r;
+        }
+
+        static string Click(GSMRegisrarConfig r, string handler)
+        {
+            Ui.Invoke(r, handler, null, EventArgs.Empty);
+            return Ui.Get<ToolStripStatusLabel>(r, "lStatus").Text;
+        }
+
+        static T Bound<T>(GSMRegisrarConfig r, string source)
+        {
+            return (T)Ui.Get<BindingSource>(r, source).DataSource;
+        }
+
+        [Fact]
+        public void RegistrarReadDeviceAndWriteDeviceKeepTheImages()
+        {
+            using (var r = Registrar())
+            {
+                Assert.Equal("Параметры прочитаны", Click(r, "bReadDevice_Click"));
+                var mp = Ui.Get<MainParams>(r, "_MP");
+                mp.NetAdress = "9";
+                mp.StartInit = "ATE0\r\nAT+CREG=1";
+                Bound<InitModem>(r, "initModemBS").NewVariant().Add(GsmImageTests.Step("AT+CSQ$0D", "OK$0D"));
+                Bound<InitModem>(r, "initModemBS").RenumFrames();
+                Bound<Dispatch>(r, "dispatchBS").Connect.Add(GsmImageTests.Step("ATD*99#$0D", "CONNECT$0D"));
+                Ui.Get<CheckBox>(r, "cbInitDisabled").Checked = Ui.Get<CheckBox>(r, "cbNoDispatch").Checked = false;
+                Assert.Equal("Параметры записаны", Click(r, "bWriteDevice_Click"));
+                byte[] head = mp.GetData(false, false, 0);
+                Assert.Equal(head, Memory(0, head.Length));
+                using (var again = Registrar())
+                {
+                    Assert.Equal("Параметры прочитаны", Click(again, "bReadDevice_Click"));
+                    Assert.Equal(head, Ui.Get<MainParams>(again, "_MP").GetData(false, false, 0));
+                    Assert.Equal(Bound<InitModem>(r, "initModemBS").GetBytes(), Bound<InitModem>(again, "initModemBS").GetBytes());
+                    Assert.Equal(Bound<Dispatch>(r, "dispatchBS").GetBytes(), Bound<Dispatch>(again, "dispatchBS").GetBytes());
+                }
+            }
+        }
+
+        [Fact]
+        public void RegistrarSaveInitValuesSetsTheCountersThatStatusReads()
+        {
+            using (var r = Registrar())
+            {
+                var rec = Ui.Get<DBRecord>(r, "record");
+                rec.Value1 = 11; rec.Value2 = 22; rec.Value3 = 33; rec.Value4 = 44;
+                Assert.Equal("Начальные значения счетчиков записаны", Click(r, "bSaveInitValues_Click"));
+                rec.Value1 = rec.Value2 = rec.Value3 = rec.Value4 = 0;
+                Assert.Equal("Состояние прочитано", Click(r, "bStatus_Click"));
+                Assert.Equal(new uint[] { 11, 22, 33, 44 }, new[] { rec.Value1, rec.Value2, rec.Value3, rec.Value4 });
+            }
+        }
+
+        [Fact]
+        public void RegistrarSetDateTimeCurIndexAndReadDBShowTheLoggedRecords()
+        {
+            using (var r = Registrar())
+            {
+                var mp = Ui.Get<MainParams>(r, "_MP");
+                mp.DBRowCount = 3;
+                mp.DbRowHeaderLength = 6;
+                mp.IncludeParams = IncludeParameters.Счетчик1 | IncludeParameters.Счетчик4;
+                Assert.Equal("Параметры записаны", Click(r, "bWriteDevice_Click"));
+                Assert.Equal("В базе данных нет записей", Click(r, "bCurIndex_Click"));
+                device.Memory.Handle(0x22, new byte[] { 10, 1, 1, 0, 0, 0 });
+                Assert.StartsWith("Время установлено", Click(r, "bSetDateTime_Click"));
+                var rec = Ui.Get<DBRecord>(r, "record");
+                foreach (uint v in new uint[] { 5, 7 })
+                {
+                    rec.Value1 = v; rec.Value4 = v * 100;
+                    Click(r, "bSaveInitValues_Click");
+                }
+                Assert.Equal("Текущий индекс записи: 1", Click(r, "bCurIndex_Click"));
+
+                Assert.Equal("Прочитано записей: 1", Click(r, "bReadDB_Click"));
+                var last = Bound<List<DBRecord>>(r, "DBRecordBS").Single();
+                Assert.Equal(new uint[] { 1, 7, 700 }, new[] { (uint)last.index, last.Value1, last.Value4 });
+                Assert.InRange(last.Header, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+
+                Ui.Get<RadioButton>(r, "rbAll").Checked = true;
+                Assert.Equal("Прочитано записей: 3", Click(r, "bReadDB_Click"));
+                Assert.Equal(new uint[] { 5, 7, 0 }, Bound<List<DBRecord>>(r, "DBRecordBS").Select(x => x.Value1));
+            }
+        }
+    }
+}
