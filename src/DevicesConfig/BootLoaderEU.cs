@@ -159,7 +159,6 @@ namespace DevicesConfig {
         }
 
         private void CreateWaitForm(object o) {
-            frmWait = new WaitForm((int)o, true, false);
             frmWait.ChangeStatus("Стирание...");
             frmWait.ShowDialog();
         }
@@ -200,7 +199,9 @@ namespace DevicesConfig {
             if (MainForm.mainForm.UseTransit.Checked)
                 timeout = Math.Max(7000, MainForm.mainForm.TransSet.Timeout + MainForm.WaitTimeout);
             // The erase wait form runs on its own thread because this thread blocks on the erase
-            // reply. Its timeout is 0 unless transit is used.
+            // reply. Its timeout is 0 unless transit is used. It is made here, so that a close
+            // asked before that thread shows it finds it.
+            frmWait = new WaitForm(timeout, true, false);
             new Thread(new ParameterizedThreadStart(CreateWaitForm)).Start(timeout);
             // The transit timeout is raised to 6000 only for the erase command and is restored on
             // both the failure and success paths.

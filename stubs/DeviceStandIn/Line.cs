@@ -3,6 +3,7 @@
 // the reply back in the request's protocol.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Dravonex.Checksums;
 using Dravonex.Protocols;
@@ -13,7 +14,7 @@ namespace DeviceStandIn
     {
         private const int MaxFrame = 8192;
 
-        private enum Kind { Skip, Blank, Bracketed, Pku, Ascii, At, PlusPlusPlus }
+        private enum Kind { Skip, Blank, Bracketed, Pku, Ascii, At, PlusPlusPlus, LoRa }
 
         private readonly List<byte> _buf = new List<byte>();
         private readonly StandInOptions _opt;
@@ -78,6 +79,12 @@ namespace DeviceStandIn
             kind = Kind.Skip;
             var n = _buf.Count;
             var b = _buf[0];
+            var lora = _opt.LoraStart;
+            if (lora != null && n > lora.Length && _buf.Take(lora.Length).SequenceEqual(lora))
+            {
+                kind = Kind.LoRa;                            // a LoRa request: all that came
+                return n;
+            }
             if (b == '\r' || b == '\n')
             {
                 kind = Kind.Blank;
@@ -151,6 +158,7 @@ namespace DeviceStandIn
                 case Kind.Ascii: OnAscii(frame); break;
                 case Kind.At: OnModem(Encoding.ASCII.GetString(frame)); break;
                 case Kind.PlusPlusPlus: OnModem("+++"); break;
+                case Kind.LoRa: Send("LORA", frame, Transit.LoRa(frame, _opt, _device)); break;
             }
         }
 
@@ -256,6 +264,13 @@ namespace DeviceStandIn
                 return false;
             }
 
+            // The registrar's own address is one byte; its frames come zero-packed.
+            var wrapped = new Bin(unpackedOk ? unpacked : request, 1);
+            if (Transit.IsRegistrar(wrapped.Code, wrapped.Data))
+            {
+                Send("TRANS", frame, Transit.Registrar(wrapped.DS[0], wrapped.Data, _opt, _device));
+                return true;
+            }
             var al = ChooseAddressLength(request);
             var bin = new Bin(request, (byte)al);
             var reply = _device.Handle(bin.Code, bin.Data);

@@ -1,5 +1,5 @@
 // Stands in for the devices and modems on the line: command-line entry.
-//   mono DeviceStandIn.exe [port] [--al N] [--addr N] [--version TEXT] [--size N]
+//   mono DeviceStandIn.exe [port] [--al N] [--addr N] [--version TEXT] [--size N] [--lora HEX]
 using System;
 using System.Globalization;
 using System.Threading;
@@ -9,12 +9,13 @@ namespace DeviceStandIn
     public static class Program
     {
         private const string Usage =
-            "usage: DeviceStandIn.exe [port] [--al N] [--addr N] [--version TEXT] [--size N]\n" +
+            "usage: DeviceStandIn.exe [port] [--al N] [--addr N] [--version TEXT] [--size N] [--lora HEX]\n" +
             "  port       TCP port on 127.0.0.1 (default 4001; 0 = any free port)\n" +
             "  --al N     BIN address length 1..8 (default 2; frames that fit only AL 1 are taken too)\n" +
             "  --addr N   own address when a request is broadcast (default 1; 0x.. for hex)\n" +
             "  --version  answer to command 0x0A (default 1.0.0.0)\n" +
-            "  --size N   bytes in a block read before any write (default 16)";
+            "  --size N   bytes in a block read before any write (default 16)\n" +
+            "  --lora HEX start bytes of a LoRa server's requests (e.g. A1A205)";
 
         public static int Main(string[] args)
         {
@@ -29,6 +30,7 @@ namespace DeviceStandIn
                         case "--al": options.AddressLength = (int)Number(Value(args, ref i)); break;
                         case "--addr": options.Address = Number(Value(args, ref i)); break;
                         case "--version": options.Version = Value(args, ref i); break;
+                        case "--lora": options.LoraStart = Dravonex.Utils.HexStringToBytes(Value(args, ref i)); break;
                         case "--size": options.Size = (int)Number(Value(args, ref i)); break;
                         case "-h":
                         case "--help": Console.WriteLine(Usage); return 0;

@@ -20,6 +20,8 @@ namespace DeviceStandIn
         public int Size = 16;
         /// <summary>An incomplete frame idle this long is discarded.</summary>
         public int IdleMilliseconds = 1000;
+        /// <summary>Start bytes of the LoRa server's requests; null = no LoRa server on the line.</summary>
+        public byte[] LoraStart;
     }
 
     public sealed class StandIn : IDisposable

@@ -245,7 +245,7 @@ namespace DevicesConfig.Tests
         public void BootLoaderEuRefusesAFileOfAnotherKindAndFlashesAGoodOneToItsLastBlock()
         {
             byte[][] blocks = Enumerable.Range(0, 3).Select(i => Bytes(148, i)).ToArray();
-            byte[] name = Encoding.ASCII.GetBytes("EU10M".PadRight(16, '\0'));
+            byte[] name = Encoding.ASCII.GetBytes("\0EU10M".PadRight(16, '\0'));   // a reserved byte, the name
             string good = TempFile(new[] { Encoding.ASCII.GetBytes("DRAV"), name }.Concat(blocks).Concat(new[] { new byte[] { 0x34, 0x12 } }).ToArray());
             string bad = TempFile(Encoding.ASCII.GetBytes("ELSE"), name, new byte[148 + 2]);
             Open<BootLoaderEU>("Контроллер с загрузчиком (BIN)", "Переход в лоадер EU", e =>
@@ -288,6 +288,7 @@ namespace DevicesConfig.Tests
                 Assert.Equal("TLT", device.Device.Loader);
                 Ui.Get<TextBox>(t, "tbBenFile").Text = bad;
                 Click(t, "bFirmware_Click");
+                // A refused file leaves the button as «Отмена»: the next press only puts it back.
                 Click(t, "bFirmware_Click");
                 Ui.Get<TextBox>(t, "tbBenFile").Text = file;
                 Click(t, "bFirmware_Click");
