@@ -168,7 +168,7 @@ namespace DevicesConfig
         {
             if (Timeout <= 0) Timeout = WaitTimeout;
             var watch = Stopwatch.StartNew();
-            do
+            while (true)
             {
                 try
                 {
@@ -188,10 +188,11 @@ namespace DevicesConfig
                     ToMonitor(InpData, true);
                     return true;
                 }
+                // What came in during the last wait is still read before giving up.
+                if (watch.ElapsedMilliseconds >= Timeout) return false;
                 Thread.Sleep(10);
                 Application.DoEvents();
-            } while (watch.ElapsedMilliseconds < Timeout);
-            return false;
+            }
         }
 
         /// <summary>Finds the first whole frame of the protocol in the bytes read.</summary>

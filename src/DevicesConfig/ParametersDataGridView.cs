@@ -34,6 +34,14 @@ namespace DevicesConfig
         }
 
         Control objParent;
+        /// <summary>
+        /// The host of the typed editors: the grid's editing panel, or under Mono, whose grid has
+        /// none, the editing control itself.
+        /// </summary>
+        private new Control EditingPanel
+        {
+            get { return Type.GetType("Mono.Runtime") == null ? base.EditingPanel : (Control)EditingControl ?? this; }
+        }
         void ParametersDataGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // Leaving any column but the hex one drops the editor host taken from the last combo

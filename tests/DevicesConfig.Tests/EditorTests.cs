@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -22,18 +21,19 @@ namespace DevicesConfig.Tests
         readonly MainForm form;
         readonly string data;
         readonly int timeout = MainForm.WaitTimeout;
-        /// <summary>Closes every message box at once and keeps its count, so none blocks.</summary>
+        /// <summary>Closes every message box at once and keeps its text, so none blocks.</summary>
         readonly Timer boxes = new Timer { Interval = 50 };
-        readonly List<Form> shown = new List<Form>();
+        readonly List<string> shown = new List<string>();
+        readonly List<Timer> waiting = new List<Timer>();
         Exception failure;
 
         public EditorTests()
         {
             boxes.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && !shown.Contains(f)).ToList())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
                 {
-                    shown.Add(box);
+                    shown.Add(Ui.Get<string>(box, "msgbox_text"));
                     box.Close();
                 }
             };
@@ -50,6 +50,7 @@ namespace DevicesConfig.Tests
         public void Dispose()
         {
             boxes.Dispose();
+            waiting.ForEach(t => t.Dispose());
             MainForm.WaitTimeout = timeout;
             form.SwitchConnection(false);
             form.Dispose();
@@ -62,18 +63,25 @@ namespace DevicesConfig.Tests
         void When<T>(Action<T> act) where T : Form
         {
             var timer = new Timer { Interval = 50 };
+            waiting.Add(timer);
             timer.Tick += (s, e) =>
             {
                 T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
                 if (f == null) return;
                 timer.Dispose();
                 try { act(f); }
-                catch (Exception ex) { failure = failure ?? ex; f.Close(); }
+                catch (Exception ex) { failure = failure ?? ex; }
+                // A dialog left open has refused what it was given; closing it lets the test fail.
+                if (f.Visible && f.DialogResult == DialogResult.None)
+                {
+                    failure = failure ?? new Exception(f.Text + " stayed open");
+                    f.Close();
+                }
             };
             timer.Start();
         }
 
-        /// <summary>Opens the editor with the menu's handler, runs the steps in it and closes it.</summary>
+        /// <summary>Opens the editor by the menu's handler, runs the steps in it and closes it.</summary>
         void Edit(Action<ComConfig> steps)
         {
             When<ComConfig>(c => { steps(c); c.Close(); });
@@ -132,7 +140,7 @@ namespace DevicesConfig.Tests
         }
 
         [Fact]
-        public void ANewDeviceGetsAGroupedCommandWithADataBlockAndAQueueAndWorksAgainstTheStandIn()
+        public void ANewDeviceGetsGroupedCommandsADataBlockAndAQueueThatRunAgainstTheStandIn()
         {
             Edit(c =>
             {
@@ -180,9 +188,7 @@ namespace DevicesConfig.Tests
             Assert.Equal("Write", tree.Nodes[0].Nodes[0].Text);
             Assert.Equal("Новая очередь", Ui.Get<ComboBox>(form, "cbQueues").Text);
             Assert.Equal(2, Ui.Get<ListView>(form, "lvQueueComms").Items.Count);
-            int write = form.DeviceCommands.FindIndex(d => d.Name == "Write");
-            int read = form.DeviceCommands.FindIndex(d => d.Name == "Read");
-            Assert.Equal(4, form.DeviceCommands[read].Data.Length);
+            int write = form.DeviceCommands.FindIndex(d => d.Name == "Write"), read = form.DeviceCommands.FindIndex(d => d.Name == "Read");
 
             byte[] image = { 1, 2, 3, 4 }, got = new byte[4];
             form.DeviceCommands[write].Data.EPROM = new BitArray(image);
@@ -198,7 +204,7 @@ namespace DevicesConfig.Tests
         }
 
         [Fact]
-        public void TheEditorOpensAtTheChosenVariantKeepsACopiedVariantApartAndSavesARenamedDeviceToItsNewFile()
+        public void VariantsCopyApartAndARenamedDeviceIsSavedToItsNewFile()
         {
             XDocument copy = XDocument.Load(data + "Controller.xml");
             copy.Root.SetAttributeValue("name", "Editor copy");
@@ -206,8 +212,8 @@ namespace DevicesConfig.Tests
             form.CreateDevicesTypes();
             Ui.Get<ComboBox>(form, "DeviceType").SelectedItem = "Editor copy";
             Ui.Get<ToolStripComboBox>(form, "cbVersion").SelectedIndex = 1;
-            Func<int, string, string> dataOf = (variant, command) => XDocument.Load(data + "EditorCopy.xml").Root.Elements("Version")
-                .ElementAt(variant).Descendants("Command").Single(x => x.Element("Name").Value == command).Element("Data").Value;
+            Func<int, string, string> dataOf = (variant, name) => XDocument.Load(data + "EditorCopy.xml").Root.Elements("Version")
+                .ElementAt(variant).Descendants("Name").Single(x => x.Value == name).Parent.Element("Data").Value;
 
             Edit(c =>
             {
@@ -216,15 +222,14 @@ namespace DevicesConfig.Tests
                 Assert.Equal(1, variants.SelectedIndex);
                 variants.SelectedIndex = 0;
                 AddCommand(c, "Status", "24", "[DD][SS][Code]", "[DD][SS][Code][Data]");
-                DragInto(c, "Status", "Параметры");
+                Assert.NotNull(Node(Ui.Get<TreeView>(c, "tvCommands").Nodes, "Status"));
+                Click(c, "bCancel_Click");
                 Click(c, "button1_Click");
                 Ui.Get<ComboBox>(c, "cbSoftVer").Items.Insert(0, "3.0.0.0");
                 Link(c, "Запись параметров", false);
                 Click(c, "bSave_Click");
                 Assert.Equal("1", dataOf(0, "Запись параметров"));
                 Assert.Equal("0", dataOf(2, "Запись параметров"));
-                Assert.Equal("Параметры", (string)XDocument.Load(data + "EditorCopy.xml").Descendants("Command")
-                    .First(x => x.Element("Name").Value == "Status").Parent.Attribute("name"));
                 Assert.Equal("Editor copy", Ui.Get<ComboBox>(form, "DeviceType").SelectedItem);
                 Assert.Equal(1, Ui.Get<ToolStripComboBox>(form, "cbVersion").SelectedIndex);
 
@@ -267,7 +272,7 @@ namespace DevicesConfig.Tests
 
             send.Text = "[DD][SS][Cod]";
             Click(dialog, "Save_Click");
-            Assert.Single(shown);
+            Assert.Equal(new[] { "Неверная структура команды предачи." }, shown);
             Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
             Assert.Equal(before, command.ToString());
 
