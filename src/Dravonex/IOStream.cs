@@ -295,6 +295,8 @@ namespace Dravonex
         {            
             // SwitchConnection(false) also closes the link through here. CreatePort builds a fresh
             // timer, so the stream can be opened again afterwards.
+            // No reply comes over a closed link: a Query_Execution waiting for one stops.
+            answerWait = false;
             if(threadRead != null) 
             {
                 threadRead.CancelAsync();
@@ -442,7 +444,8 @@ namespace Dravonex
                     
                 }
                 else 
-                if (_reader.Available > 0) { _reader.DiscardBuffer(); }
+                // Under the lock StartReadTimout takes, so a reply to a query just sent is never dropped.
+                lock (_buffer) if (!answerWait && _reader.Available > 0) { _reader.DiscardBuffer(); }
 
                 Scavenger(ref scavengerDate);
                 Application.DoEvents();
@@ -483,7 +486,7 @@ namespace Dravonex
         /// <summary>
         /// A period of -1 makes the timer fire only once.
         /// </summary>
-        private void StartReadTimout(int timeout) { _timer.Change(timeout, -1); answerWait = true; }
+        private void StartReadTimout(int timeout) { _timer.Change(timeout, -1); lock (_buffer) answerWait = true; }
 
         private void StopReadTimout() { answerWait = false; _timer.Change(-1, -1); }
 

@@ -46,8 +46,9 @@ namespace Dravonex
                         if (client != null && client.Client != null && client.Connected)
                         {
                             int n = client.Available;
-                            // Readable with nothing to read means the other side has closed.
-                            if (n > 0 || !client.Client.Poll(0, SelectMode.SelectRead))
+                            // Readable with nothing to read means the other side has closed;
+                            // bytes that came in between the two checks are counted again.
+                            if (n > 0 || !client.Client.Poll(0, SelectMode.SelectRead) || (n = client.Available) > 0)
                                 return n;
                         }
                     }

@@ -81,16 +81,22 @@ namespace DevicesConfig.Tests
             Assert.Equal(image, back.GetBytes());
         }
 
-        [Fact]
-        public void SunriseAndSunsetAreFilledForAPlaceAndDate()
+        /// <summary>
+        /// Moscow (55.75 N, 37.62 E, zone 3). Expectations from NOAA's general solar position
+        /// formula (zenith 90.833°) at UTC+3; the class adds a summer hour from the last Sunday of
+        /// March to the last Sunday of October, so the June times are one hour later.
+        /// </summary>
+        [Theory]
+        [InlineData("2026-06-21", "04:43", "22:17")]
+        [InlineData("2026-12-21", "08:56", "15:57")]
+        [InlineData("2026-03-20", "06:35", "18:41")]   // the Sun's right ascension passes 0h
+        public void SunriseAndSunsetAreFilledForAPlaceAndDate(string date, string rise, string set)
         {
-            // NOAA's general solar position formula (zenith 90.833°) gives 03:43 and 21:17 UTC+3
-            // in Moscow on 21 June 2026; the class adds the summer-time hour between the last
-            // Sundays of March and October, so local time is one hour later.
             var sun = new SunRiseSet(55.75f, 37.62f, 3, -6);
-            sun.Calc(new DateTime(2026, 6, 21));
-            Assert.InRange(sun.SunRise, new DateTime(2026, 6, 21, 4, 40, 0), new DateTime(2026, 6, 21, 4, 47, 0));
-            Assert.InRange(sun.SunSet, new DateTime(2026, 6, 21, 22, 14, 0), new DateTime(2026, 6, 21, 22, 21, 0));
+            DateTime day = DateTime.Parse(date);
+            sun.Calc(day);
+            Assert.InRange((sun.SunRise - day - TimeSpan.Parse(rise)).TotalMinutes, -4, 4);
+            Assert.InRange((sun.SunSet - day - TimeSpan.Parse(set)).TotalMinutes, -4, 4);
             Assert.True(sun.TwilightBegin < sun.SunRise && sun.SunSet < sun.TwilightEnd);
         }
     }
@@ -113,7 +119,7 @@ namespace DevicesConfig.Tests
 
         public void Dispose()
         {
-            CloseStreams();
+            streams.ForEach(s => s.Dispose());
             form.SwitchConnection(false);
             form.Dispose();
             device.Dispose();
@@ -187,6 +193,9 @@ namespace DevicesConfig.Tests
 
         GSM_ASUNO.GSM_ASUNO Asuno(List<string> errors)
         {
+            // The stream's reader runs in a BackgroundWorker. Started under xunit's context, it would
+            // post its end to the window's message loop, which stands still while xunit waits for it.
+            SynchronizationContext.SetSynchronizationContext(null);
             var io = new IOStream(ConnectionType.Socket, "127.0.0.1", device.Port, 2000);
             streams.Add(io);
             var model = new GSM_ASUNO.GSM_ASUNO(io);
@@ -207,16 +216,6 @@ namespace DevicesConfig.Tests
             model.BaseParams.MaxSwitchInDay = model.LightingControl.MaxSwitch;
         }
 
-        /// <summary>
-        /// Ends the streams' reader workers: xunit waits for the workers a test started before it
-        /// disposes the test, so a test that leaves them running never ends.
-        /// </summary>
-        void CloseStreams()
-        {
-            streams.ForEach(s => s.Dispose());
-            streams.Clear();
-        }
-
         static byte[] Image(GSM_ASUNO.GSM_ASUNO model)
         {
             return model.GetParamsBytes().SelectMany(b => b).ToArray();
@@ -227,7 +226,6 @@ namespace DevicesConfig.Tests
         {
             var errors = new List<string>();
             WorkModes? mode = Asuno(errors).ReadStatus();
-            CloseStreams();
             Assert.Equal(WorkModes.Auto, mode);
             Assert.Empty(errors);
         }
@@ -243,7 +241,6 @@ namespace DevicesConfig.Tests
             device.Memory.Handle(0x24, BitConverter.GetBytes(32).Concat(image).ToArray());
             var model = Asuno(errors);
             Assert.True(model.ReadParams());
-            CloseStreams();
             Assert.Empty(errors);
             Assert.Equal(image, Image(model));
         }
@@ -255,7 +252,6 @@ namespace DevicesConfig.Tests
             var model = Asuno(errors);
             Configure(model);
             model.WriteParams();
-            CloseStreams();
             Assert.Empty(errors);
             byte[] image = Image(model);
             Assert.Equal(image, Memory(32, image.Length));
@@ -313,14 +309,16 @@ namespace DevicesConfig.Tests
                 Bound<Dispatch>(r, "dispatchBS").Connect.Add(GsmImageTests.Step("ATD*99#$0D", "CONNECT$0D"));
                 Ui.Get<CheckBox>(r, "cbInitDisabled").Checked = Ui.Get<CheckBox>(r, "cbNoDispatch").Checked = false;
                 Assert.Equal("Параметры записаны", Click(r, "bWriteDevice_Click"));
-                byte[] head = mp.GetData(false, false, 0);
-                Assert.Equal(head, Memory(0, head.Length));
+                byte[] head = mp.GetData(false, false, 0), written = Memory(0, 512);
+                Assert.Equal(head, written.Take(head.Length));
                 using (var again = Registrar())
                 {
                     Assert.Equal("Параметры прочитаны", Click(again, "bReadDevice_Click"));
-                    Assert.Equal(head, Ui.Get<MainParams>(again, "_MP").GetData(false, false, 0));
-                    Assert.Equal(Bound<InitModem>(r, "initModemBS").GetBytes(), Bound<InitModem>(again, "initModemBS").GetBytes());
-                    Assert.Equal(Bound<Dispatch>(r, "dispatchBS").GetBytes(), Bound<Dispatch>(again, "dispatchBS").GetBytes());
+                    Assert.Equal(new object[] { "9", "ATE0\r\nAT+CREG=1\r\n" }, new object[] { Ui.Get<MainParams>(again, "_MP").NetAdress, Ui.Get<MainParams>(again, "_MP").StartInit });
+                    Assert.Equal("AT+CSQ$0D", Bound<InitModem>(again, "initModemBS").VariantFrames(0).Single().QueryString);
+                    Assert.Equal("CONNECT$0D", Bound<Dispatch>(again, "dispatchBS").Connect.Single().Responses.Single().BodyString);
+                    Assert.Equal("Параметры записаны", Click(again, "bWriteDevice_Click"));
+                    Assert.Equal(written, Memory(0, 512));
                 }
             }
         }

@@ -177,7 +177,8 @@ namespace DevicesConfig.GSM_ASUNO{
                 EndSum = -1;
             }
             // Right ascension and declination change per hour, interpolated linearly between today
-            // and tomorrow.
+            // and tomorrow. At the March equinox tomorrow's right ascension wraps past 360 to 0.
+            if (RaSun[1] < RaSun[0]) RaSun[1] += 360;
             var1 = (RaSun[1] - RaSun[0]) / 24;
             Var2 = (DecSun[1] - DecSun[0]) / 24;
             Var3 = SideralTime - RaSun[0];
