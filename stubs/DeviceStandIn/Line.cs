@@ -229,7 +229,7 @@ namespace DeviceStandIn
                 Log("BIN2", frame, "ignored: a reply, not a request");
                 return;
             }
-            var reply = _device.Handle(request.Code, request.Data);
+            var reply = _device.Memory.Handle(request.Code, request.Data) ?? _device.Handle(request.Code, request.Data);
             if (!wantsReply)
             {
                 Log("BIN2", frame, "no reply (1B 02)");
