@@ -51,6 +51,9 @@ namespace Microsoft.VisualBasic.PowerPacks
             }
         }
 
+        /// <summary>The shapes lie under the controls of the same parent.</summary>
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); SendToBack(); }
+
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Invalidate(); }
         protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
 
