@@ -166,6 +166,7 @@ namespace DevicesConfig
             ShowDD(true);
             cbTransitType.SelectedIndex = (int)TransitType;
             lRouteStatus.Visible = false;
+            TimeVisibleControls(false);
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
