@@ -124,5 +124,28 @@ namespace DevicesConfig.Tests
                 form.SwitchConnection(false);
             }
         }
+    
+        [Fact]
+        public void ARouteTypeAddedInTheEditorIsSavedAndOfferedByTheRouteParameters()
+        {
+            string file = MainForm.EXEPath + MainForm.sDataPath + @"\RouteTypes.xml";
+            string kept = System.IO.File.ReadAllText(file);
+            try
+            {
+                using (Ui.Start())
+                {
+                    var editor = new RoutesConfig();
+                    Ui.Invoke(editor, "bAddCom_Click", null, EventArgs.Empty);
+                    Ui.Invoke(editor, "bSave_Click", null, EventArgs.Empty);
+                    var settings = new RouteSet.RouteSettings();
+                    var routes = Ui.Get<ComboBox>(new RouteSet(ref settings), "cbRouteType");
+                    Assert.Equal(new[] { "Ретранслятор", "Тип маршрута" }, routes.Items.Cast<string>());
+                }
+            }
+            finally
+            {
+                System.IO.File.WriteAllText(file, kept);
+            }
+        }
     }
 }
