@@ -3,15 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DevicesConfig.GSM_ASUNO;
 using DevicesConfig.GSMRegistrar;
 using Dravonex;
-using Dravonex.Protocols;
 using Xunit;
 
 namespace DevicesConfig.Tests
@@ -102,17 +99,18 @@ namespace DevicesConfig.Tests
     }
 
     /// <summary>
-    /// Both configurators against a memory device on 127.0.0.1: GSM-ASUNO's model through its own
+    /// Both configurators against the stand-in's memory device: GSM-ASUNO's model through its own
     /// stream, the registrar window through the main window's connection.
     /// </summary>
     public class GsmExchangeTests : IDisposable
     {
-        readonly Responder device = new Responder();
+        readonly DeviceStandIn.StandIn device = new DeviceStandIn.StandIn();
         readonly List<IOStream> streams = new List<IOStream>();
         readonly MainForm form;
 
         public GsmExchangeTests()
         {
+            device.Start(0);
             form = Ui.Start();
             Ui.ConnectTo(form, device.Port);
         }
@@ -125,68 +123,9 @@ namespace DevicesConfig.Tests
             device.Dispose();
         }
 
-        /// <summary>Answers BIN2 requests with a MemoryDevice until the stand-in does.</summary>
-        sealed class Responder : IDisposable
-        {
-            public readonly DeviceStandIn.MemoryDevice Memory = new DeviceStandIn.MemoryDevice();
-            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-
-            public Responder()
-            {
-                listener.Start();
-                new Thread(() =>
-                {
-                    try { while (true) { var c = listener.AcceptTcpClient(); new Thread(() => Serve(c)) { IsBackground = true }.Start(); } }
-                    catch (SocketException) { }
-                }) { IsBackground = true }.Start();
-            }
-
-            public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
-
-            void Serve(TcpClient client)
-            {
-                var buffer = new List<byte>();
-                var chunk = new byte[4096];
-                int n, end;
-                using (client)
-                    try
-                    {
-                        var stream = client.GetStream();
-                        while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
-                            for (buffer.AddRange(chunk.Take(n)); (end = FrameEnd(buffer)) > 0; buffer.RemoveRange(0, end))
-                            {
-                                var request = new Bin2();
-                                if (!request.LoadCommand(buffer.Take(end).ToArray()) || request.IsReply)
-                                    continue;
-                                // Bin2 itself cannot build a reply (GetByteCommand clears IsReply and
-                                // GetBytes4Send moves the shared transaction), so the stand-in's framing does.
-                                var reply = Memory.Handle(request.Code, request.Data) ?? DeviceStandIn.Reply.Error(DeviceStandIn.ResultCode.UnknownCommand);
-                                byte[] frame = DeviceStandIn.Framing.Bin2Frame(request.SS, request.DS == 0xFF ? (byte)1 : request.DS,
-                                    (byte)(request.Transaction | 0x40), reply.Result, reply.Data);
-                                stream.Write(frame, 0, frame.Length);
-                            }
-                    }
-                    catch (IOException) { }
-            }
-
-            /// <summary>Length of the first whole frame (up to the first 1B 00: stuffing keeps it out of the body), 0 if none.</summary>
-            static int FrameEnd(List<byte> b)
-            {
-                for (int i = 1; i < b.Count; i++)
-                    if (b[i - 1] == 0x1B && b[i] == 0x00)
-                        return i + 1;
-                return 0;
-            }
-
-            public void Dispose()
-            {
-                listener.Stop();
-            }
-        }
-
         byte[] Memory(int address, int length)
         {
-            return device.Memory.Handle(0x21, BitConverter.GetBytes(address).Concat(BitConverter.GetBytes((ushort)length)).ToArray()).Data;
+            return device.Device.Memory.Handle(0x21, BitConverter.GetBytes(address).Concat(BitConverter.GetBytes((ushort)length)).ToArray()).Data;
         }
 
         // ---- GSM-ASUNO model ----
@@ -238,7 +177,7 @@ namespace DevicesConfig.Tests
             var source = Asuno(errors);
             Configure(source);
             byte[] image = Image(source);
-            device.Memory.Handle(0x24, BitConverter.GetBytes(32).Concat(image).ToArray());
+            device.Device.Memory.Handle(0x24, BitConverter.GetBytes(32).Concat(image).ToArray());
             var model = Asuno(errors);
             Assert.True(model.ReadParams());
             Assert.Empty(errors);
@@ -348,7 +287,7 @@ namespace DevicesConfig.Tests
                 mp.IncludeParams = IncludeParameters.Счетчик1 | IncludeParameters.Счетчик4;
                 Assert.Equal("Параметры записаны", Click(r, "bWriteDevice_Click"));
                 Assert.Equal("В базе данных нет записей", Click(r, "bCurIndex_Click"));
-                device.Memory.Handle(0x22, new byte[] { 10, 1, 1, 0, 0, 0 });
+                device.Device.Memory.Handle(0x22, new byte[] { 10, 1, 1, 0, 0, 0 });
                 Assert.StartsWith("Время установлено", Click(r, "bSetDateTime_Click"));
                 var rec = Ui.Get<DBRecord>(r, "record");
                 foreach (uint v in new uint[] { 5, 7 })
