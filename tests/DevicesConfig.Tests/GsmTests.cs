@@ -108,15 +108,29 @@ namespace DevicesConfig.Tests
         readonly List<IOStream> streams = new List<IOStream>();
         readonly MainForm form;
 
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
+        readonly int timeout = MainForm.WaitTimeout;
+
         public GsmExchangeTests()
         {
             device.Start(0);
             form = Ui.Start();
             Ui.ConnectTo(form, device.Port);
+            // A loaded machine may stall the exchange loop for a second; a message box that a
+            // failing exchange shows is closed, so the test fails instead of waiting.
+            MainForm.WaitTimeout = 3000;
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    f.Close();
+            };
+            closer.Start();
         }
 
         public void Dispose()
         {
+            closer.Dispose();
+            MainForm.WaitTimeout = timeout;
             streams.ForEach(s => s.Dispose());
             form.SwitchConnection(false);
             form.Dispose();
