@@ -181,6 +181,12 @@ namespace DevicesConfig
             }
         }
 
+        /// <summary>The device's protocol on the line; a variable one goes as BIN.</summary>
+        private ProtokolType LineProtokol
+        {
+            get { return DeviceSets.Protokol == ProtokolType.Variable ? ProtokolType.BIN : DeviceSets.Protokol; }
+        }
+
         /// <summary>Set by a [Repeat] token: the command is repeated until it is stopped.</summary>
         private bool repeatCommand;
 
@@ -204,12 +210,12 @@ namespace DevicesConfig
                 byte[] newPass;
                 byte[] request = CreateCommand(dc, out newPass);
                 if (request == null) return false;
-                ProtokolType protokol = DeviceSets.Protokol == ProtokolType.Variable ? ProtokolType.BIN : DeviceSets.Protokol;
+                ProtokolType protokol = LineProtokol;
                 if (!WritingComm(request, protokol, false, false, 170)) return false;
-                InputCommand.CommandElement pause = null;
                 InputCommand rcv = new InputCommand();
                 FillCommand(ref rcv, dc.StructReceive.Trim());
-                if ((pause = rcv.FindElementById("Pause")) != null) Thread.Sleep(pause.Length);
+                InputCommand.CommandElement pause = rcv.FindElementById("Pause");
+                if (pause != null) Thread.Sleep(pause.Length);
                 IDravonexProtocol answer = ReadingAnswer(WaitTimeout, protokol, DeviceSets.AddressLen, 170);
                 if (answer.FullBytes.Length == 0 || answer.ErrorOnLoad)
                     return false;
@@ -541,7 +547,7 @@ namespace DevicesConfig
         internal void ReadVer(bool select, out string version)
         {
             version = "";
-            ProtokolType protokol = DeviceSets.Protokol == ProtokolType.Variable ? ProtokolType.BIN : DeviceSets.Protokol;
+            ProtokolType protokol = LineProtokol;
             if (!WritingComm(DeviceWork.HexStringToBytes(SoftVerCode), protokol, false, true, ++DeviceSets.TransactionId)) return;
             IDravonexProtocol answer = ReadingAnswer(WaitTimeout, protokol, DeviceSets.AddressLen, DeviceSets.TransactionId);
             if (answer.FullBytes.Length == 0 || answer.ErrorOnLoad || answer.Code != 0) return;

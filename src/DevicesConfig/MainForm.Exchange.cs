@@ -45,7 +45,7 @@ namespace DevicesConfig
             if (!IsConnected && !SwitchConnection(true)) return false;
             byte[] frame = AsIs ? Comm : MakeFrame(Comm, Protokol, AddHeader, TransactionId);
             // The LoRa server takes a BIN command's code and data from its unpacked body.
-            if (UseTransit.Checked && TransitType == ETransitType.LoRaServer && frame.Length > 4 && frame[0] == 0x1B && Protokol != ProtokolType.BIN2)
+            if (UseTransit.Checked && TransitType == ETransitType.LoRaServer && (Protokol == ProtokolType.BIN || Protokol == ProtokolType.Variable))
                 frame = DeviceWork.UnPackCommand(frame, ProtokolType.BIN, mCompressBIN.Checked);
             if (UseTransit.Checked) frame = PrepareToTransit(frame);
             if (frame == null) return false;

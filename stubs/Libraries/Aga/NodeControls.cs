@@ -124,28 +124,5 @@ namespace Aga.Controls.Tree.NodeControls
             item.Parent = _owner;
             _owner.OnLayoutChanged();
         }
-
-        protected override void SetItem(int index, NodeControl item)
-        {
-            this[index].Parent = null;
-            base.SetItem(index, item);
-            item.Parent = _owner;
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Parent = null;
-            base.RemoveItem(index);
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (NodeControl c in this)
-                c.Parent = null;
-            base.ClearItems();
-            _owner.OnLayoutChanged();
-        }
     }
 }

@@ -61,28 +61,5 @@ namespace Aga.Controls.Tree
             item.Owner = _owner;
             _owner.OnLayoutChanged();
         }
-
-        protected override void SetItem(int index, TreeColumn item)
-        {
-            this[index].Owner = null;
-            base.SetItem(index, item);
-            item.Owner = _owner;
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Owner = null;
-            base.RemoveItem(index);
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (TreeColumn c in this)
-                c.Owner = null;
-            base.ClearItems();
-            _owner.OnLayoutChanged();
-        }
     }
 }
