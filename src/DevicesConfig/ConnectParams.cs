@@ -62,7 +62,7 @@ namespace DevicesConfig
             rbSocket = new RadioButton { Text = "Сокет", Location = new System.Drawing.Point(12, 150), AutoSize = true };
             rbPipe = new RadioButton { Text = "Канал (pipe)", Location = new System.Drawing.Point(12, 210), AutoSize = true };
             cbPortName = new ComboBox { Location = new System.Drawing.Point(150, 10), Width = 120 };
-            BaudRate = new ComboBox { Location = new System.Drawing.Point(150, 38), Width = 120 };
+            BaudRate = new ComboBox { Location = new System.Drawing.Point(150, 38), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList };
             BaudRate.Items.AddRange(new object[] { "1200", "2400", "4800", "9600", "19200", "38400", "57600", "115200" });
             cbParity = new ComboBox { Location = new System.Drawing.Point(150, 66), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList };
             cbParity.Items.AddRange(new object[] { "8N1", "8O1", "8E1", "8N2", "7N1", "7O1", "7E1", "7N2" });

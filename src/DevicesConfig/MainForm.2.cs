@@ -482,7 +482,7 @@ namespace DevicesConfig
             this.lpQueue.ColumnCount = 1;
             this.lpQueue.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.lpQueue.Controls.Add(this.lvQueueComms, 0, 1);
-            this.lpQueue.Controls.Add(this.cbQueues, 1, 0);
+            this.lpQueue.Controls.Add(this.cbQueues, 0, 0);
             this.lpQueue.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lpQueue.Location = new System.Drawing.Point(4, 4);
             this.lpQueue.Margin = new System.Windows.Forms.Padding(4);

@@ -129,6 +129,11 @@ namespace DevicesConfig
                 e.Handled = true;
                 Execute();
             }
+            else if (e.KeyData == mExpert.ShortcutKeys)
+            {
+                e.Handled = true;
+                mExpert_Click(mExpert, e);
+            }
         }
 
         private void bStopExecute_Click(object sender, EventArgs e)
@@ -261,28 +266,28 @@ namespace DevicesConfig
         private void OpenAnswerScreen(string structure, byte[] data)
         {
             if (structure.Contains("[ROUTERMA]"))
-                new RouteRMA(data).ShowDialog(this);
+                using (var screen = new RouteRMA(data)) screen.ShowDialog(this);
             else if (structure.Contains("[ROUTEVIEW]"))
             {
                 bool ok;
-                var view = new RouteView(data, out ok);
-                if (ok) view.ShowDialog(this);
+                using (var view = new RouteView(data, out ok))
+                    if (ok) view.ShowDialog(this);
             }
             else if (structure.Contains("[NETPLC]"))
-                new NetPLC(data).ShowDialog(this);
+                using (var screen = new NetPLC(data)) screen.ShowDialog(this);
             else if (structure.Contains("[SENSORKEY]"))
             {
-                var lamps = new LampConfig(data, UseRoute.Checked ? CurrentRoute : null);
-                if (!lamps.IsDisposed) lamps.ShowDialog(this);
+                using (var lamps = new LampConfig(data, UseRoute.Checked ? CurrentRoute : null))
+                    if (!lamps.IsDisposed) lamps.ShowDialog(this);
             }
             else if (structure.Contains("[BIN2LOADER]"))
-                new Bin2Loader(data).ShowDialog(this);
+                using (var screen = new Bin2Loader(data)) screen.ShowDialog(this);
             else if (structure.Contains("[LOADEREU]"))
-                new BootLoaderEU().ShowDialog(this);
+                using (var screen = new BootLoaderEU()) screen.ShowDialog(this);
             else if (structure.Contains("[REMOTELOADERTLT]"))
-                new BootLoaderTLT(true) { mainForm = this }.ShowDialog(this);
+                using (var screen = new BootLoaderTLT(true) { mainForm = this }) screen.ShowDialog(this);
             else if (structure.Contains("[LOADERTLT]"))
-                new BootLoaderTLT(data) { mainForm = this }.ShowDialog(this);
+                using (var screen = new BootLoaderTLT(data) { mainForm = this }) screen.ShowDialog(this);
             else if (structure.Contains("[SIGNAL]") || structure.Contains("[LOADER]"))
                 WriteStatus("Это окно не входит в программу", StatusType.Warning);
         }
@@ -292,7 +297,7 @@ namespace DevicesConfig
             InputCommand commRead = new InputCommand(), commWrite = new InputCommand();
             FillCommand(ref commRead, dc.StructReceive.Trim());
             FillCommand(ref commWrite, dc.StructSend.Trim());
-            new BinLoader(commRead, commWrite, read) { DevCom = dc }.ShowDialog(this);
+            using (var screen = new BinLoader(commRead, commWrite, read) { DevCom = dc }) screen.ShowDialog(this);
             return true;
         }
 
@@ -420,16 +425,23 @@ namespace DevicesConfig
                     break;
                 case "NEWPASS":
                 {
-                    var form = new PasswordForm("") { Text = "Новый пароль" };
-                    if (form.ShowDialog(this) != DialogResult.OK) return false;
-                    bytes = newPass = DeviceWork.HexStringToBytes(form.Password);
+                    using (var form = new PasswordForm("") { Text = "Новый пароль" })
+                    {
+                        if (form.ShowDialog(this) != DialogResult.OK) return false;
+                        bytes = newPass = DeviceWork.HexStringToBytes(form.Password);
+                    }
                     break;
                 }
                 case "INPUTINT":
                 {
                     long value;
                     string text = InputBox("Введите число", DevCom.Name);
-                    if (text == null || !long.TryParse(text, out value)) return false;
+                    if (text == null) return false;
+                    if (!long.TryParse(text, out value))
+                    {
+                        WriteStatus(DevCom.Name + ": \"" + text + "\" не число, команда не отправлена", StatusType.Error);
+                        return false;
+                    }
                     bytes = BitConverter.GetBytes(value).Take(Math.Max(1, element.Length)).ToArray();
                     break;
                 }
@@ -531,13 +543,15 @@ namespace DevicesConfig
 
         private string InputBox(string prompt, string title)
         {
-            var form = new Form { Text = title, ClientSize = new Size(260, 80), FormBorderStyle = FormBorderStyle.FixedDialog,
-                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false };
-            var box = new TextBox { Location = new Point(10, 28), Width = 240 };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(175, 54) };
-            form.Controls.AddRange(new Control[] { new Label { Text = prompt, Location = new Point(10, 8), AutoSize = true }, box, ok });
-            form.AcceptButton = ok;
-            return form.ShowDialog(this) == DialogResult.OK ? box.Text : null;
+            using (var form = new Form { Text = title, ClientSize = new Size(260, 80), FormBorderStyle = FormBorderStyle.FixedDialog,
+                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            {
+                var box = new TextBox { Location = new Point(10, 28), Width = 240 };
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(175, 54) };
+                form.Controls.AddRange(new Control[] { new Label { Text = prompt, Location = new Point(10, 8), AutoSize = true }, box, ok });
+                form.AcceptButton = ok;
+                return form.ShowDialog(this) == DialogResult.OK ? box.Text : null;
+            }
         }
 
         /// <summary>
@@ -551,6 +565,7 @@ namespace DevicesConfig
             if (!WritingComm(DeviceWork.HexStringToBytes(SoftVerCode), protokol, false, true, ++DeviceSets.TransactionId)) return;
             IDravonexProtocol answer = ReadingAnswer(WaitTimeout, protokol, DeviceSets.AddressLen, DeviceSets.TransactionId);
             if (answer.FullBytes.Length == 0 || answer.ErrorOnLoad || answer.Code != 0) return;
+            DDreceive = BitConverter.GetBytes(answer.SourceAddress).Take(DeviceSets.AddressLen).ToArray();
             version = Encoding.ASCII.GetString(answer.Data.Where(b => b >= 32).ToArray()).Trim();
             if (!select) return;
             string ver = version;
@@ -686,9 +701,11 @@ namespace DevicesConfig
 
         private void mDevicePassword_Click(object sender, EventArgs e)
         {
-            var form = new PasswordForm(Password);
-            if (form.ShowDialog(this) != DialogResult.OK) return;
-            Password = form.Password.Trim();
+            using (var form = new PasswordForm(Password))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK) return;
+                Password = form.Password.Trim();
+            }
             lPassEnabled.Text = Password == "" ? "Пароль не задан" : "Пароль задан";
             lPassEnabled.Invalidate();
         }

@@ -111,7 +111,11 @@ namespace DevicesConfig
             }
             set
             {
-                if (value == null) return;
+                if (value == null)
+                {
+                    SetUseModem(false, "", false);
+                    return;
+                }
                 try
                 {
                     CType = (ConnectionType)Enum.Parse(typeof(ConnectionType), value.Attribute("Type").Value);
@@ -165,6 +169,9 @@ namespace DevicesConfig
             StatusText("Close");
             ShowDD(true);
             cbTransitType.SelectedIndex = (int)TransitType;
+            cbTimeZone.SelectedIndex = 1;
+            cbUseSysTime.SelectedIndex = 0;
+            tsComExec.PerformLayout();
             lRouteStatus.Visible = false;
             TimeVisibleControls(false);
         }
@@ -328,7 +335,7 @@ namespace DevicesConfig
 
         private void mConnectParams_Click(object sender, EventArgs e)
         {
-            new ConnectParams(this).ShowDialog(this);
+            using (var form = new ConnectParams(this)) form.ShowDialog(this);
         }
 
         private void lConnName_MouseDown(object sender, MouseEventArgs e)
@@ -366,21 +373,23 @@ namespace DevicesConfig
         private void bDial_Click(object sender, EventArgs e)
         {
             if (!SwitchConnection(true)) return;
-            var wait = new WaitModemAnswer();
-            if (wait.ShowDialog("atd" + DeviceSets.TelephoneNumber, AT_Answer_index.CONNECT, ComReader, ComWriter, 600) == DialogResult.OK
-                && wait.Result == AT_Answer_index.CONNECT)
+            using (var wait = new WaitModemAnswer())
             {
-                tlNumber.Text = DeviceSets.TelephoneNumber;
-                WriteStatus("Соединение установлено", StatusType.Ok);
+                if (wait.ShowDialog("atd" + DeviceSets.TelephoneNumber, AT_Answer_index.CONNECT, ComReader, ComWriter, 600) == DialogResult.OK
+                    && wait.Result == AT_Answer_index.CONNECT)
+                {
+                    tlNumber.Text = DeviceSets.TelephoneNumber;
+                    WriteStatus("Соединение установлено", StatusType.Ok);
+                }
+                else
+                    WriteStatus("Соединение не установлено: " + wait.Result, StatusType.Error);
             }
-            else
-                WriteStatus("Соединение не установлено: " + wait.Result, StatusType.Error);
         }
 
         private void bBreakConn_Click(object sender, EventArgs e)
         {
             if (!IsConnected) return;
-            new WaitModemAnswer().ShowDialog("+++", AT_Answer_index.OK, ComReader, ComWriter, 30);
+            using (var wait = new WaitModemAnswer()) wait.ShowDialog("+++", AT_Answer_index.OK, ComReader, ComWriter, 30);
             tlNumber.Text = "Нет соединения";
             WriteStatus("Соединение разорвано", StatusType.Ok);
         }

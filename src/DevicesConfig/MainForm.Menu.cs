@@ -13,12 +13,12 @@ namespace DevicesConfig
 
         private void mRouteEdit_Click(object sender, EventArgs e)
         {
-            new RouteSet(ref CurrentRoute).ShowDialog(this);
+            using (var form = new RouteSet(ref CurrentRoute)) form.ShowDialog(this);
         }
 
         private void mRoutesConfig_Click(object sender, EventArgs e)
         {
-            new RoutesConfig().ShowDialog(this);
+            using (var form = new RoutesConfig()) form.ShowDialog(this);
         }
 
         private void UseRoute_CheckedChanged(object sender, EventArgs e)
@@ -30,7 +30,7 @@ namespace DevicesConfig
 
         private void UseTransit_CheckedChanged(object sender, EventArgs e)
         {
-            cbTransitType.Enabled = UseTransit.Checked;
+            cbTransitType.Enabled = cbTransitType.Visible = UseTransit.Checked;
             panelDevaddr.Visible = UseTransit.Checked && TransitType == ETransitType.LoRaServer;
         }
 
@@ -56,7 +56,7 @@ namespace DevicesConfig
 
         private void mTransitParams_Click(object sender, EventArgs e)
         {
-            new TransitParams(TransSet).ShowDialog(this);
+            using (var form = new TransitParams(TransSet)) form.ShowDialog(this);
         }
 
         private void mTransSmartOn_Click(object sender, EventArgs e)
@@ -66,10 +66,12 @@ namespace DevicesConfig
 
         private void toolStripMenuItem4_Click(object sender, EventArgs e)
         {
-            var form = new PasswordForm(DeviceWork.BytesToHexString(LoraTransSet.StartBytes)) { Text = "Параметры транзита через LoRa" };
-            form.lPassword.Text = "Начальные байты (Hex):";
-            if (form.ShowDialog(this) == DialogResult.OK)
-                LoraTransSet.StartBytes = DeviceWork.HexStringToBytes(form.Password);
+            using (var form = new PasswordForm(DeviceWork.BytesToHexString(LoraTransSet.StartBytes)) { Text = "Параметры транзита через LoRa" })
+            {
+                form.lPassword.Text = "Начальные байты (Hex):";
+                if (form.ShowDialog(this) == DialogResult.OK)
+                    LoraTransSet.StartBytes = DeviceWork.HexStringToBytes(form.Password);
+            }
         }
 
         #endregion
@@ -91,7 +93,7 @@ namespace DevicesConfig
                 CreateDevicesTypes();
                 if (variant < cbVersion.Items.Count) cbVersion.SelectedIndex = variant;
             };
-            config.ShowDialog(this);
+            using (config) config.ShowDialog(this);
         }
 
         private void bGSMRegistrar_Click(object sender, EventArgs e)

@@ -370,6 +370,7 @@ namespace DevicesConfig
             } else
             if (CType == ConnectionType.Socket) {
 
+                if (IPAddress != fPar.tbIPaddress.Text || tcpPort != (int)fPar.tbPort.Value) SwitchConnection(false);
                 IPAddress = fPar.tbIPaddress.Text;
                 tcpPort = (int)fPar.tbPort.Value;
                 lConnName.Text = IPAddress + ":";

@@ -42,6 +42,16 @@ namespace DevicesConfig
         {
             get { return Type.GetType("Mono.Runtime") == null ? base.EditingPanel : (Control)EditingControl ?? this; }
         }
+        /// <summary>
+        /// A typed editor hosted in the editing control sets the cell's value; the editing
+        /// control takes that text too, so that ending the edit keeps it.
+        /// </summary>
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            if (EditingControl != null && EditingControl.Controls.Count > 0 && CurrentCell.RowIndex == e.RowIndex && CurrentCell.ColumnIndex == e.ColumnIndex)
+                EditingControl.Text = Convert.ToString(CurrentCell.Value);
+            base.OnCellValueChanged(e);
+        }
         void ParametersDataGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // Leaving any column but the hex one drops the editor host taken from the last combo
@@ -322,7 +332,7 @@ namespace DevicesConfig
                                 case "BCD":
 
                                     BitArray tbits = new ParamValue("", "", val).Value as BitArray;
-                                    float step = float.Parse(xElementFirst.Attribute("step").Value);
+                                    float step = float.Parse(xElementFirst.Attribute("step").Value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                                     // BCD digits are scaled by the type's step, so digits 0123
                                     // with step 0.1 show 12.3.
                                     CurrRow.Cells[1].Value = DeviceWork.BCDArrayToInt(BitArrayToBytes(tbits)) * step;
@@ -880,6 +890,8 @@ namespace DevicesConfig
                         numBox.Bounds = e.Control.Bounds;
                         EditingPanel.Controls.Add(numBox);
                         EditingPanel.Controls[0].Dock = DockStyle.Fill;
+                        // Focused after the grid's editing control, so that leaving it takes the value.
+                        BeginInvoke(new Action(() => numBox.Focus()));
                         break;
                     case "BCD":
                         {
@@ -899,7 +911,7 @@ namespace DevicesConfig
                             cnumBox.Font = e.CellStyle.Font;
                             // An empty or out-of-range cell resets to the minimum and rewrites the
                             // raw bits from minimum divided by step.
-                            if (e.Control.Text == "" || decimal.Parse(e.Control.Text, System.Globalization.CultureInfo.InvariantCulture) < buffminvalue || decimal.Parse(e.Control.Text, System.Globalization.CultureInfo.InvariantCulture) > buffmaxvalue)
+                            if (e.Control.Text == "" || decimal.Parse(e.Control.Text.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) < buffminvalue || decimal.Parse(e.Control.Text.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) > buffmaxvalue)
                             {
                                 cnumBox.Value = buffminvalue;
                                 int tte = (int)(buffminvalue / buffstep);
@@ -908,12 +920,13 @@ namespace DevicesConfig
                             }
                             else
                             {
-                                cnumBox.Value = decimal.Parse(e.Control.Text, System.Globalization.CultureInfo.InvariantCulture);
+                                cnumBox.Value = decimal.Parse(e.Control.Text.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             }
 
                             cnumBox.Leave += BCD_ValueChanged;
                             EditingPanel.Controls.Add(cnumBox);
                             EditingPanel.Controls[0].Dock = DockStyle.Fill;
+                            BeginInvoke(new Action(() => cnumBox.Focus()));
                             break;
                         }
                     case "BCDLine":
@@ -937,7 +950,7 @@ namespace DevicesConfig
                             textBox.Margin = new Padding(0);
                             textBox.Padding = new Padding(0);
 
-                            EditingPanel.Controls.Add(textBox);
+                            if (EditingPanel != textBox) EditingPanel.Controls.Add(textBox);
                             this.EditMode = DataGridViewEditMode.EditOnEnter;
                             EditingPanel.Select();
                         }
@@ -1002,7 +1015,7 @@ namespace DevicesConfig
                 textBox.Margin = new Padding(0);
                 textBox.Padding = new Padding(0);
 
-                EditingPanel.Controls.Add(textBox);
+                if (EditingPanel != textBox) EditingPanel.Controls.Add(textBox);
             }
         }
         void textChanged(object sender, EventArgs e)

@@ -78,7 +78,7 @@ namespace DevicesConfig
         /// <summary>
         /// Доступные ответы модема
         /// </summary>
-        private readonly string[] AT_Answer = new string[]{ "CONNECT", "OK", "NO CARRIER", "NO DIALTONE", "NO ANSWER", "BUZY", "ERROR"};
+        private readonly string[] AT_Answer = new string[]{ "CONNECT", "OK", "NO CARRIER", "NO DIALTONE", "NO ANSWER", "BUSY", "ERROR"};
 
         public string Status
         {
@@ -226,7 +226,7 @@ namespace DevicesConfig
                         b = pb = 0;
                         continue;
                     }
-                    // NO CARRIER and BUZY end the wait at once, with the answer name shown as
+                    // NO CARRIER and BUSY end the wait at once, with the answer name shown as
                     // status.
                     if ((ans == AT_Answer_index.NOCARRIER) || (ans == AT_Answer_index.BUZY))
                     {
