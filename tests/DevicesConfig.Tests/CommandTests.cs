@@ -73,6 +73,38 @@ namespace DevicesConfig.Tests
         }
 
         [Fact]
+        public void ValuesChosenInTheGridsEditorsStayShownAndAreWritten()
+        {
+            var tree = Ui.Get<TreeView>(form, "tvCommands");
+            tree.SelectedNode = tree.Nodes[1].Nodes[1];
+            var grid = Ui.Get<DataGridView>(form, "ParametersGrid");
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            Application.DoEvents();
+            ((ComboBox)grid.EditingControl.Controls[0]).SelectedIndex = 2;
+            grid.CurrentCell = grid.Rows[2].Cells[1];
+            Application.DoEvents();
+            grid.EditingControl.Text = "NEW";
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            Application.DoEvents();
+            Assert.Equal("Ручной", grid.Rows[0].Cells[1].Value);
+            Assert.Equal("NEW", grid.Rows[2].Cells[1].Value);
+
+            Assert.True(form.ExecuteCommand(Command("Запись параметров")));
+            byte[] kept = device.Device.Read(0x20);
+            Assert.Equal(2, kept[0]);
+            Assert.Equal(new byte[] { 0x4E, 0x45, 0x57, 0 }, kept.Skip(2).Take(4));
+        }
+
+        [Fact]
+        public void SearchTakesTheAddressOfTheDeviceThatAnswers()
+        {
+            MainForm.DeviceSets.DeviceID = 5;
+            Ui.Invoke(form, "bFind_Click", null, EventArgs.Empty);
+            Assert.Equal(7u, MainForm.DeviceSets.DeviceID);
+            Assert.Equal("7", Ui.Get<TextBox>(form, "tbDDsend").Text);
+        }
+
+        [Fact]
         public void AnErrorAnswerShowsTheDevicesTextForItsCode()
         {
             MainForm.Password = "01020304";

@@ -151,6 +151,58 @@ namespace DevicesConfig.Tests
         }
 
         [Fact]
+        public void ANewSocketAddressIsUsedByTheNextExchangeWhileConnected()
+        {
+            using (var first = new StandIn(new StandInOptions { AddressLength = 1, Version = "1.1" }))
+            using (var second = new StandIn(new StandInOptions { AddressLength = 1, Version = "2.2" }))
+            using (var form = Ui.Start())
+            {
+                first.Start(0);
+                second.Start(0);
+                MainForm.DeviceSets.AddressLen = 1;
+                MainForm.DeviceSets.DeviceID = 1;
+                foreach (var device in new[] { first, second })
+                {
+                    Ui.ConnectTo(form, device.Port);
+                    Assert.True(MainForm.WritingComm(new byte[] { 0x0A }, ProtokolType.BIN, false, true, 170));
+                    Assert.Equal(device == first ? "1.1" : "2.2", Encoding.ASCII.GetString(MainForm.ReadingAnswer(2000, ProtokolType.BIN, 1, 170).Data));
+                }
+                form.SwitchConnection(false);
+            }
+        }
+
+        [Fact]
+        public void ABusyModemEndsTheDialAtOnce()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var form = Ui.Start())
+            {
+                Ui.ConnectTo(form, ((IPEndPoint)listener.LocalEndpoint).Port);
+                form.SetUseModem(true, "84951234567", false);
+                var modem = new System.Threading.Thread(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        while (client.GetStream().ReadByte() != '\r') { }
+                        byte[] busy = Encoding.ASCII.GetBytes("\r\nBUSY\r\n");
+                        client.GetStream().Write(busy, 0, busy.Length);
+                        System.Threading.Thread.Sleep(3000);
+                    }
+                });
+                modem.Start();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                Ui.Invoke(form, "bDial_Click", null, EventArgs.Empty);
+                Assert.True(watch.ElapsedMilliseconds < 3000);
+                Assert.StartsWith("Соединение не установлено", Ui.Get<ToolStripStatusLabel>(form, "Status").Text);
+                modem.Join();
+                form.SetUseModem(false, "", false);
+                form.SwitchConnection(false);
+            }
+            listener.Stop();
+        }
+
+        [Fact]
         public void DialAndHangUpRunTheModemDialogue()
         {
             using (var device = new StandIn())
