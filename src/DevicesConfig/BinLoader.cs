@@ -195,7 +195,7 @@ namespace DevicesConfig
                 if (stream.Length % blSize > 0) BlCount++;
                 progress.Maximum = BlCount;
                 var List = new List<byte>();
-                memadr = long.Parse(tbAdress.Text);
+                long start = long.Parse(tbAdress.Text);
                 // Resuming seeks to index * blSize. The block size must be the same as in the
                 // interrupted run, or the blocks will not line up with the file.
                 if (index > 0) stream.Position = index * blSize;
@@ -212,9 +212,9 @@ namespace DevicesConfig
                     }
                     List.Clear();
 
-                    // Here the address sent is the offset of the block inside the file. For
-                    // example, step 3 with blocks of 64 sends 192.
-                    memadr = step * blSize;
+                    // The address sent is the typed start address plus the offset of the block
+                    // inside the file. For example, start 256, step 3 with blocks of 64 sends 448.
+                    memadr = start + step * blSize;
                     index = step;
                     progress.Value = step + 1;
                     buf = new byte[blSize];
@@ -402,7 +402,7 @@ namespace DevicesConfig
             // the reply can still change it.
             commandRead.FindElementById("Data").Length = blSize;
             var List = new List<byte>();
-            memadr = long.Parse(tbAdress.Text);
+            long start = long.Parse(tbAdress.Text);
 
             for (int step = 0; step < BlCount; step++)
             {
@@ -421,9 +421,9 @@ namespace DevicesConfig
                 // and length of the data part.
                 var ints = new int[5];
                 // The address is computed before the last block is shortened below, so it still
-                // uses the full block size. In the 150-byte example the blocks start at 0, 64 and
-                // 128.
-                memadr = step * blSize;
+                // uses the full block size. In the 150-byte example the blocks start at the typed
+                // address plus 0, 64 and 128.
+                memadr = start + step * blSize;
                 index = step;
                 progress.Value = step + 1;
                 // The last block asks only for what remains: 150 - 2 * 64 = 22 bytes.

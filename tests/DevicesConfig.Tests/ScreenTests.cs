@@ -132,19 +132,21 @@ namespace DevicesConfig.Tests
         }
 
         [Fact]
-        public void BinLoaderWritesAFileIntoMemoryAndReadsItBackIntoAFileAndTheView()
+        public void BinLoaderWritesAFileIntoMemoryAtItsAddressAndReadsItBackIntoAFileAndTheView()
         {
-            byte[] image = Bytes(150);
-            string source = TempFile(image), dump = Path.GetTempFileName();
+            byte[] image = Enumerable.Repeat((byte)0xFF, 64).Concat(Bytes(150)).ToArray();
+            string source = TempFile(image.Skip(64).ToArray()), dump = Path.GetTempFileName();
             Open<BinLoader>("Контроллер с загрузчиком (BIN)", "Запись памяти", b =>
             {
                 Ui.Get<TextBox>(b, "tbFileName").Text = source;
+                Ui.Get<TextBox>(b, "tbAdress").Text = "256";
                 Click(b, "bStart_Click");
             });
             Open<BinLoader>("Контроллер с загрузчиком (BIN)", "Чтение памяти", b =>
             {
                 Ui.Get<TextBox>(b, "tbFileName").Text = dump;
-                Ui.Get<TextBox>(b, "tbByteCount").Text = "150";
+                Ui.Get<TextBox>(b, "tbAdress").Text = "192";
+                Ui.Get<TextBox>(b, "tbByteCount").Text = "214";
                 Click(b, "bStart_Click");
                 Click(b, "bSave_Click");
                 Click(b, "bView_Click");
