@@ -210,6 +210,9 @@ namespace DevicesConfig.Tests
                 Click(l, "bAddScn_Click");
                 Control row = scenario.Controls.Cast<Control>().Last();
                 row.GetType().GetMethod("SetState").Invoke(row, new object[] { new byte[] { 3, 2, 1 }, new byte[] { 1, 0, 2 } });
+                // A click on a sensor reaches it, not the lamps' container added before it.
+                Control sensor = row.Controls.OfType<Label>().First();
+                Assert.Same(sensor, row.GetChildAtPoint(new System.Drawing.Point(sensor.Left + 2, sensor.Top + 2)));
                 table = scenario.GetTable();
                 Click(l, "bWrite_Click");
                 scenario.SetTable(new ushort[256]);

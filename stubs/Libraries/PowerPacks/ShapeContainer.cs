@@ -51,8 +51,14 @@ namespace Microsoft.VisualBasic.PowerPacks
             }
         }
 
-        /// <summary>The shapes lie under the controls of the same parent.</summary>
-        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); SendToBack(); }
+        /// <summary>The shapes lie under the controls of the same parent, also those added after them.</summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            SendToBack();
+            if (Parent != null)
+                Parent.ControlAdded += (s, a) => SendToBack();
+        }
 
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Invalidate(); }
         protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
