@@ -189,6 +189,7 @@ namespace DevicesConfig
             this.DataStrGrid.Size = new System.Drawing.Size(286, 299);
             this.DataStrGrid.TabIndex = 7;
             this.DataStrGrid.CurrentCellDirtyStateChanged += new System.EventHandler(this.DataStrGrid_CurrentCellDirtyStateChanged);
+            this.DataStrGrid.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataStrGrid_CurrentCellDirtyStateChanged);
             this.DataStrGrid.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.DataStrGrid_RowsAdded);
             // 
             // check

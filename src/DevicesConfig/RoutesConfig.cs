@@ -272,7 +272,8 @@ namespace DevicesConfig
         private void DataStrGrid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
             // The checkbox value changes only after commit. Committing here lets the handler read
-            // the clicked state at once.
+            // the clicked state at once. A checkbox click raises no CurrentCellDirtyStateChanged
+            // under Mono, so CellContentClick runs this too; a second run leaves the same state.
             DataStrGrid.CommitEdit(DataGridViewDataErrorContexts.Commit);
             if (DataStrGrid.CurrentCell.ColumnIndex != 0 || tvCommands.SelectedNode == null) return;
 
