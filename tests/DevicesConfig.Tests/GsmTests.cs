@@ -227,6 +227,32 @@ namespace DevicesConfig.Tests
             Assert.Equal(image, model.GetParamsBytes(true).SelectMany(b => b).ToArray());
         }
 
+        GsmAsunoForm AsunoWindow()
+        {
+            var w = new GsmAsunoForm();
+            SynchronizationContext.SetSynchronizationContext(null);
+            streams.Add(Ui.Get<IOStream>(w, "_io"));
+            return w;
+        }
+
+        [Fact]
+        public void AsunoWindowWritesATableFilledOverABlankDeviceThatReadsBackTheSame()
+        {
+            byte[] written;
+            using (var w = AsunoWindow())
+            {
+                Ui.Invoke(w, "bRead_Click", null, EventArgs.Empty);   // one switch a day
+                Ui.Get<LightingControlView>(w, "lcv").FillRiseSetTwilight(1);
+                Ui.Invoke(w, "bWrite_Click", null, EventArgs.Empty);
+                written = Ui.Get<LightingControlView>(w, "lcv").Lighting.GetBytes();
+            }
+            using (var w = AsunoWindow())
+            {
+                Ui.Invoke(w, "bRead_Click", null, EventArgs.Empty);
+                Assert.Equal(written, Ui.Get<LightingControlView>(w, "lcv").Lighting.GetBytes());
+            }
+        }
+
         // ---- GSM registrar window ----
 
         GSMRegisrarConfig Registrar()

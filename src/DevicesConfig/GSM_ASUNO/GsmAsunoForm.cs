@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Dravonex;
@@ -114,7 +115,10 @@ namespace DevicesConfig.GSM_ASUNO
         {
             if (!Prepare())
                 return;
-            // The view may have changed the switch count; the base block must carry it.
+            // The view and «Заполнение» may put more points in a day than the switch count read
+            // from the device; the count grows to cover the table, and the base block carries it.
+            _device.LightingControl.MaxSwitch = Math.Max(_device.LightingControl.MaxSwitch,
+                (byte)_device.LightingControl.Max(d => d.Items.Count));
             _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
             _device.WriteParams();
             if (!_error)
@@ -147,6 +151,8 @@ namespace DevicesConfig.GSM_ASUNO
                 sd.Filter = "Образ параметров (*.bin)|*.bin|Все файлы (*.*)|*.*";
                 if (sd.ShowDialog(this) != DialogResult.OK)
                     return;
+                _device.LightingControl.MaxSwitch = Math.Max(_device.LightingControl.MaxSwitch,
+                    (byte)_device.LightingControl.Max(d => d.Items.Count));
                 _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
                 using (FileStream fs = File.Create(sd.FileName))
                 {
