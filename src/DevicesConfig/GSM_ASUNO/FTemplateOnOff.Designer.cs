@@ -1151,7 +1151,7 @@ namespace DevicesConfig.GSM_ASUNO
             // colTime
             // 
             this.colTime.DataPropertyName = "Time";
-            dataGridViewCellStyle1.Format = "HH:mm";
+            dataGridViewCellStyle1.Format = "hh\\:mm";
             dataGridViewCellStyle1.NullValue = null;
             this.colTime.DefaultCellStyle = dataGridViewCellStyle1;
             this.colTime.HeaderText = "Время";
