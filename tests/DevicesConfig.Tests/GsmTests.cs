@@ -287,6 +287,9 @@ namespace DevicesConfig.Tests
                 Bound<InitModem>(r, "initModemBS").RenumFrames();
                 Bound<Dispatch>(r, "dispatchBS").Connect.Add(GsmImageTests.Step("ATD*99#$0D", "CONNECT$0D"));
                 Ui.Get<CheckBox>(r, "cbInitDisabled").Checked = Ui.Get<CheckBox>(r, "cbNoDispatch").Checked = false;
+                Ui.Get<ComboBox>(r, "DBKind").SelectedIndex = 1;
+                Ui.Get<TextBox>(r, "tbDBAdress").Text = "0400";
+                Ui.Get<ComboBox>(r, "cbPeriod").SelectedIndex = 3;
                 Assert.Equal("Параметры записаны", Click(r, "bWriteDevice_Click"));
                 byte[] head = mp.GetData(false, false, 0), written = Memory(0, 512);
                 Assert.Equal(head, written.Take(head.Length));
@@ -294,6 +297,8 @@ namespace DevicesConfig.Tests
                 {
                     Assert.Equal("Параметры прочитаны", Click(again, "bReadDevice_Click"));
                     Assert.Equal(new object[] { "9", "ATE0\r\nAT+CREG=1\r\n" }, new object[] { Ui.Get<MainParams>(again, "_MP").NetAdress, Ui.Get<MainParams>(again, "_MP").StartInit });
+                    Assert.Equal(new object[] { "RAM", "0400", "Час" }, new[] { Ui.Get<ComboBox>(again, "DBKind").SelectedItem,
+                        Ui.Get<TextBox>(again, "tbDBAdress").Text, Ui.Get<ComboBox>(again, "cbPeriod").SelectedItem });
                     Assert.Equal("AT+CSQ$0D", Bound<InitModem>(again, "initModemBS").VariantFrames(0).Single().QueryString);
                     Assert.Equal("CONNECT$0D", Bound<Dispatch>(again, "dispatchBS").Connect.Single().Responses.Single().BodyString);
                     Assert.Equal("Параметры записаны", Click(again, "bWriteDevice_Click"));

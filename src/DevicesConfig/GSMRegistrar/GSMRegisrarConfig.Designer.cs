@@ -304,9 +304,11 @@ namespace DevicesConfig.GSMRegistrar
             this.gbDB.Size = new Size(300, 230);
             this.gbDB.Text = "База данных";
             SetCombo(this.DBKind, "DBKind", 110, 22, 100, new object[] { "EEPROM", "RAM", "Нет" });
+            this.DBKind.SelectedIndexChanged += new System.EventHandler(this.DBKind_SelectedIndexChanged);
             this.tbDBAdress.Location = new Point(110, 52);
             this.tbDBAdress.Name = "tbDBAdress";
             this.tbDBAdress.Size = new Size(100, 20);
+            this.tbDBAdress.TextChanged += new System.EventHandler(this.tbDBAdress_TextChanged);
             SetCheck(this.cbSensors, "cbSensors", "Сенсоры", 10, 85, 130);
             this.cbSensors.CheckedChanged += new System.EventHandler(this.cbSensors_CheckedChanged);
             SetCheck(this.cbSchet1, "cbSchet1", "Счетчик 1", 10, 110, 130);
@@ -365,6 +367,7 @@ namespace DevicesConfig.GSMRegistrar
             this.pParamsPeriods.Name = "pParamsPeriods";
             this.pParamsPeriods.Size = new Size(140, 28);
             SetCombo(this.cbPeriod, "cbPeriod", 0, 2, 130, new object[] { "Год", "Месяц", "День", "Час", "Минута" });
+            this.cbPeriod.SelectedIndexChanged += new System.EventHandler(this.cbPeriod_SelectedIndexChanged);
             // 
             // tpInit
             // 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Net.Configuration;
 using System.Text;
@@ -368,6 +369,27 @@ namespace DevicesConfig.GSMRegistrar
         private void uart2Format_SelectedIndexChanged(object sender, EventArgs e)
         {
             (mainParamsBS.Current as MainParams).Uart2Format = (byte)uart2Format.SelectedIndex;
+        }
+
+        private void DBKind_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // «Нет» (2) is no memory kind; the setter leaves the word as it is.
+            (mainParamsBS.Current as MainParams).DBMemKind = (DBMemKinds)DBKind.SelectedIndex;
+        }
+
+        private void tbDBAdress_TextChanged(object sender, EventArgs e)
+        {
+            ushort adress;
+            if (ushort.TryParse(tbDBAdress.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out adress))
+                (mainParamsBS.Current as MainParams).DbAdress = adress;
+        }
+
+        private void cbPeriod_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The period is written only while «По периоду» is on: setting it clears the stop bit
+            // of a device read as stopped.
+            if (rbPeriod.Checked)
+                (mainParamsBS.Current as MainParams).BasePeriod = (Periods)cbPeriod.SelectedIndex;
         }
 
         #region db record
