@@ -2,6 +2,7 @@
 // addressable memory, with a clock, four counters and a database of records.
 using System;
 using System.Collections.Generic;
+using System.Text;
 using Dravonex.Checksums;
 
 namespace DeviceStandIn
@@ -12,7 +13,8 @@ namespace DeviceStandIn
     /// A3 → status u32, sensors u16, counters 1..4 u32; 22 year-2000, month, day, hour, minute, second → set the clock;
     /// 23 counters 1..4 u32 → set them and log a record; 25 → index of the newest record u16 (FFFF none);
     /// 26 first u16, count u16 → the records. Records follow the registrar's settings header at 0:
-    /// row count (bytes 10-11, bit 15 aside), timestamp length (15), included fields (16).
+    /// row count (bytes 10-11, bit 15 aside), timestamp length (15), included fields (16); a header
+    /// written at 0 starts the database empty.
     /// </summary>
     public sealed class MemoryDevice
     {
@@ -24,15 +26,44 @@ namespace DeviceStandIn
         private int _newest = -1;
 
         /// <summary>
-        /// Zeros, except what both programs check on an empty device: the GSM-ASUNO base block at 32
-        /// (outputs 9 and 10 always on, CRC8 0x55 in its last byte) inside the registrar's 128-byte
-        /// header at 0 (CRC8 0x55 in its last byte).
+        /// A configured registrar: its 128-byte header at 0 (CRC8 0x55 in its last byte) holds a
+        /// database of 16 rows (6-byte timestamp, counter 1) at 0200, whose first record is logged
+        /// at start, and one modem-init variant at 128 (AT+CREG=1, answered OK). The GSM-ASUNO base
+        /// block at 32 lies inside the header (outputs 9 and 10 always on, CRC8 0x55 in its last
+        /// byte); it shares the init address and length (66-69) and is otherwise empty.
         /// </summary>
         public MemoryDevice()
         {
+            byte[] init = InitVariant(128, "AT+CREG=1\r", "OK\r");
+            _memory[10] = 16;
+            _memory[13] = 0x02;
+            _memory[14] = 15;
+            _memory[15] = 6;
+            _memory[16] = 0x02;
             _memory[32 + 16] = 0x03;
+            BitConverter.GetBytes((ushort)128).CopyTo(_memory, 66);
+            BitConverter.GetBytes((ushort)init.Length).CopyTo(_memory, 68);
+            init.CopyTo(_memory, 128);
             _memory[32 + 63] = Crc(32, 63);
             _memory[127] = Crc(0, 127);
+            Log();
+        }
+
+        /// <summary>
+        /// Control and period (0), one variant ending at frame 1 on SIM 0, the frame's address, the
+        /// frame (pauses 0 and 2, answer wait 3000 ms, then 100 ms, 3 repeats, end byte 0D, no error
+        /// step, one answer leading to step 2), Dallas CRC8 0x55.
+        /// </summary>
+        private static byte[] InitVariant(ushort address, string query, string answer)
+        {
+            var image = new List<byte> { 0, 0, 0, 0, 1, 1, 0 };
+            image.AddRange(BitConverter.GetBytes((ushort)(address + 9)));
+            image.AddRange(new byte[] { 0, 2, 0xB8, 0x0B, 100, 0, 0x23, 0x0D, 0xFF, 1, (byte)query.Length });
+            image.AddRange(Encoding.ASCII.GetBytes(query));
+            image.AddRange(new byte[] { 2, (byte)answer.Length });
+            image.AddRange(Encoding.ASCII.GetBytes(answer));
+            image.Add(new DallasCRC8(85, image.ToArray()).getResult());
+            return image.ToArray();
         }
 
         /// <summary>The reply to a memory-device command; null for any other code.</summary>
@@ -53,6 +84,11 @@ namespace DeviceStandIn
                         if (data.Length < 4 || (long)BitConverter.ToUInt32(data, 0) + data.Length - 4 > _memory.Length)
                             return Reply.Error(ResultCode.BadData);
                         Array.Copy(data, 4, _memory, (int)BitConverter.ToUInt32(data, 0), data.Length - 4);
+                        if (BitConverter.ToUInt32(data, 0) == 0)
+                        {
+                            _records.Clear();
+                            _newest = -1;
+                        }
                         return Reply.Ok();
                     case 0xA3:
                         var state = new List<byte>(new byte[6]);  // status and sensors: all clear

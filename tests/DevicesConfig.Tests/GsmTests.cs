@@ -299,7 +299,7 @@ namespace DevicesConfig.Tests
                     Assert.Equal(new object[] { "9", "ATE0\r\nAT+CREG=1\r\n" }, new object[] { Ui.Get<MainParams>(again, "_MP").NetAdress, Ui.Get<MainParams>(again, "_MP").StartInit });
                     Assert.Equal(new object[] { "RAM", "0400", "Час" }, new[] { Ui.Get<ComboBox>(again, "DBKind").SelectedItem,
                         Ui.Get<TextBox>(again, "tbDBAdress").Text, Ui.Get<ComboBox>(again, "cbPeriod").SelectedItem });
-                    Assert.Equal("AT+CSQ$0D", Bound<InitModem>(again, "initModemBS").VariantFrames(0).Single().QueryString);
+                    Assert.Equal("AT+CSQ$0D", Bound<InitModem>(again, "initModemBS").VariantFrames(1).Single().QueryString);
                     Assert.Equal("CONNECT$0D", Bound<Dispatch>(again, "dispatchBS").Connect.Single().Responses.Single().BodyString);
                     Assert.Equal("Параметры записаны", Click(again, "bWriteDevice_Click"));
                     Assert.Equal(written, Memory(0, 512));
