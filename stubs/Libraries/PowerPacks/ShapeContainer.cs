@@ -60,6 +60,26 @@ namespace Microsoft.VisualBasic.PowerPacks
                 Parent.ControlAdded += (s, a) => SendToBack();
         }
 
+        /// <summary>
+        /// A parent that recreates its handle (Mono does on a border change, as a selected LampConfig
+        /// row) creates its controls' windows anew with this one on top; once that is done, the other
+        /// controls are raised again in their order.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            BeginInvoke((Action)(() =>
+            {
+                if (Parent == null)
+                    return;
+                var controls = new Control[Parent.Controls.Count];
+                Parent.Controls.CopyTo(controls, 0);
+                for (int i = controls.Length - 1; i >= 0; i--)
+                    if (controls[i] != this)
+                        controls[i].BringToFront();
+            }));
+        }
+
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Invalidate(); }
         protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
 
