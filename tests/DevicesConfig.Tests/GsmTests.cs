@@ -227,6 +227,32 @@ namespace DevicesConfig.Tests
             Assert.Equal(image, model.GetParamsBytes(true).SelectMany(b => b).ToArray());
         }
 
+        GsmAsunoForm AsunoWindow()
+        {
+            var w = new GsmAsunoForm();
+            SynchronizationContext.SetSynchronizationContext(null);
+            streams.Add(Ui.Get<IOStream>(w, "_io"));
+            return w;
+        }
+
+        [Fact]
+        public void AsunoWindowWritesATableFilledOverABlankDeviceThatReadsBackTheSame()
+        {
+            byte[] written;
+            using (var w = AsunoWindow())
+            {
+                Ui.Invoke(w, "bRead_Click", null, EventArgs.Empty);   // one switch a day
+                Ui.Get<LightingControlView>(w, "lcv").FillRiseSetTwilight(1);
+                Ui.Invoke(w, "bWrite_Click", null, EventArgs.Empty);
+                written = Ui.Get<LightingControlView>(w, "lcv").Lighting.GetBytes();
+            }
+            using (var w = AsunoWindow())
+            {
+                Ui.Invoke(w, "bRead_Click", null, EventArgs.Empty);
+                Assert.Equal(written, Ui.Get<LightingControlView>(w, "lcv").Lighting.GetBytes());
+            }
+        }
+
         // ---- GSM registrar window ----
 
         GSMRegisrarConfig Registrar()
@@ -261,6 +287,9 @@ namespace DevicesConfig.Tests
                 Bound<InitModem>(r, "initModemBS").RenumFrames();
                 Bound<Dispatch>(r, "dispatchBS").Connect.Add(GsmImageTests.Step("ATD*99#$0D", "CONNECT$0D"));
                 Ui.Get<CheckBox>(r, "cbInitDisabled").Checked = Ui.Get<CheckBox>(r, "cbNoDispatch").Checked = false;
+                Ui.Get<ComboBox>(r, "DBKind").SelectedIndex = 1;
+                Ui.Get<TextBox>(r, "tbDBAdress").Text = "0400";
+                Ui.Get<ComboBox>(r, "cbPeriod").SelectedIndex = 3;
                 Assert.Equal("Параметры записаны", Click(r, "bWriteDevice_Click"));
                 byte[] head = mp.GetData(false, false, 0), written = Memory(0, 512);
                 Assert.Equal(head, written.Take(head.Length));
@@ -268,7 +297,9 @@ namespace DevicesConfig.Tests
                 {
                     Assert.Equal("Параметры прочитаны", Click(again, "bReadDevice_Click"));
                     Assert.Equal(new object[] { "9", "ATE0\r\nAT+CREG=1\r\n" }, new object[] { Ui.Get<MainParams>(again, "_MP").NetAdress, Ui.Get<MainParams>(again, "_MP").StartInit });
-                    Assert.Equal("AT+CSQ$0D", Bound<InitModem>(again, "initModemBS").VariantFrames(0).Single().QueryString);
+                    Assert.Equal(new object[] { "RAM", "0400", "Час" }, new[] { Ui.Get<ComboBox>(again, "DBKind").SelectedItem,
+                        Ui.Get<TextBox>(again, "tbDBAdress").Text, Ui.Get<ComboBox>(again, "cbPeriod").SelectedItem });
+                    Assert.Equal("AT+CSQ$0D", Bound<InitModem>(again, "initModemBS").VariantFrames(1).Single().QueryString);
                     Assert.Equal("CONNECT$0D", Bound<Dispatch>(again, "dispatchBS").Connect.Single().Responses.Single().BodyString);
                     Assert.Equal("Параметры записаны", Click(again, "bWriteDevice_Click"));
                     Assert.Equal(written, Memory(0, 512));
