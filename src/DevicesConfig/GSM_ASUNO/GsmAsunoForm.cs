@@ -115,11 +115,7 @@ namespace DevicesConfig.GSM_ASUNO
         {
             if (!Prepare())
                 return;
-            // The view and «Заполнение» may put more points in a day than the switch count read
-            // from the device; the count grows to cover the table, and the base block carries it.
-            _device.LightingControl.MaxSwitch = Math.Max(_device.LightingControl.MaxSwitch,
-                (byte)_device.LightingControl.Max(d => d.Items.Count));
-            _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
+            CarrySwitchCount();
             _device.WriteParams();
             if (!_error)
                 ShowMessage("Параметры записаны", false);
@@ -151,9 +147,7 @@ namespace DevicesConfig.GSM_ASUNO
                 sd.Filter = "Образ параметров (*.bin)|*.bin|Все файлы (*.*)|*.*";
                 if (sd.ShowDialog(this) != DialogResult.OK)
                     return;
-                _device.LightingControl.MaxSwitch = Math.Max(_device.LightingControl.MaxSwitch,
-                    (byte)_device.LightingControl.Max(d => d.Items.Count));
-                _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
+                CarrySwitchCount();
                 using (FileStream fs = File.Create(sd.FileName))
                 {
                     foreach (byte[] block in _device.GetParamsBytes(true))
@@ -161,6 +155,17 @@ namespace DevicesConfig.GSM_ASUNO
                 }
                 ShowMessage("Параметры сохранены в файл", false);
             }
+        }
+
+        /// <summary>
+        /// The view and «Заполнение» may put more points in a day than the switch count read from
+        /// the device; the count grows to cover the table, and the base block carries it.
+        /// </summary>
+        private void CarrySwitchCount()
+        {
+            _device.LightingControl.MaxSwitch = Math.Max(_device.LightingControl.MaxSwitch,
+                (byte)_device.LightingControl.Max(d => d.Items.Count));
+            _device.BaseParams.MaxSwitchInDay = _device.LightingControl.MaxSwitch;
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
