@@ -448,7 +448,7 @@ namespace Dravonex
                 lock (_buffer) if (!answerWait && _reader.Available > 0) { _reader.DiscardBuffer(); }
 
                 Scavenger(ref scavengerDate);
-                Application.DoEvents();
+                Thread.Sleep(1);
             }
         }
 

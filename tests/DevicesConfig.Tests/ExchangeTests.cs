@@ -151,6 +151,33 @@ namespace DevicesConfig.Tests
         }
 
         [Fact]
+        public void AWindowScrollsWhileALinkIsOpen()
+        {
+            using (var device = new StandIn())
+            using (var form = new Form { ClientSize = new System.Drawing.Size(200, 200) })
+            {
+                device.Start(0);
+                // The reader runs in a BackgroundWorker; under xunit's context it would post its end
+                // to a loop that stands still.
+                System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                var panel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
+                panel.Controls.Add(new Label { Size = new System.Drawing.Size(100, 5000) });
+                form.Controls.Add(panel);
+                form.Show();
+                using (var io = new IOStream(ConnectionType.Socket, "127.0.0.1", device.Port, 2000))
+                {
+                    Assert.True(io.Open());
+                    // A reader that pumped messages took the X events a scroll waits for, and hung it.
+                    for (int i = 0; i < 300; i++)
+                    {
+                        panel.AutoScrollPosition = new System.Drawing.Point(0, (i % 50) * 60);
+                        Application.DoEvents();
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void ANewSocketAddressIsUsedByTheNextExchangeWhileConnected()
         {
             using (var first = new StandIn(new StandInOptions { AddressLength = 1, Version = "1.1" }))
