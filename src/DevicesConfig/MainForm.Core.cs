@@ -178,6 +178,8 @@ namespace DevicesConfig
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Mono does not close owned windows with their owner, as Windows does.
+            foreach (Form owned in OwnedForms) owned.Close();
             if (RouteWasOpen) ClosingRoute();
             SwitchConnection(false);
             SaveProgramSettings();

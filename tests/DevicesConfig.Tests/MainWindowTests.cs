@@ -40,5 +40,17 @@ namespace DevicesConfig.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void ExitClosesTheGsmRegistrarLeftOpen()
+        {
+            using (var form = Ui.Start())
+            {
+                Ui.Invoke(form, "bGSMRegistrar_Click", null, System.EventArgs.Empty);
+                var registrar = form.OwnedForms.Single();
+                Ui.Invoke(form, "mExit_Click", null, System.EventArgs.Empty);
+                Assert.True(registrar.IsDisposed);
+            }
+        }
     }
 }
