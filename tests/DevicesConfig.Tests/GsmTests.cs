@@ -253,6 +253,36 @@ namespace DevicesConfig.Tests
             }
         }
 
+        [Fact]
+        public void ATemplatePointTimeSetInItsPickerIsKeptSortedAndAddedToItsPeriodsDays()
+        {
+            using (var w = AsunoWindow())
+            {
+                w.Show(form);
+                var lcv = Ui.Get<LightingControlView>(w, "lcv");
+                lcv.FillRiseSetTwilight(1);
+                Ui.Invoke(lcv, "bPatterns_Click", null, EventArgs.Empty);
+                var template = Application.OpenForms.OfType<FTemplateOnOff>().Single();
+                Ui.Get<TabControl>(template, "tabControl1").SelectedIndex = 1;
+                var grid = Ui.Get<DataGridView>(template, "dgvPoints");
+                grid.CurrentCell = grid[0, 1];
+                grid.BeginEdit(true);
+                Application.DoEvents();
+                var picker = grid.EditingControl.Controls.OfType<DateTimePicker>().Single();
+                Assert.True(picker.Focused);
+                picker.Value = new DateTime(1980, 1, 1, 6, 30, 0);
+                grid.CurrentCell = grid[0, 0];
+                Application.DoEvents();
+                var points = (PatternPoints)Ui.Get<BindingSource>(template, "bindPeriod").DataSource;
+                Assert.Equal(new TimeSpan(6, 30, 0), points.Last().Time);
+                Ui.Invoke(template, "bCommit_Click", null, EventArgs.Empty);
+                // The first period runs from 1 to 5 January.
+                Assert.Contains(lcv.Lighting[5, 1].Items, i => i.Time.ToString("HH:mm") == "06:30");
+                Assert.DoesNotContain(lcv.Lighting[6, 1].Items, i => i.Time.ToString("HH:mm") == "06:30");
+                template.Close();
+            }
+        }
+
         // ---- GSM registrar window ----
 
         GSMRegisrarConfig Registrar()

@@ -939,7 +939,9 @@ namespace DevicesConfig.GSM_ASUNO
                 Dock = DockStyle.Fill,
                 Value = new DateTime(1980, 1, 1, ts.Hours, ts.Minutes, 0)
             };
-            var hst = e.Control.Parent;
+            // Under Mono the grid has no editing panel and the editing control sits on the grid
+            // itself, so the picker is hosted in the editing control, as ParametersDataGridView does.
+            var hst = Type.GetType("Mono.Runtime") == null ? e.Control.Parent : e.Control;
             // The stock text editor is removed from its host and replaced by the picker, which
             // fills the same bounds.
             hst.Controls.Clear();
@@ -949,21 +951,26 @@ namespace DevicesConfig.GSM_ASUNO
             // The point is captured when editing starts, so ValueChanged writes to that row even
             // if the current row changes.
             cntrl.Tag = dgvPoints.CurrentRow.DataBoundItem;
-            cntrl.Focus();
+            // Focused after the grid's editing control, so the picker takes the keys.
+            BeginInvoke(new Action(() => cntrl.Focus()));
         }
 
         private void cntrl_ValueChanged(object sender, EventArgs e)
         {
             var dtp = (sender as DateTimePicker);
             (dtp.Tag as PatternPoint).Time = new TimeSpan(dtp.Value.Hour, dtp.Value.Minute, dtp.Value.Second);
+            // Mono's grid writes its own editor's text back to the point when the edit ends, so
+            // that text carries the picked time too.
+            if (dgvPoints.EditingControl != null) dgvPoints.EditingControl.Text = dtp.Value.ToString("HH:mm");
         }
 
         private void dgvPoints_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // Points are re-sorted by time after each edit. For example, 23:00 then 06:00 becomes
-            // 06:00 then 23:00.
+            // 06:00 then 23:00. The grid is rebound after it has moved to the next cell: Mono's
+            // grid fails when its list is reset while the current cell moves.
             _currentPeriodList.Sort((p1, p2) => p1.Time.CompareTo(p2.Time));
-            bindPeriod.ResetBindings(false);
+            BeginInvoke(new Action(() => bindPeriod.ResetBindings(false)));
         }
 
         private void cbTwiRiseLabel_CheckedChanged(object sender, EventArgs e)
