@@ -221,7 +221,11 @@ namespace DevicesConfig
             // The verify payload is 6 bytes: 4 bytes of LEN, then 2 bytes of crc16.
             var data = BitConverter.GetBytes(this.LEN).Concat(BitConverter.GetBytes(this.crc16)).ToArray();
             if (!this.WriteParam(0x87, data))
+            {
+                this.listResult.Items.Add("Что-то пошло не так...");
                 this.listResult.SelectedIndex = this.listResult.Items.Count - 1;
+                return;
+            }
             else
                 this.listResult.Items.Add("Контроль блоков на устройстве - Ok");
             this.listResult.Items.Add("Обновление успешно завершено.");
