@@ -401,7 +401,16 @@ namespace DevicesConfig
                 MessageBox.Show("Заданный файл не существует");
                 return false;
             }
-            BinaryReader br = new BinaryReader(new FileStream(tbBenFile.Text, FileMode.Open));
+            BinaryReader br;
+            try
+            {
+                br = new BinaryReader(new FileStream(tbBenFile.Text, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            }
+            catch
+            {
+                MessageBox.Show("Не удалось загрузить выбранный файл");
+                return false;
+            }
             if (br.BaseStream.Length == 0)
             {
                 MessageBox.Show("Файл пуст");
@@ -1422,6 +1431,7 @@ namespace DevicesConfig
         {
             Continue = true;
             RemoteFirmware();
+            Continue = false;
         }
 
         private void nudTimeout_ValueChanged(object sender, EventArgs e)
