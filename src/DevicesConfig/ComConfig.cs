@@ -107,7 +107,7 @@ namespace DevicesConfig
             cbVersions.Items.Clear();
             cbSoftVer.Items.Clear();
             XVersion = null;
-            if (XDoc.Elements("root").Elements("Version").Count() == 0) return;
+            if (XDoc.Elements("root").Elements("Version").Count() == 0) XDoc.Root.Add(new XElement("Version"));
             int ver = 1;
             foreach (var v in XDoc.Root.Elements("Version"))
             {
@@ -673,8 +673,8 @@ namespace DevicesConfig
         private void bCancel_Click(object sender, EventArgs e)
         {
             SetChange(false);
-            // SetChange(false) comes first so the form is left clean even when the reload returns
-            // early for a file without Version elements.
+            // SetChange(false) comes first so the form is left clean before the device is
+            // reloaded.
             DeviceType_SelectedIndexChanged(null, null);
         }
 
@@ -758,7 +758,13 @@ namespace DevicesConfig
             if ((CurVersionIndex > 0 || cbVersions.SelectedIndex > 0) &&
                 CurVersionIndex < (cbSoftVer.Items.Count - 1) && (cbSoftVer.Items[CurVersionIndex] as string) != cbSoftVer.Text)
             {
-                if (cbSoftVer.Text == "") XVersion.Elements("ver").ElementAt(CurVersionIndex).Remove();
+                if (cbSoftVer.Text == "")
+                {
+                    int ind = CurVersionIndex;
+                    XVersion.Elements("ver").ElementAt(ind).Remove();
+                    cbSoftVer.Items.RemoveAt(ind);
+                    CurVersionIndex = Math.Max(0, Math.Min(ind, cbSoftVer.Items.Count - 2));
+                }
                 else cbSoftVer.Items[CurVersionIndex] = cbSoftVer.Text;
                 SetChange(true);
             }
