@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Dravonex;
@@ -108,7 +109,7 @@ namespace DevicesConfig
         {
             get 
             {
-                return Value.ToString(CustomFormat);
+                return Value.ToString(CustomFormat, CultureInfo.InvariantCulture);
             }
             set
             {
@@ -118,7 +119,11 @@ namespace DevicesConfig
                     {
                         // Any text that fails to parse puts the current moment in the editor
                         // rather than raising an error.
-                        Value = DateTime.Parse((String)value);
+                        DateTime parsed;
+                        if (DateTime.TryParseExact((String)value, CustomFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+                            Value = parsed;
+                        else
+                            Value = DateTime.Parse((String)value);
                     }
                     catch
                     {

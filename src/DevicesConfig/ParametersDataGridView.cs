@@ -998,9 +998,9 @@ namespace DevicesConfig
                             EditingPanel.Controls.Add(obj);
                             obj.Font = e.CellStyle.Font;
                             obj.Dock = DockStyle.Fill;
-                            // The cell must hold text that DateTime.Parse accepts, or opening the
-                            // editor throws.
-                            obj.Value = DateTime.Parse(CurrentCell.Value as string);
+                            // The cell holds the text written in the editor's format in the
+                            // current culture, by the read and by obj_ValueChanged.
+                            obj.Value = DateTime.ParseExact(CurrentCell.Value as string, obj.CustomFormat, System.Globalization.CultureInfo.CurrentCulture);
                             obj.Font = e.Control.Font;
                             obj.Focus();
                             break;
