@@ -207,7 +207,13 @@ namespace DevicesConfig.GSMRegistrar
                     qr.Body = read.ReadBytes(qr.Length);
                     _responses.Add(qr);
                 }
-            }catch{}
+            }
+            catch
+            {
+                if (_query == null) _query = new byte[0];
+                if (_responses == null) _responses = new List<Response>();
+                return false;
+            }
             return true;
         }
 
@@ -218,8 +224,8 @@ namespace DevicesConfig.GSMRegistrar
             for (int i = 0; i < value.Length; i++)
             {
                 // Bytes outside printable ASCII become '$' plus two hex digits, e.g. 0x0D gives
-                // "$0D". A literal '$' byte stays as is, so it reads back as an escape.
-                if (value[i] < 0x20 || value[i] > 0x7e)
+                // "$0D". A literal '$' byte is escaped too, as "$24".
+                if (value[i] < 0x20 || value[i] > 0x7e || value[i] == 0x24)
                 {
                     bytes.Add('$');
                     bytes.AddRange(value[i].ToString("X2"));
