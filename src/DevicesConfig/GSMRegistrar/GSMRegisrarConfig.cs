@@ -175,16 +175,11 @@ namespace DevicesConfig.GSMRegistrar
 
 
             byte h = m.DbRowHeaderLength;
-            if (h <= 2)
-                cbYear.Checked = cbMonth.Checked = true;
-            else if (h == 3)
-                cbYear.Checked = cbMonth.Checked = cbDay.Checked = true;
-            else if (h == 4)
-                cbYear.Checked = cbMonth.Checked = cbDay.Checked = cbHour.Checked = true;
-            else if (h == 5)
-                cbYear.Checked = cbMonth.Checked = cbDay.Checked = cbHour.Checked = cbMin.Checked = true;
-            else if (h >= 6)
-                cbYear.Checked = cbMonth.Checked = cbDay.Checked = cbHour.Checked = cbMin.Checked = cbSec.Checked = true;
+            cbYear.Checked = cbMonth.Checked = true;
+            cbDay.Checked = h >= 3;
+            cbHour.Checked = h >= 4;
+            cbMin.Checked = h >= 5;
+            cbSec.Checked = h >= 6;
 
 
             if (m.StopPeriods)
@@ -279,7 +274,7 @@ namespace DevicesConfig.GSMRegistrar
             if(im.PeriodicInitOn)
             {
                 rbInitOnPeriod.Checked = (im.InitControl & InitControl.OnTable)==0;
-                if(rbPeriod.Checked)
+                if(rbInitOnPeriod.Checked)
                 {
                     cbInitPeriod.SelectedIndex = (int)(im.BasePeriod == Periods.Отключено ? Periods.Год : im.BasePeriod);
                     tbCyclesInits.Text = im.CyclesOnPeriod.ToString();
