@@ -17,9 +17,8 @@ namespace DevicesConfig.GSM_ASUNO
             {
                 int cVal = 0;
                 int cbitWeight = 1;
-                // The inner bound is the whole count capped at 8, not the bits left in the current
-                // byte, so a length that is not a multiple of 8 and over 8 reads past the end.
-                for (int t = 0; t < (values.Count < 8 ? values.Count : 8); t++)
+                // The inner bound is the bits left in the current byte, capped at 8.
+                for (int t = 0; t < (values.Count - i * 8 < 8 ? values.Count - i * 8 : 8); t++)
                 {
                     if ((values[i * 8 + t] ? 1 : 0) == 1)
                     {
