@@ -167,7 +167,7 @@ namespace DevicesConfig.GSM_ASUNO
                     // Each day uses period j. The index moves forward by at most one period per
                     // day and never goes back.
                     var nextPeriod = _table[j];
-                    if (nextPeriod.To.Month < mm || nextPeriod.To.Day < dd)
+                    if (nextPeriod.To.Month < mm || (nextPeriod.To.Month == mm && nextPeriod.To.Day < dd))
                     {
                         // After the last period, break ends only the current month's day loop; the
                         // month loop goes on.
@@ -286,7 +286,9 @@ namespace DevicesConfig.GSM_ASUNO
                 // the child nodes of its parent.
                 if (select[0].Level > 1)
                 {
-                    foreach (Node nd in ((Node)select[0].Tag).Parent.Nodes)
+                    Node monthNode = ((Node)select[0].Tag).Parent;
+                    if (select[0].Level > 2) monthNode = monthNode.Parent;
+                    foreach (Node nd in monthNode.Nodes)
                     {
                         lsday.Add(nd.Tag as LightingDay);
                     }
