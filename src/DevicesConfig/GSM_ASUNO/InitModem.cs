@@ -449,10 +449,10 @@ namespace DevicesConfig.GSM_ASUNO
             _options = new List<LastFrameSim>();
             _frames = new List<FrameItem>();
 
-            // The first frame's offset comes after the header, one address per option, and one
-            // address per frame.
+            // The first frame's offset comes after the header, one address per non-empty option,
+            // and one address per frame.
             UInt16 adrCalc = _frameHeadLenth;
-            adrCalc += (UInt16)(FramesCollection.Count * _addrByFrameItem);
+            adrCalc += (UInt16)(FramesCollection.Count(o => o.Count > 0) * _addrByFrameItem);
 
             foreach (var item in FramesCollection)
             {
