@@ -77,7 +77,7 @@ namespace DevicesConfig.GSM_ASUNO
 							}
 							// Clamps a range that would spill into the next month to the month's
 							// last day.
-							if (To.Month > i)
+							if (To.Year > 1980 || To.Month > i)
 								To = new DateTime(1980, i, DateTime.DaysInMonth(1980, i));
 							if (Count > index)
 							{
@@ -165,9 +165,12 @@ namespace DevicesConfig.GSM_ASUNO
 						DateTime To;
 						if (j == rows_in_year - 1 && rest_in_year > 0)
 						{
-							To = From.AddDays(rest_in_year);
+							To = From.AddDays(_period - 1 + rest_in_year);
 						}else
-							To = From.AddDays(_period);
+							To = From.AddDays(_period - 1);
+						// A short last row ends on the year's last day.
+						if (To.Year > 1980)
+							To = new DateTime(1980, 12, 31);
 						if (Count > j)
 						{
 							row = this[j];
