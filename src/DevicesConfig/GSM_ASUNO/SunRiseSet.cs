@@ -104,7 +104,7 @@ namespace DevicesConfig.GSM_ASUNO{
             // Integer division is intended here; each term truncates before the sum.
             VarD2 = Year1 / 400 - Year1 / 100 + (Year1 / 4);
             VarD1 = 365L * Year1 - 679004L;
-            return VarD1 + VarD2 + 306001.0 * (Mon1 + 1.0) / 10000.0 + Day1 + UT / 24;
+            return VarD1 + VarD2 + Trunc(306001.0 * (Mon1 + 1.0) / 10000.0) + Day1 + UT / 24;
         }
 
         /// <summary>
@@ -282,6 +282,7 @@ namespace DevicesConfig.GSM_ASUNO{
             Hour = 12;
             Mins = 0;
             TwilightBegin = TwilightEnd = SunSet = SunRise = DateTime.MinValue;
+            TimeRise = TimeSet = BeginSum = EndSum = 0;
             double[] R = new double[3];
             double[] R1 = new double[3];
             TimeM = (float)(Hour + Mins / 60.0);
