@@ -26,7 +26,7 @@ namespace DevicesConfig
             {
                 var idx = SelectionStart;
                 var data = Text.ToCharArray();
-                if (data.Length > idx)
+                if (data.Length > idx && data[idx] != '.')
                 {
                     data[idx] = '0';
                 }
@@ -55,7 +55,8 @@ namespace DevicesConfig
                 byte res;
                 if (string.IsNullOrEmpty(str) || !byte.TryParse(str, out res))
                 {
-                    data = data.Remove(dot + 1, nextDot - dot - 1).Insert(dot + 1, "255");
+                    var start = data[dot] == '.' ? dot + 1 : dot;
+                    data = data.Remove(start, nextDot - start).Insert(start, "255");
                     Text = data;
                     SelectionStart = pos + 1;
                     return;
@@ -83,7 +84,8 @@ namespace DevicesConfig
                     byte res;
                     if (string.IsNullOrEmpty(str) || !byte.TryParse(str, out res))
                     {
-                        data = data.Remove(dot + 1, nextDot - dot - 1).Insert(dot + 1, "255");
+                        var start = data[dot] == '.' ? dot + 1 : dot;
+                        data = data.Remove(start, nextDot - start).Insert(start, "255");
                         Text = data;
                         SelectionStart = pos + 1;
                     }
