@@ -111,7 +111,7 @@ namespace DevicesConfig
             tmp[OpenElements[0].idx] = OpenElements[0];
             CloseId = OpenElements[0].idx;
             for (i = OpenElements[0].idx + 1; i < tmp.Length; i++)
-                tmp[i] = Elements[Elements[i].idx];
+                tmp[i] = Elements[i - 1];
             Elements = tmp;
             CommandElement[] t2;
             t2 = new CommandElement[OpenElements.Length - 1];
@@ -298,9 +298,9 @@ namespace DevicesConfig
             {
                 if (Elements[i].Id.ToUpper() == ID.ToUpper() && Elements[i].Contains.Contains(idx))
                 {
-                    // Starting with k at -1 lets the first qualifying element always win this
-                    // comparison.
-                    if (Math.Abs(idx - k) > Math.Abs(idx - i))
+                    // k at -1 means nothing qualified yet, so the first qualifying element always
+                    // wins this comparison.
+                    if (k == -1 || Math.Abs(idx - k) > Math.Abs(idx - i))
                     {
                         k = i;
                     }
