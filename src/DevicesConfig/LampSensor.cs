@@ -309,6 +309,7 @@ namespace DevicesConfig
                 {
                     if (LampMask[i])
                     {
+                        EasyLampMask[LampCount] = EasyLampMask[i];
                         LampCount++;
 
                         WFLabel bn = new WFLabel();
@@ -394,7 +395,10 @@ namespace DevicesConfig
             private void GenerateTableState(byte TableID, byte[] Sensors, int SensorID, int SensorMaskID, ushort value)
             {
                 if (SensorMaskID >= SensorMask.Length)
+                {
+                    StateTable[TableID] = value;
                     return;
+                }
 
                 for (int i = SensorMaskID; i < SensorMask.Length; i++)
                 {
