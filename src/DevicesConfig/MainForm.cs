@@ -40,10 +40,12 @@ namespace DevicesConfig
                 // from the per-user key.
                 RegistryKey Settings = Registry.LocalMachine.OpenSubKey(@"Software\НТЦ Арго\Конфигуратор устройств");
                 if (Settings == null) {
-                    Settings = Registry.LocalMachine.CreateSubKey(@"Software\НТЦ Арго\Конфигуратор устройств");
+                    try {
+                        Settings = Registry.LocalMachine.CreateSubKey(@"Software\НТЦ Арго\Конфигуратор устройств");
+                    } catch { }
                 }
                 // With no stored value DateTime.MinValue is used.
-                updateDate = DateTime.FromBinary((Int64)Settings.GetValue("Update", DateTime.MinValue.ToBinary()));
+                updateDate = Settings == null ? DateTime.MinValue : DateTime.FromBinary((Int64)Settings.GetValue("Update", DateTime.MinValue.ToBinary()));
 
                 Settings = Registry.CurrentUser.OpenSubKey(@"Software\НТЦ Арго\Конфигуратор устройств");
                 if (Settings == null) {
