@@ -148,10 +148,9 @@ namespace GSMRegistrar
             }
         }
         /// <summary>
-        /// The getter also clears bit 15 in the field itself. After DBRowCount or DBLength is read,
-        /// DBMemKind reads as EEPROM and GetData writes the word without the flag.
+        /// The getter returns the lower 15 bits and leaves bit 15 (the memory kind) in the field.
         /// </summary>
-        public UInt16 DBRowCount { get { return _dbRowCount = (UInt16)(_dbRowCount & 0x7FFF); } set { _dbRowCount = (UInt16)((_dbRowCount & 0x8000) | (value & 0x7FFF)); } }
+        public UInt16 DBRowCount { get { return (UInt16)(_dbRowCount & 0x7FFF); } set { _dbRowCount = (UInt16)((_dbRowCount & 0x8000) | (value & 0x7FFF)); } }
         /// <summary>
         /// Product of the count and the row length, truncated to 16 bits. For example, 1000 rows of
         /// 27 bytes gives 27000.
@@ -329,7 +328,7 @@ namespace GSMRegistrar
                 if (value >= 0)
                     _RTCControl |= (Byte)(value & 0x0F);
                 else
-                    _RTCControl |= (Byte)((value & 0x0F) | 0x10);
+                    _RTCControl |= (Byte)((-value & 0x0F) | 0x10);
             }
         }
 
