@@ -101,7 +101,7 @@ namespace DevicesConfig
         {
             // Outside ASCII only hex characters may be typed. A key an earlier handler already
             // handled is reverted with Undo instead.
-            if (!CommandStructure.isHex(e.KeyChar.ToString().ToUpper(), false)&&(ProtokolType)cbProtokol.SelectedItem!= ProtokolType.ASCII)
+            if (!char.IsControl(e.KeyChar) && !CommandStructure.isHex(e.KeyChar.ToString().ToUpper(), false)&&(ProtokolType)cbProtokol.SelectedItem!= ProtokolType.ASCII)
             {
                 if (e.Handled)
                 {
