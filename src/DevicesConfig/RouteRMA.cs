@@ -26,8 +26,8 @@ namespace DevicesConfig
                 var count = 0;
                 foreach (DataGridViewRow row in Devices.Rows)
                 {
-                    ret[count++] = (byte) ushort.Parse(row.Cells[0].Value.ToString());
-                    ret[count++] = (byte) (ushort.Parse(row.Cells[0].Value.ToString())>>8);
+                    ret[count++] = (byte) Convert.ToUInt16(row.Cells[0].Value);
+                    ret[count++] = (byte) (Convert.ToUInt16(row.Cells[0].Value)>>8);
                 }
                 return ret;
             }
@@ -141,7 +141,7 @@ namespace DevicesConfig
                 did += (uint) device[i] << i*8;
 
             var dSettings = new DeviceWork.DeviceSettings {DeviceID = did};
-            if (ushort.Parse(Devices.Rows[0].Cells[0].Value.ToString()) != dSettings.DeviceID)
+            if (Devices.Rows.Count == 0 || Convert.ToUInt16(Devices.Rows[0].Cells[0].Value) != dSettings.DeviceID)
             {
                 MessageBox.Show(string.Format("Значение первого id не совпадает с адресом текущего устройства ({0})",
                     dSettings.DeviceID));
