@@ -82,16 +82,16 @@ namespace DevicesConfig
                     MainForm.DataStruct item = new MainForm.DataStruct(element3);
                     this.RouteDataList = this.RouteDataList.Concat<MainForm.DataStruct>(new MainForm.DataStruct[] { item }).ToArray<MainForm.DataStruct>();
                 }
-                // Setting the index runs cbRouteType_SelectedIndexChanged, which reads
-                // CurrentRoute and RouteDataList, so both must be ready first. Type -1 leaves no
-                // type selected.
-                this.cbRouteType.SelectedIndex = this.CurrentRoute.Type;
-                // Blocks Protocol_SelectedIndexChanged while the data source is bound, so the
-                // first enum value does not overwrite the saved protocol.
+                // Blocks Protocol_SelectedIndexChanged while the data source is bound and the
+                // type selected, so neither overwrites the saved protocol.
                 this.inEdit = true;
                 this.Protocol.DataSource = Enum.GetValues(typeof(ProtokolType));
-                this.inEdit = false;
+                // Setting the index runs cbRouteType_SelectedIndexChanged, which reads
+                // CurrentRoute, RouteDataList and the Protocol items, so they must be ready first.
+                // Type -1 leaves no type selected.
+                this.cbRouteType.SelectedIndex = this.CurrentRoute.Type;
                 this.Protocol.SelectedItem = this.CurrentRoute.Protokol;
+                this.inEdit = false;
             }
         }
 
@@ -388,7 +388,7 @@ namespace DevicesConfig
                         long num8 = 0L;
                         while ((num7 < element.Contains.Length) && (element.Contains[num7] < index))
                         {
-                            num8 += Command.ValElelementByIndex(num7).Length;
+                            num8 += Command.ValElelementByIndex(element.Contains[num7]).Length;
                             num7++;
                         }
                         // A zero element length means one byte. Otherwise the sum is written
