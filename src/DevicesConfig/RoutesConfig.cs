@@ -253,6 +253,14 @@ namespace DevicesConfig
         private void bDelData_Click(object sender, EventArgs e)
         {
             if (DataStrGrid.CurrentRow == null) return;
+            byte delCod = Convert.ToByte(((XElement)DataStrGrid.CurrentRow.Tag).Attribute("code").Value);
+            foreach (TreeNode nd in tvCommands.Nodes)
+                foreach (TreeNode cnd in nd.Nodes)
+                {
+                    XElement cel = (XElement)cnd.Tag;
+                    if (Convert.ToByte(cel.Element("Data").Value) == delCod)
+                        cel.Element("Data").Value = "0";
+                }
             DataStrGrid.Rows.Remove(DataStrGrid.CurrentRow);
             SetChange(true);
         }
@@ -401,7 +409,8 @@ namespace DevicesConfig
         private void tvCommands_DragEnter(object sender, DragEventArgs e)
         {
             // Effect stays None for command nodes, so they cannot be dropped.
-            if (((TreeNode)e.Data.GetData(typeof(TreeNode))).Level > 0) return;
+            TreeNode dragNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
+            if (dragNode == null || dragNode.Level > 0) return;
             e.Effect = e.AllowedEffect;
         }
 
