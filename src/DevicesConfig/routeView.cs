@@ -150,9 +150,9 @@ namespace DevicesConfig
                 return;
             }
             // In the reply, buf[2] is the link status and buf[3] the number of hops, with two
-            // bytes per hop from buf[4]. A reply with more hop bytes than buf[3] accounts for is
-            // rejected, e.g. buf[3] = 3 allows at most 10 bytes in all.
-            if (buf[3] * 2 < buf.Length - 4)
+            // bytes per hop from buf[4]. A reply whose hop bytes differ from what buf[3] accounts
+            // for is rejected, e.g. buf[3] = 3 requires exactly 10 bytes in all.
+            if (buf[3] * 2 != buf.Length - 4)
             {
                 MainForm.ChangeStatus(ErrNoData, StatusType.Error);
                 return;
