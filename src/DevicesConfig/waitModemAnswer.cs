@@ -170,6 +170,7 @@ namespace DevicesConfig
                 tmr.Start();
                 bckgrnd.RunWorkerAsync();
             }
+            else Reader.BaseStream.ReadTimeout = oldTimeout;
         }
 
         /// <summary>
@@ -240,6 +241,7 @@ namespace DevicesConfig
                 }
                 if ((b != 13) && (b != 10)) buf = buf.Concat(new byte[] { b }).ToArray();
             } while ((!timeout) && (!cancel));
+            Reader.BaseStream.ReadTimeout = oldTimeout;
             EndWork = true;
             tmr.Stop();
             // A timeout replaces whatever result was set before it.
