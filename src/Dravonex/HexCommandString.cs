@@ -184,7 +184,8 @@ namespace Dravonex
                     {
                     case '\b':
                         int n = SelectionStart;
-                        SelectionStart = n - 1;
+                        if (n > 0)
+                            SelectionStart = n - 1;
                         break;
                     case '\t':
                         if (m_rtbLink == null)
