@@ -242,7 +242,8 @@ namespace Dravonex
                     {
                         SwitchConnection(false);
                     }
-                    _ComPort.Parity = value;
+                    if (_ComPort != null)
+                        _ComPort.Parity = value;
                 }
             }
         }
@@ -265,7 +266,8 @@ namespace Dravonex
                     {
                         SwitchConnection(false);
                     }
-                    _ComPort.DataBits = value;
+                    if (_ComPort != null)
+                        _ComPort.DataBits = value;
                 }
 
             }
