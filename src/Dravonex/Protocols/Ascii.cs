@@ -121,8 +121,12 @@ namespace Dravonex.Protocols
             }
 
 
-            // Without '!', IndexOf returns -1, so the checksum text becomes the whole string and
-            // the next Substring call throws.
+            // Text without '!' has no checksum part and is treated as a load error.
+            if (hexText.IndexOf("!", StringComparison.Ordinal) < 0)
+            {
+                ErrorOnLoad = true;
+                return false;
+            }
             var hexCRC = hexText.Substring(hexText.IndexOf("!", StringComparison.Ordinal) + 1);
             hexText = hexText.Substring(0, hexText.IndexOf("!", StringComparison.Ordinal));
 
@@ -187,9 +191,8 @@ namespace Dravonex.Protocols
 
         public bool CheckCrc()
         {
-            // Unlike GetBytes, which checksums the decoded bytes, this checksums the ASCII hex
-            // text of the body.
-            return CRC[0] == new CS1(GetBytes(false)).getResult();
+            // Like GetBytes, this checksums the decoded bytes of the body.
+            return CRC[0] == new CS1(Utils.HexStringToBytes(Encoding.ASCII.GetString(GetBytes(false)))).getResult();
         }
 
         public byte[] GetBytes4Send(bool byte_staffing = true)
