@@ -122,14 +122,13 @@ namespace Dravonex.Protocols
         {
             if (ErrorOnLoad)
                 return false;
-            // The checksum covers the body without its last byte, because GetBytes drops one byte
-            // when withCRC is false.
+            // The checksum covers the whole body, which GetBytes returns when withCRC is false.
             return new BinCRC(GetBytes(false, false, false)).getResult() == CRC[0];
         }
 
         public byte[] GetBytes4Send(bool byte_staffing = true)
         {
-            var result = GetBytes(true, true, false);
+            var result = byte_staffing ? ByteStaff(GetBytes(false, false, false)) : GetBytes(true, true, false);
             return result;
         }
 
@@ -177,9 +176,8 @@ namespace Dravonex.Protocols
                 var i2 = i;
                 var frame = new byte[i2 - i1];
                 Array.Copy(buffer, i1, frame, 0, i2 - i1);
-                // The bracketed bytes, not the inner body, are parsed, so the brackets fall into
-                // the address and checksum fields.
-                var answerTemp = new Bin(frame, AdressLength);
+                // The brackets are stripped and the stuffing undone before the inner body is parsed.
+                var answerTemp = new Bin(ByteStaff(frame, false), AdressLength);
                 if (!answerTemp.ErrorOnLoad)
                 {
                     var broadcastBytes = new byte[8];
@@ -263,10 +261,9 @@ namespace Dravonex.Protocols
             }
             else
             {
-                // With withCRC false the last byte is dropped; an empty body makes this count -1
-                // and throws.
-                var tmp = new byte[buf.Count - 1];
-                Array.Copy(buf.ToArray(), tmp, buf.Count - 1);
+                // With withCRC false the body is kept as it is.
+                var tmp = new byte[buf.Count];
+                Array.Copy(buf.ToArray(), tmp, buf.Count);
                 buf = Utils.BytesToList(tmp);
             }
 
