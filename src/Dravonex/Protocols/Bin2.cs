@@ -270,12 +270,9 @@ namespace Dravonex.Protocols
             list.Add(this._code);
             if ((this._data != null) && (this._data.Length > 0))
             {
-                if (this.Encrypt)
-                {
-                    this._data = this.coder(this._data);
-                }
-                list.AddRange(BitConverter.GetBytes(this.Len));
-                list.AddRange(this._data);
+                byte[] payload = this.Encrypt ? this.coder((byte[]) this._data.Clone()) : this._data;
+                list.AddRange(BitConverter.GetBytes((ushort) payload.Length));
+                list.AddRange(payload);
             }
             else
             {
@@ -393,22 +390,16 @@ namespace Dravonex.Protocols
                     this.ErrorOnLoad = true;
                     return false;
                 }
-                if (this.Encrypt)
+                if (this.Encrypt && this._data.Length > 0)
                 {
-                    if (this.IsReply)
-                    {
-                        this._data = this.deCoder(this._data);
-                    }
-                    else
-                    {
-                        this._data = this.coder(this._data);
-                    }
+                    this._data = this.deCoder(this._data);
                 }
                 this._len = (ushort)_data.Length;
                 return true;
             }
             catch
             {
+                this.ErrorOnLoad = true;
                 return false;
             }
         }
