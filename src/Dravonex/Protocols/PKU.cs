@@ -247,7 +247,7 @@ namespace Dravonex.Protocols
                     {
                         continue;
                     }
-                    if (buffer.Length < (6 + this.AdrLen))
+                    if ((buffer.Length - index) < (6 + this.AdrLen))
                     {
                         return flag;
                     }
@@ -259,7 +259,7 @@ namespace Dravonex.Protocols
                     }
                     i += this.AdrLen;
                     ushort num8 = BitConverter.ToUInt16(buffer, i);
-                    if (buffer.Length < ((4 + this.AdrLen) + num8))
+                    if ((buffer.Length - index) < ((4 + this.AdrLen) + num8))
                     {
                         return flag;
                     }
