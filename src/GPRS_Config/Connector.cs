@@ -84,6 +84,10 @@ namespace GPRS_Config
 		/// </summary>
 		private bool answerWait;
 		/// <summary>
+		/// Идет набор номера GSM-модема, поток чтения не читает порт
+		/// </summary>
+		private bool dialing;
+		/// <summary>
 		/// Тип соединения
 		/// </summary>
 		private ConnectionType type;
@@ -299,11 +303,13 @@ namespace GPRS_Config
 					WriteATCommand("ATD" + PhoneNumber + "\r");
 					Timer.Interval = 60000;
 					Timer.Start();
+					dialing = true;
 					answerWait = true;
 					// The order of these replies matters. Index 0 means connected, and any other
 					// match n is returned as 4 + n, so BUSY gives 5 and ERROR gives 8.
 					string[] Errors = { "CONNECT", "BUSY", "NO ANSWER", "NO CARRIER", "ERROR" };
 					int error = -1;
+					string reply = "";
 					do
 					{
 						try
@@ -314,10 +320,10 @@ namespace GPRS_Config
 								continue;
 							}
 							byte[] buff = Reader.ReadBytes(bytes);
-							string str = System.Text.Encoding.ASCII.GetString(buff);
+							reply += System.Text.Encoding.ASCII.GetString(buff);
 							for (int j = 0; j < Errors.Length; j++)
 							{
-								if (str.Contains(Errors[j]))
+								if (reply.Contains(Errors[j]))
 								{
 									error = j;
 									break;
@@ -327,6 +333,7 @@ namespace GPRS_Config
 						catch { continue; }
 					}
 					while (error < 0 && answerWait);
+					dialing = false;
 					if (error != 0)
 					{
 						Disconnect();
@@ -443,7 +450,7 @@ namespace GPRS_Config
 			// listeners in several chunks.
 			do
 			{
-				if (answerWait)
+				if (answerWait && !dialing)
 				{
 					byte[] buff;
 					int bytes = 0;
