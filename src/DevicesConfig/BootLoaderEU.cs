@@ -118,7 +118,13 @@ namespace DevicesConfig {
                 MessageBox.Show("Заданный файл не существует");
                 return false;
             }
-            BinaryReader bReader = new BinaryReader(new FileStream(tbBenFile.Text, FileMode.Open));
+            BinaryReader bReader;
+            try {
+                bReader = new BinaryReader(new FileStream(tbBenFile.Text, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            } catch {
+                MessageBox.Show("Не удалось загрузить выбранный файл");
+                return false;
+            }
             if (bReader.BaseStream.Length == 0) {
                 MessageBox.Show("Файл пуст");
                 bReader.Close();
