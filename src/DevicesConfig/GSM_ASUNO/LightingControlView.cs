@@ -465,7 +465,7 @@ namespace DevicesConfig.GSM_ASUNO
             };
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                using (BinaryReader reader = new BinaryReader(File.Open(dialog.FileName, FileMode.Open)))
+                using (BinaryReader reader = new BinaryReader(File.OpenRead(dialog.FileName)))
                 {
                     this.Lighting.RegisterSize = reader.ReadByte();
                     buffer = reader.ReadBytes((int)reader.BaseStream.Length);
