@@ -177,7 +177,7 @@ namespace DevicesConfig.GSMRegistrar
                 ICTimeout = ICTimeouts.Off,
                 UseEndLimiter = false,
                 ErrorFrame = 255,
-                QueryString = "AT+CSTT=\"" + this.APN + "\",\"" + this.User + "\",\"" + this.Pass + "\"$0D",
+                QueryString = "AT+CSTT=\"" + this.APN.Replace("$", "$24") + "\",\"" + this.User.Replace("$", "$24") + "\",\"" + this.Pass.Replace("$", "$24") + "\"$0D",
                 Responses = new List<Response>()
                 {
                     new Response()
@@ -328,7 +328,7 @@ namespace DevicesConfig.GSMRegistrar
                 ICTimeout = ICTimeouts.Off,
                 UseEndLimiter = false,
                 ErrorFrame = 255,
-                QueryString = "AT+CSTT=\"" + this.APN + "\",\"" + this.User + "\",\"" + this.Pass + "\"$0D",
+                QueryString = "AT+CSTT=\"" + this.APN.Replace("$", "$24") + "\",\"" + this.User.Replace("$", "$24") + "\",\"" + this.Pass.Replace("$", "$24") + "\"$0D",
                 Responses = new List<Response>()
                 {
                     new Response()
