@@ -69,9 +69,12 @@ namespace DevicesConfig
 
                     byte[] package = await client.GetByteArrayAsync(server + "/" + info.file);
                     new FastZip().ExtractZip(new MemoryStream(package), EXEPath + "\\Update", FastZip.Overwrite.Always, null, null, null, true, true);
-                    // Stored as the QWORD LoadProgramSettings reads back.
-                    using (RegistryKey Settings = Registry.LocalMachine.CreateSubKey(@"Software\НТЦ Арго\Конфигуратор устройств"))
-                        Settings.SetValue("Update", info.date.ToBinary(), RegistryValueKind.QWord);
+                    // Stored as the QWORD LoadProgramSettings reads back; a user who may not write the
+                    // machine-wide key keeps the date for this session only.
+                    try {
+                        using (RegistryKey Settings = Registry.LocalMachine.CreateSubKey(@"Software\НТЦ Арго\Конфигуратор устройств"))
+                            Settings.SetValue("Update", info.date.ToBinary(), RegistryValueKind.QWord);
+                    } catch { }
                     updateDate = info.date;
                     WriteStatus("Обновление от " + info.date.ToString("dd.MM.yyyy HH:mm") + " распаковано в папку Update", StatusType.Ok);
                     return true;
