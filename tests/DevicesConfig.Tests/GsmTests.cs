@@ -279,6 +279,19 @@ namespace DevicesConfig.Tests
                 // The first period runs from 1 to 5 January.
                 Assert.Contains(lcv.Lighting[5, 1].Items, i => i.Time.ToString("HH:mm") == "06:30");
                 Assert.DoesNotContain(lcv.Lighting[6, 1].Items, i => i.Time.ToString("HH:mm") == "06:30");
+
+                // Periods of 8 days that run on across months: the fourth runs from 25 January to
+                // 1 February, the last from 26 to 31 December.
+                Ui.Get<ComboBox>(template, "cbPeriodMode").SelectedIndex = 2;
+                Ui.Get<NumericUpDown>(template, "numPeriod").Value = 8;
+                var table = Ui.Get<PatternTable>(template, "_table");
+                table[3][0].Time = new TimeSpan(7, 10, 0);
+                table.Last()[0].Time = new TimeSpan(7, 20, 0);
+                Ui.Invoke(template, "bCommit_Click", null, EventArgs.Empty);
+                Assert.Contains(lcv.Lighting[26, 1].Items, i => i.Time.ToString("HH:mm") == "07:10");
+                Assert.Contains(lcv.Lighting[1, 2].Items, i => i.Time.ToString("HH:mm") == "07:10");
+                Assert.DoesNotContain(lcv.Lighting[2, 2].Items, i => i.Time.ToString("HH:mm") == "07:10");
+                Assert.Contains(lcv.Lighting[31, 12].Items, i => i.Time.ToString("HH:mm") == "07:20");
                 template.Close();
             }
         }
