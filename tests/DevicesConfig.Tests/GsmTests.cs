@@ -26,12 +26,13 @@ namespace DevicesConfig.Tests
         [Fact]
         public void RegistrarImagesRoundTripThroughMainParamsFrameAndDBRecord()
         {
-            var mp = new MainParams { NetAdress = "7", DBRowCount = 100, DbRowHeaderLength = 6, Koeff1 = 0.25, PeriodsOnTable = true,
+            var mp = new MainParams { NetAdress = "7", DBRowCount = 100, DBMemKind = DBMemKinds.RAM, DbRowHeaderLength = 6, Koeff1 = 0.25, PeriodsOnTable = true,
                 IncludeParams = IncludeParameters.Сенсоры | IncludeParameters.Счетчик1, InitGSMAdress = 300, InitGSMLength = 40,
                 DispatchTableAdress = 340, DispatchTableLength = 30, StartInit = "ATE0\r\nAT+CREG=1" };
             mp.CycleTable = new DispatchTable { TypeTable = TypeTable.Суточная, PointsCount = 2 };
             mp.CycleTable.Points[1].Hour = "21";
             mp.CycleTable.Points[1].Minute = "15";
+            Assert.Equal(100, mp.DBRowCount);
             byte[] image = mp.GetData(false, false, 0);
             var back = new MainParams();
             string error;
@@ -40,9 +41,13 @@ namespace DevicesConfig.Tests
             back.CycleTable = new DispatchTable { TypeTable = (TypeTable)image[back.CycleTableAdress], PointsCount = image[back.CycleTableAdress + 1] };
             Assert.True(back.CycleTable.LoadData(image.Skip(back.CycleTableAdress).ToArray()));
             Assert.Equal(image, back.GetData(false, false, 0));
+            Assert.Equal(DBMemKinds.RAM, back.DBMemKind);
 
             byte[] step = Step("AT+CIPSTART=\"TCP\",\"10.0.0.1\",5000$0D", "CONNECT$0D").GetData();
             Assert.Equal(step, new Frame(new BinaryReader(new MemoryStream(step))).GetData());
+            var dollar = new Frame { Query = Encoding.ASCII.GetBytes("AT$12") };
+            dollar.QueryString = dollar.QueryString;
+            Assert.Equal("AT$12", Encoding.ASCII.GetString(dollar.Query));
 
             // BCD time, status, sensors (input 1 current, input 2 front), counter 1, one spare byte.
             byte[] row = { 0x26, 0x06, 0x21, 0x12, 0x34, 0x56, 0x01, 0, 0, 0x80, 0x21, 0x00, 0x40, 0xE2, 0x01, 0x00, 0x00 };
