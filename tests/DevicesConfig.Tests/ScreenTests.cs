@@ -235,6 +235,12 @@ namespace DevicesConfig.Tests
             Open<Bin2Loader>("Контроллер с загрузчиком (BIN)", "Переход в bin2 лоадер", b =>
             {
                 Assert.Equal(Device.Bin2LoaderVersion, Ui.Get<TextBox>(b, "tbLoader").Text);
+                // A file without blocks leaves the loader nothing to check, so it refuses the
+                // final check and no success is reported.
+                Ui.Get<TextBox>(b, "tbFileFW").Text = TempFile(header);
+                Ui.Invoke(b, "ControlFW");
+                Click(b, "bStartFirmware_Click");
+                Assert.Equal("Что-то пошло не так...", Ui.Get<ListBox>(b, "listResult").Items.Cast<string>().Last());
                 Ui.Get<TextBox>(b, "tbFileFW").Text = file;
                 Ui.Invoke(b, "ControlFW");
                 Click(b, "bStartFirmware_Click");
