@@ -32,6 +32,12 @@ namespace Dravonex.Tests
             Assert.Equal(1, start);
             Assert.Equal(body.Length + 4, len);
             Assert.NotNull(answer);
+            Assert.True(r.CheckCrc());
+
+            // A request to 1234 takes the reply from 1234 and reads its fields inside the brackets.
+            q.DestAddress = 0x1234;
+            Assert.True(q.CheckAnswer(buf, out _, out _, out answer));
+            Assert.Equal(B(0x41, 0x42), answer.Data);
         }
 
         [Fact]
@@ -121,6 +127,9 @@ namespace Dravonex.Tests
             Assert.Equal(0, r.Code);
             Assert.Equal(B(0xF1, 0x12, 0x89), r.Data);
             Assert.Equal(0x8D, r.CRC[0]);
+
+            // A line without '!' has no checksum and is refused.
+            Assert.True(new Ascii(Encoding.ASCII.GetBytes("/000100F11289\r\n")).ErrorOnLoad);
         }
     }
 }
