@@ -220,6 +220,17 @@ namespace DevicesConfig.Tests
                 Assert.Equal(table, scenario.GetTable());
             });
             Assert.NotEqual(new ushort[256], table);
+
+            // Keys 2 and 3, key 3 two-position, and sensor 8: a click turns key 3 fully on, and
+            // «either» on sensor 8 covers the indexes with its bit clear and set.
+            var keys = new LampSensor.LScontainer();
+            keys.SetMasks(0x06, 0x04, 0x80);
+            keys.AddState();
+            Control state = keys.Controls.Cast<Control>().Last();
+            state.GetType().GetMethod("SetState").Invoke(state, new object[] { new byte[] { 1, 0 }, new byte[] { 2 } });
+            Ui.Invoke(Ui.Get<object[]>(state, "Lamps")[1], "OnClick", EventArgs.Empty);
+            Assert.Equal(1 << 2 | 3 << 4, keys.GetTable()[0]);
+            Assert.Equal(1 << 2 | 3 << 4, keys.GetTable()[128]);
         }
 
         [Fact]
