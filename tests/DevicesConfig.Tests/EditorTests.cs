@@ -220,6 +220,16 @@ namespace DevicesConfig.Tests
                 Assert.Equal("Editor copy", Ui.Get<ToolStripComboBox>(c, "DeviceType").Text);
                 var variants = Ui.Get<ComboBox>(c, "cbVersions");
                 Assert.Equal(1, variants.SelectedIndex);
+                // A version added on the placeholder and then cleared is deleted again.
+                var versions = Ui.Get<ComboBox>(c, "cbSoftVer");
+                foreach (string text in new[] { "2.1.0.0", "" })
+                {
+                    versions.SelectedIndex = 1;
+                    versions.Text = text;
+                    Ui.Invoke(c, "cbSoftVer_KeyDown", versions, new KeyEventArgs(Keys.Return));
+                }
+                Assert.Equal(new[] { "2.0.0.0", "Добавить новую" }, versions.Items.Cast<string>());
+                Assert.Equal(new[] { "2.0.0.0" }, Ui.Get<XElement>(c, "XVersion").Elements("ver").Select(v => v.Value));
                 variants.SelectedIndex = 0;
                 AddCommand(c, "Status", "24", "[DD][SS][Code]", "[DD][SS][Code][Data]");
                 Assert.NotNull(Node(Ui.Get<TreeView>(c, "tvCommands").Nodes, "Status"));
