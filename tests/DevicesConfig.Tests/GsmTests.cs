@@ -352,6 +352,12 @@ namespace DevicesConfig.Tests
                     Assert.Equal("Параметры записаны", Click(again, "bWriteDevice_Click"));
                     Assert.Equal(written, Memory(0, 512));
                 }
+                // Parameters with a shorter row header shown after longer ones clear the boxes of
+                // the parts they lack.
+                Ui.Get<BindingSource>(r, "mainParamsBS").DataSource = new MainParams { DbRowHeaderLength = 6 };
+                Ui.Get<BindingSource>(r, "mainParamsBS").DataSource = new MainParams { DbRowHeaderLength = 3 };
+                Assert.Equal(new[] { true, false, false, false }, new[] { "cbDay", "cbHour", "cbMin", "cbSec" }.Select(n => Ui.Get<CheckBox>(r, n).Checked));
+                Assert.Equal(3, Bound<MainParams>(r, "mainParamsBS").DbRowHeaderLength);
             }
         }
 
