@@ -136,10 +136,16 @@ namespace DevicesConfig.Tests
                 {
                     var editor = new RoutesConfig();
                     Ui.Invoke(editor, "bAddCom_Click", null, EventArgs.Empty);
+                    Ui.Get<ComboBox>(editor, "Protocol").SelectedItem = ProtokolType.Variable;
                     Ui.Invoke(editor, "bSave_Click", null, EventArgs.Empty);
                     var settings = new RouteSet.RouteSettings();
                     var routes = Ui.Get<ComboBox>(new RouteSet(ref settings), "cbRouteType");
                     Assert.Equal(new[] { "Ретранслятор", "Тип маршрута" }, routes.Items.Cast<string>());
+                    // A route of the new type, whose protocol is chosen per route, keeps its own.
+                    settings = new RouteSet.RouteSettings { Type = 1, Protokol = ProtokolType.ASCII };
+                    var route = new RouteSet(ref settings);
+                    Assert.Equal(ProtokolType.ASCII, Ui.Get<ComboBox>(route, "Protocol").SelectedItem);
+                    Assert.True(Ui.Get<ComboBox>(route, "Protocol").Enabled);
                 }
             }
             finally
