@@ -75,12 +75,12 @@ namespace DevicesConfig
                     // picks the Route.
                     this.Routes = this.Routes.Concat<Route>(new Route[] { new Route(el) }).ToArray<Route>();
                 }
-                XElement element = this.Params.Elements("root").Single<XElement>().Elements("DataList").Single<XElement>();
+                XElement dataList = this.Params.Elements("root").Single<XElement>().Elements("DataList").Single<XElement>();
                 this.RouteDataList = new MainForm.DataStruct[0];
-                foreach (XElement element3 in element.Elements("DataStruct"))
+                foreach (XElement dataStructElement in dataList.Elements("DataStruct"))
                 {
-                    MainForm.DataStruct item = new MainForm.DataStruct(element3);
-                    this.RouteDataList = this.RouteDataList.Concat<MainForm.DataStruct>(new MainForm.DataStruct[] { item }).ToArray<MainForm.DataStruct>();
+                    MainForm.DataStruct dataStruct = new MainForm.DataStruct(dataStructElement);
+                    this.RouteDataList = this.RouteDataList.Concat<MainForm.DataStruct>(new MainForm.DataStruct[] { dataStruct }).ToArray<MainForm.DataStruct>();
                 }
                 // Blocks Protocol_SelectedIndexChanged while the data source is bound and the
                 // type selected, so neither overwrites the saved protocol.
@@ -103,11 +103,11 @@ namespace DevicesConfig
         {
             if (code != 0)
             {
-                foreach (MainForm.DataStruct struct2 in DatList)
+                foreach (MainForm.DataStruct dataStruct in DatList)
                 {
-                    if (code == struct2.ID)
+                    if (code == dataStruct.ID)
                     {
-                        return struct2;
+                        return dataStruct;
                     }
                 }
             }
@@ -136,21 +136,21 @@ namespace DevicesConfig
         {
             // Empty text means 0 rows. Blank rows are added or the last rows removed until the
             // grid matches.
-            ushort num = 0;
+            ushort rowCount = 0;
             if (this.RetrCount.Text != "")
             {
-                num = ushort.Parse(this.RetrCount.Text);
+                rowCount = ushort.Parse(this.RetrCount.Text);
             }
-            if (this.Devices.RowCount < num)
+            if (this.Devices.RowCount < rowCount)
             {
-                while (this.Devices.RowCount < num)
+                while (this.Devices.RowCount < rowCount)
                 {
                     this.Devices.Rows.Add();
                 }
             }
-            else if (this.Devices.RowCount > num)
+            else if (this.Devices.RowCount > rowCount)
             {
-                while (this.Devices.RowCount > num)
+                while (this.Devices.RowCount > rowCount)
                 {
                     this.Devices.Rows.RemoveAt(this.Devices.RowCount - 1);
                 }
@@ -166,8 +166,8 @@ namespace DevicesConfig
                 {
                     // Text that does not parse as uint is replaced by 0; an empty cell is left for
                     // GetRoute to drop.
-                    bool flag = uint.TryParse(this.Devices[e.ColumnIndex, e.RowIndex].Value.ToString(), out result);
-                    if (flag && (result <= uint.MaxValue))
+                    bool parsed = uint.TryParse(this.Devices[e.ColumnIndex, e.RowIndex].Value.ToString(), out result);
+                    if (parsed && (result <= uint.MaxValue))
                     {
                         return;
                     }
@@ -178,7 +178,7 @@ namespace DevicesConfig
 
         private uint[] GetRoute()
         {
-            uint[] numArray = new uint[0];
+            uint[] route = new uint[0];
             if (this.Devices.Rows.Count != 0)
             {
                 int index = 0;
@@ -193,14 +193,14 @@ namespace DevicesConfig
                     }
                     else
                     {
-                        numArray = numArray.Concat<uint>(new uint[] { uint.Parse(this.Devices.Rows[index].Cells[0].Value.ToString()) }).ToArray<uint>();
+                        route = route.Concat<uint>(new uint[] { uint.Parse(this.Devices.Rows[index].Cells[0].Value.ToString()) }).ToArray<uint>();
                         index++;
                     }
                 }
                 // Keeps the length box equal to the rows that remain.
                 this.RetrCount.Text = this.Devices.Rows.Count.ToString();
             }
-            return numArray;
+            return route;
         }
 
         private void cbRouteType_SelectedIndexChanged(object sender, EventArgs e)
@@ -238,11 +238,11 @@ namespace DevicesConfig
                 this.gbRoute.Enabled = false;
             }
             uint dataID = openRoute.DataID;
-            MainForm.DataStruct struct2 = SearchDataStruct(this.RouteDataList, dataID);
+            MainForm.DataStruct dataStruct = SearchDataStruct(this.RouteDataList, dataID);
             // Saved parameter bits are shown only when the type has a data structure.
-            if (struct2 != null)
+            if (dataStruct != null)
             {
-                this.ParametersGrid.FillEpromParameters(this.CurrentRoute.Data, struct2, true, false);
+                this.ParametersGrid.FillEpromParameters(this.CurrentRoute.Data, dataStruct, true, false);
             }
         }
 
@@ -384,26 +384,26 @@ namespace DevicesConfig
                         // loop at the end of BlockComm. Bytes of elements filled before this one
                         // are summed now.
                         MainForm.EvaluateLength.Add(new MainForm.EvalLen(element.Contains, index));
-                        int num7 = 0;
-                        long num8 = 0L;
-                        while ((num7 < element.Contains.Length) && (element.Contains[num7] < index))
+                        int contained = 0;
+                        long packetLength = 0L;
+                        while ((contained < element.Contains.Length) && (element.Contains[contained] < index))
                         {
-                            num8 += Command.ValElelementByIndex(element.Contains[num7]).Length;
-                            num7++;
+                            packetLength += Command.ValElelementByIndex(element.Contains[contained]).Length;
+                            contained++;
                         }
                         // A zero element length means one byte. Otherwise the sum is written
                         // little-endian over element.Length bytes, e.g. 300 over 2 bytes gives
                         // 0x2C 0x01.
                         if (element.Length == 0)
                         {
-                            bytes = new byte[] { (byte)num8 };
+                            bytes = new byte[] { (byte)packetLength };
                         }
                         else
                         {
                             bytes = new byte[element.Length];
-                            for (int num9 = 0; num9 < element.Length; num9++)
+                            for (int byteIndex = 0; byteIndex < element.Length; byteIndex++)
                             {
-                                bytes[num9] = (byte)(num8 >> (8 * num9));
+                                bytes[byteIndex] = (byte)(packetLength >> (8 * byteIndex));
                             }
                         }
                         Command.AddByteToElement(index, bytes);
@@ -427,16 +427,16 @@ namespace DevicesConfig
             }
             // Every length registered by a PACKETLEN element whose Contains list holds this index
             // grows by the bytes just written, and its element is rewritten with the new total.
-            for (int num10 = 0; num10 < MainForm.EvaluateLength.Count; num10++)
+            for (int i = 0; i < MainForm.EvaluateLength.Count; i++)
             {
-                if (MainForm.EvaluateLength[num10].Contains.Contains<int>(index))
+                if (MainForm.EvaluateLength[i].Contains.Contains<int>(index))
                 {
                     // The entry is read, changed and stored back into the list, which keeps the
                     // change even when EvalLen is a value type.
-                    MainForm.EvalLen len = MainForm.EvaluateLength[num10];
+                    MainForm.EvalLen len = MainForm.EvaluateLength[i];
                     len.Length += bytes.Length;
-                    MainForm.EvaluateLength[num10] = len;
-                    Command.AddBytesToElement(MainForm.EvaluateLength[num10].index, MainForm.EvaluateLength[num10].Length);
+                    MainForm.EvaluateLength[i] = len;
+                    Command.AddBytesToElement(MainForm.EvaluateLength[i].index, MainForm.EvaluateLength[i].Length);
                 }
             }
             return bytes;
@@ -457,12 +457,12 @@ namespace DevicesConfig
                     this.BlockComm(i, ref command, ref comm, Comm);
                 }
             }
-            byte[] buffer2 = new byte[0];
+            byte[] commandBytes = new byte[0];
             for (int j = 0; j < command.Length; j++)
             {
-                buffer2 = buffer2.Concat<byte>(command.ValElelementByIndex(j)).ToArray<byte>();
+                commandBytes = commandBytes.Concat<byte>(command.ValElelementByIndex(j)).ToArray<byte>();
             }
-            return buffer2;
+            return commandBytes;
         }
 
         private void bApply_Click(object sender, EventArgs e)
@@ -488,22 +488,22 @@ namespace DevicesConfig
                 this.CurrentRoute.Route = this.GetRoute();
                 if (this.ParametersGrid.Enabled)
                 {
-                    byte[] buffer = this.CreateEprom();
-                    if ((buffer == null) || (buffer.Length == 0))
+                    byte[] eprom = this.CreateEprom();
+                    if ((eprom == null) || (eprom.Length == 0))
                     {
                         // Fields assigned above keep their new values even though the window stays
                         // open.
                         MessageBox.Show("Не заполнен один из параметров.");
                         return;
                     }
-                    this.CurrentRoute.Data = new BitArray(buffer);
+                    this.CurrentRoute.Data = new BitArray(eprom);
                 }
                 MainForm.DeviceCommand openRoute = this.Routes[this.cbRouteType.SelectedIndex].OpenRoute;
                 this.CurrentRoute.OpenRoute = this.CreateCommand(openRoute);
                 this.CurrentRoute.CommOpenRoute = openRoute;
-                openRoute = this.Routes[this.cbRouteType.SelectedIndex].CloseRoute;
-                this.CurrentRoute.CloseRoute = this.CreateCommand(openRoute);
-                this.CurrentRoute.CommCloseRoute = openRoute;
+                MainForm.DeviceCommand closeRoute = this.Routes[this.cbRouteType.SelectedIndex].CloseRoute;
+                this.CurrentRoute.CloseRoute = this.CreateCommand(closeRoute);
+                this.CurrentRoute.CommCloseRoute = closeRoute;
                 this.Close();
             }
         }
