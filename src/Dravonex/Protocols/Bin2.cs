@@ -24,39 +24,39 @@ namespace Dravonex.Protocols
             this._id = transact;
         }
 
-        private byte[] ByteStaff(byte[] buffer, bool On = false)
+        private byte[] ByteStaff(byte[] buffer, bool escape = false)
         {
-            byte num3;
+            byte previous;
             List<byte> list = new List<byte>();
-            if (On)
+            if (escape)
             {
-                byte num = 0;
-                byte num2 = 0;
+                byte cur = 0;
+                byte prev = 0;
                 for (int i = 0; i < buffer.Length; i++)
                 {
-                    num2 = num;
-                    num = buffer[i];
-                    if ((num2 == 0x1b) && ((num < 3) || (num == 0x53)))
+                    prev = cur;
+                    cur = buffer[i];
+                    if ((prev == 0x1b) && ((cur < 3) || (cur == 0x53)))
                     {
                         list.Add(0x53);
                     }
-                    list.Add(num);
+                    list.Add(cur);
                 }
             }
             else
             {
-                num3 = 0;
-                byte item = 0;
+                previous = 0;
+                byte cur = 0;
                 for (int j = 0; j < buffer.Length; j++)
                 {
-                    num3 = item;
-                    item = buffer[j];
-                    if ((num3 == 0x1b) && (item == 0x53))
+                    previous = cur;
+                    cur = buffer[j];
+                    if ((previous == 0x1b) && (cur == 0x53))
                     {
                         j++;
-                        item = buffer[j];
+                        cur = buffer[j];
                     }
-                    list.Add(item);
+                    list.Add(cur);
                 }
             }
             return list.ToArray();
@@ -76,66 +76,66 @@ namespace Dravonex.Protocols
 
         public bool CheckAnswer(byte[] buffer, out int start_index, out int length, out IDravonexProtocol answer, bool AnotherNet = false, int destAdr = -1)
         {
-            bool flag = false;
+            bool found = false;
             length = start_index = 0;
             answer = null;
             if (buffer != null)
             {
                 for (int i = 0; i < buffer.Length; )
                 {
-                    byte num4;
-                    bool flag2 = false;
-                    byte num2 = 0;
+                    byte prev;
+                    bool bracketFound = false;
+                    byte cur = 0;
                     while (i < buffer.Length)
                     {
-                        byte num3 = num2;
-                        num2 = buffer[i];
+                        byte before = cur;
+                        cur = buffer[i];
                         i++;
-                        if ((num3 == 0x1b) && ((num2 == 1) || (num2 == 2)))
+                        if ((before == 0x1b) && ((cur == 1) || (cur == 2)))
                         {
-                            flag2 = true;
+                            bracketFound = true;
                             break;
                         }
                     }
-                    if (flag2)
+                    if (bracketFound)
                     {
-                        flag2 = false;
-                        int index = i - 2;
+                        bracketFound = false;
+                        int start = i - 2;
                         while (i < buffer.Length)
                         {
-                            num4 = num2;
-                            num2 = buffer[i];
-                            if ((num4 == 0x1b) && (num2 == 0))
+                            prev = cur;
+                            cur = buffer[i];
+                            if ((prev == 0x1b) && (cur == 0))
                             {
-                                flag2 = true;
+                                bracketFound = true;
                                 i++;
                                 break;
                             }
                             i++;
                         }
-                        if (flag2)
+                        if (bracketFound)
                         {
-                            int num5 = i;
-                            byte[] buffer2 = new byte[num5 - index];
-                            Array.Copy(buffer, index, buffer2, 0, num5 - index);
-                            Bin2 bin = new Bin2
+                            int end = i;
+                            byte[] frame = new byte[end - start];
+                            Array.Copy(buffer, start, frame, 0, end - start);
+                            Bin2 reply = new Bin2
                             {
                                 CryptoKey = this.CryptoKey
                             };
-                            bin.LoadCommand(buffer2);
-                            if ((!bin.ErrorOnLoad && (bin.IsReply && ((bin.Transaction >= this.Transaction) && (bin.Transaction < (this.Transaction + this._AnswerCount))))) && ((this.DS == 0xff) || ((bin.SS == this.DS) || (AnotherNet && ((destAdr < 0) || (destAdr == bin.SS))))))
+                            reply.LoadCommand(frame);
+                            if ((!reply.ErrorOnLoad && (reply.IsReply && ((reply.Transaction >= this.Transaction) && (reply.Transaction < (this.Transaction + this._AnswerCount))))) && ((this.DS == 0xff) || ((reply.SS == this.DS) || (AnotherNet && ((destAdr < 0) || (destAdr == reply.SS))))))
                             {
-                                answer = bin;
-                                start_index = index;
-                                length = num5 - index;
-                                flag = true;
+                                answer = reply;
+                                start_index = start;
+                                length = end - start;
+                                found = true;
                                 break;
                             }
                         }
                     }
                 }
             }
-            return flag;
+            return found;
         }
 
         public bool CheckCrc()
@@ -145,99 +145,93 @@ namespace Dravonex.Protocols
 
         private byte[] coder(byte[] dat)
         {
-            byte[] array = new byte[4];
+            byte[] salt = new byte[4];
             using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
             {
-                rng.GetBytes(array);
+                rng.GetBytes(salt);
             }
-            byte[] buffer9 = this.pjw_32(array);
-            byte[] key = new byte[0x100];
-            int num2 = 0;
-            int num = 0;
-            for (int i = 0; i < key.Length; i++)
+            byte[] seed = this.pjw_32(salt);
+            byte[] state = new byte[0x100];
+            int seedIndex = 0;
+            int mix = 0;
+            for (int i = 0; i < state.Length; i++)
             {
-                key[i] = (byte) i;
+                state[i] = (byte) i;
             }
             for (int j = 0; j < 0x100; j++)
             {
-                num = (buffer9[num2] + key[j] + num) % 0x100;
-                byte[] swapped = swap_byte(key[j], key[num]);
-                key[num] = swapped[1];
-                key[j] = swapped[0];
-                num2 = (num2 + 1) % buffer9.Length;
+                mix = (seed[seedIndex] + state[j] + mix) % 0x100;
+                byte[] swapped = swap_byte(state[j], state[mix]);
+                state[mix] = swapped[1];
+                state[j] = swapped[0];
+                seedIndex = (seedIndex + 1) % seed.Length;
             }
             int index = 0;
-            int num3 = 0;
-            int num4 = 0;
-            int num5 = 0;
+            int x = 0;
+            int y = 0;
             for (int k = 0; k < dat.Length; k++)
             {
-                num3 = (num3 + 1) % 0x100;
-                num4 = (key[num3] + num4) % 0x100;
-                byte[] swapped = swap_byte(key[num3], key[num4]);
-                key[num3] = swapped[0];
-                key[num4] = swapped[1];
-                index = (key[num3] + key[num4]) % 0x100;
-                int num11 = num5;
-                dat[num11] = (byte) (dat[num11] ^ key[index]);
-                num5++;
+                x = (x + 1) % 0x100;
+                y = (state[x] + y) % 0x100;
+                byte[] swapped = swap_byte(state[x], state[y]);
+                state[x] = swapped[0];
+                state[y] = swapped[1];
+                index = (state[x] + state[y]) % 0x100;
+                dat[k] = (byte) (dat[k] ^ state[index]);
             }
-            byte[] buffer2 = new byte[array.Length + dat.Length];
-            for (int m = 0; m < buffer2.Length; m++)
+            byte[] result = new byte[salt.Length + dat.Length];
+            for (int m = 0; m < result.Length; m++)
             {
                 if (m < 4)
                 {
-                    buffer2[m] = array[m];
+                    result[m] = salt[m];
                 }
                 else
                 {
-                    buffer2[m] = dat[m - 4];
+                    result[m] = dat[m - 4];
                 }
             }
-            return buffer2;
+            return result;
         }
 
         private byte[] deCoder(byte[] fullDat)
         {
-            byte[] a = new byte[] { fullDat[0], fullDat[1], fullDat[2], fullDat[3] };
-            byte[] buffer2 = new byte[fullDat.Length - 4];
+            byte[] salt = new byte[] { fullDat[0], fullDat[1], fullDat[2], fullDat[3] };
+            byte[] payload = new byte[fullDat.Length - 4];
             for (int i = 4; i < fullDat.Length; i++)
             {
-                buffer2[i - 4] = fullDat[i];
+                payload[i - 4] = fullDat[i];
             }
-            byte[] buffer6 = this.pjw_32(a);
-            byte[] buffer = new byte[0x100];
-            int num2 = 0;
-            int num = 0;
+            byte[] seed = this.pjw_32(salt);
+            byte[] state = new byte[0x100];
+            int seedIndex = 0;
+            int mix = 0;
             for (int j = 0; j < 0x100; j++)
             {
-                buffer[j] = (byte) j;
+                state[j] = (byte) j;
             }
             for (int k = 0; k < 0x100; k++)
             {
-                num = (buffer6[num2] + buffer[k] + num) % 0x100;
-                byte[] swapped = swap_byte(buffer[k], buffer[num]);
-                buffer[num] = swapped[1];
-                buffer[k] = swapped[0];
-                num2 = (num2 + 1) % buffer6.Length;
+                mix = (seed[seedIndex] + state[k] + mix) % 0x100;
+                byte[] swapped = swap_byte(state[k], state[mix]);
+                state[mix] = swapped[1];
+                state[k] = swapped[0];
+                seedIndex = (seedIndex + 1) % seed.Length;
             }
             int index = 0;
-            int num3 = 0;
-            int num4 = 0;
-            int num5 = 0;
-            for (int m = 0; m < buffer2.Length; m++)
+            int x = 0;
+            int y = 0;
+            for (int m = 0; m < payload.Length; m++)
             {
-                num3 = (num3 + 1) % 0x100;
-                num4 = (buffer[num3] + num4) % 0x100;
-                byte[] swapped = swap_byte(buffer[num3], buffer[num4]);
-                buffer[num3] = swapped[0];
-                buffer[num4] = swapped[1];
-                index = (buffer[num3] + buffer[num4]) % 0x100;
-                int num11 = num5;
-                buffer2[num11] = (byte) (buffer2[num11] ^ buffer[index]);
-                num5++;
+                x = (x + 1) % 0x100;
+                y = (state[x] + y) % 0x100;
+                byte[] swapped = swap_byte(state[x], state[y]);
+                state[x] = swapped[0];
+                state[y] = swapped[1];
+                index = (state[x] + state[y]) % 0x100;
+                payload[m] = (byte) (payload[m] ^ state[index]);
             }
-            return buffer2;
+            return payload;
         }
 
         public byte[] Get2(byte[] k)
