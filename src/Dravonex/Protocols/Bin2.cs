@@ -332,35 +332,35 @@ namespace Dravonex.Protocols
                     this.ErrorOnLoad = true;
                     return false;
                 }
-                byte[] destinationArray = this.ByteStaff(buffer, false);
-                this.FullBytes = destinationArray;
-                int sourceIndex = 0;
-                if (((destinationArray.Length > 4) && (destinationArray[0] == 0x1b)) && ((destinationArray[1] == 1) || (destinationArray[1] == 2)))
+                byte[] frame = this.ByteStaff(buffer, false);
+                this.FullBytes = frame;
+                int pos = 0;
+                if (((frame.Length > 4) && (frame[0] == 0x1b)) && ((frame[1] == 1) || (frame[1] == 2)))
                 {
-                    sourceIndex = 2;
-                    byte[] sourceArray = new byte[destinationArray.Length - 4];
-                    Array.Resize<byte>(ref destinationArray, destinationArray.Length - 2);
-                    Array.Copy(destinationArray, sourceIndex, sourceArray, 0, destinationArray.Length - 2);
-                    destinationArray = sourceArray;
-                    sourceIndex = 0;
+                    pos = 2;
+                    byte[] body = new byte[frame.Length - 4];
+                    Array.Resize<byte>(ref frame, frame.Length - 2);
+                    Array.Copy(frame, pos, body, 0, frame.Length - 2);
+                    frame = body;
+                    pos = 0;
                 }
-                if (destinationArray.Length < 8)
-                {
-                    this.ErrorOnLoad = true;
-                    return false;
-                }
-                this._ds = destinationArray[sourceIndex++];
-                this._ss = destinationArray[sourceIndex++];
-                this._id = destinationArray[sourceIndex++];
-                this._code = destinationArray[sourceIndex++];
-                if (destinationArray.Length < (sourceIndex + 2))
+                if (frame.Length < 8)
                 {
                     this.ErrorOnLoad = true;
                     return false;
                 }
-                this._len = BitConverter.ToUInt16(destinationArray, sourceIndex);
-                sourceIndex += 2;
-                if (destinationArray.Length != ((sourceIndex + this._len) + 2))
+                this._ds = frame[pos++];
+                this._ss = frame[pos++];
+                this._id = frame[pos++];
+                this._code = frame[pos++];
+                if (frame.Length < (pos + 2))
+                {
+                    this.ErrorOnLoad = true;
+                    return false;
+                }
+                this._len = BitConverter.ToUInt16(frame, pos);
+                pos += 2;
+                if (frame.Length != ((pos + this._len) + 2))
                 {
                     this.ErrorOnLoad = true;
                     return false;
@@ -368,17 +368,17 @@ namespace Dravonex.Protocols
                 this._data = new byte[this._len];
                 if (this._len > 0)
                 {
-                    System.Array.Copy(destinationArray, sourceIndex, this._data, 0, _len);
+                    System.Array.Copy(frame, pos, this._data, 0, _len);
                 }
-                sourceIndex += this._len;
+                pos += this._len;
                 ushort crc = this.GetCrc();
-                if (destinationArray.Length < (sourceIndex + 2))
+                if (frame.Length < (pos + 2))
                 {
                     this._crc = 0;
                     this.ErrorOnLoad = true;
                     return false;
                 }
-                this._crc = BitConverter.ToUInt16(destinationArray, sourceIndex);
+                this._crc = BitConverter.ToUInt16(frame, pos);
                 if (this._crc != crc)
                 {
                     this.ErrorOnLoad = true;
@@ -400,24 +400,19 @@ namespace Dravonex.Protocols
 
         private byte[] pjw_32(byte[] key)
         {
-            byte[] buffer4 = new byte[0];
-            byte[] buffer = new byte[0];
-            int num2 = 0;
-            byte[] a = new byte[this.CryptoKey.Length / 2];
-            for (int j = 0; j < a.Length; j++)
+            byte[] cryptoKey = new byte[this.CryptoKey.Length / 2];
+            for (int j = 0; j < cryptoKey.Length; j++)
             {
-                a[num2] = Convert.ToByte(this.CryptoKey.Substring(j * 2, 2), 0x10);
-                num2++;
+                cryptoKey[j] = Convert.ToByte(this.CryptoKey.Substring(j * 2, 2), 0x10);
             }
-            buffer4 = a;
-            buffer = new byte[] { key[0], key[1], key[2], key[3], buffer4[3], buffer4[2], buffer4[1], buffer4[0] };
-            uint num3 = 0;
-            int num = 0x20;
-            for (int i = 0; i < buffer.Length; i++)
+            byte[] input = new byte[] { key[0], key[1], key[2], key[3], cryptoKey[3], cryptoKey[2], cryptoKey[1], cryptoKey[0] };
+            uint hash = 0;
+            int bits = 0x20;
+            for (int i = 0; i < input.Length; i++)
             {
-                num3 = buffer[i] + ((num3 << 9) | (num3 >> (num - 9)));
+                hash = input[i] + ((hash << 9) | (hash >> (bits - 9)));
             }
-            return BitConverter.GetBytes(num3);
+            return BitConverter.GetBytes(hash);
         }
         internal static byte[] swap_byte(byte a, byte b)
         {
@@ -431,8 +426,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._ds;
-                return num;
+                return this._ds;
             }
             set
             {
@@ -444,8 +438,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._ss;
-                return num;
+                return this._ss;
             }
             set
             {
@@ -457,8 +450,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                string num = this._cryptokey;
-                return num;
+                return this._cryptokey;
             }
             set
             {
@@ -470,8 +462,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = (byte) (this._id & 0x3f);
-                return num;
+                return (byte) (this._id & 0x3f);
             }
             set
             {
@@ -486,13 +477,11 @@ namespace Dravonex.Protocols
         {
             get
             {
-                bool flag = (this._id & 0x40) > 0;
-                return flag;
+                return (this._id & 0x40) > 0;
             }
             set
             {
-                bool flag = value;
-                if (flag)
+                if (value)
                 {
                     this._id = (byte) (this._id | 0x40);
                 }
@@ -507,13 +496,11 @@ namespace Dravonex.Protocols
         {
             get
             {
-                bool flag = (this._id & 0x80) > 0;
-                return flag;
+                return (this._id & 0x80) > 0;
             }
             set
             {
-                bool flag = value;
-                if (flag)
+                if (value)
                 {
                     this._id = (byte) (this._id | 0x80);
                 }
@@ -528,8 +515,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._code;
-                return num;
+                return this._code;
             }
             set
             {
@@ -541,8 +527,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ushort num = (this._data != null) ? ((ushort) this._data.Length) : ((ushort) 0);
-                return num;
+                return (this._data != null) ? ((ushort) this._data.Length) : ((ushort) 0);
             }
             set
             {
@@ -562,8 +547,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte[] buffer = this._data;
-                return buffer;
+                return this._data;
             }
             set
             {
@@ -575,8 +559,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ushort num = this._crc;
-                return num;
+                return this._crc;
             }
         }
 
@@ -584,16 +567,14 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ProtocolType bIN = ProtocolType.BIN2;
-                return bIN;
+                return ProtocolType.BIN2;
             }
         }
         public ulong DestAddress
         {
             get
             {
-                ulong num = (uint) this.DS;
-                return num;
+                return this.DS;
             }
             set
             {
@@ -605,8 +586,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ulong num = (uint) this.SS;
-                return num;
+                return this.SS;
             }
             set
             {
@@ -618,8 +598,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte[] buffer = BitConverter.GetBytes(this.Crc);
-                return buffer;
+                return BitConverter.GetBytes(this.Crc);
             }
         }
 
@@ -627,8 +606,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte[] buffer = this._bytes;
-                return buffer;
+                return this._bytes;
             }
             private set
             {
@@ -642,8 +620,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = 1;
-                return num;
+                return 1;
             }
         }
 
