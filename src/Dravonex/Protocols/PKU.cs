@@ -66,8 +66,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ulong num = this._adr;
-                return num;
+                return this._adr;
             }
             set
             {
@@ -79,8 +78,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ulong num = this._adr;
-                return num;
+                return this._adr;
             }
             set
             {
@@ -110,8 +108,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._adrLen;
-                return num;
+                return this._adrLen;
             }
             set
             {
@@ -123,8 +120,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ushort num = (ushort) (2 + this.Data.Length);
-                return num;
+                return (ushort) (2 + this.Data.Length);
             }
         }
 
@@ -132,8 +128,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._code;
-                return num;
+                return this._code;
             }
             set
             {
@@ -145,8 +140,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._id;
-                return num;
+                return this._id;
             }
             set
             {
@@ -158,8 +152,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte[] buffer = this._data;
-                return buffer;
+                return this._data;
             }
             set
             {
@@ -171,8 +164,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this._crc;
-                return num;
+                return this._crc;
             }
             set
             {
@@ -186,8 +178,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte[] buffer = new byte[] { this.Crc };
-                return buffer;
+                return new byte[] { this.Crc };
             }
             set
             {
@@ -202,8 +193,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                ProtocolType num = ProtocolType.ПКУ;
-                return num;
+                return ProtocolType.ПКУ;
             }
         }
 
@@ -211,8 +201,7 @@ namespace Dravonex.Protocols
         {
             get
             {
-                byte num = this.AdrLen;
-                return num;
+                return this.AdrLen;
             }
         }
 
@@ -229,7 +218,6 @@ namespace Dravonex.Protocols
 
         public bool CheckAnswer(byte[] buffer, out int start_index, out int length, out IDravonexProtocol answer, bool AnotherNet = false, int destAdr = -1)
         {
-            bool flag = false;
             length = start_index = 0;
             answer = null;
             if ((buffer != null) && (buffer.Length != 0))
@@ -241,27 +229,27 @@ namespace Dravonex.Protocols
                         i++;
                         continue;
                     }
-                    int index = i;
+                    int start = i;
                     i++;
-                    if ((byte) (buffer[index] & 0x1f) != this.AdrLen)
+                    if ((buffer[start] & 0x1f) != this.AdrLen)
                     {
                         continue;
                     }
-                    if ((buffer.Length - index) < (6 + this.AdrLen))
+                    if ((buffer.Length - start) < (6 + this.AdrLen))
                     {
-                        return flag;
+                        return false;
                     }
-                    byte[] destinationArray = new byte[8];
-                    Array.Copy(buffer, i, destinationArray, 0, this.AdrLen);
-                    if ((this._adr != this.Broadcast) && (this._adr != BitConverter.ToUInt64(destinationArray, 0)))
+                    byte[] address = new byte[8];
+                    Array.Copy(buffer, i, address, 0, this.AdrLen);
+                    if ((this._adr != this.Broadcast) && (this._adr != BitConverter.ToUInt64(address, 0)))
                     {
                         continue;
                     }
                     i += this.AdrLen;
-                    ushort num8 = BitConverter.ToUInt16(buffer, i);
-                    if ((buffer.Length - index) < ((4 + this.AdrLen) + num8))
+                    ushort len = BitConverter.ToUInt16(buffer, i);
+                    if ((buffer.Length - start) < ((4 + this.AdrLen) + len))
                     {
-                        return flag;
+                        return false;
                     }
                     i += 2;
                     if (buffer[i++] != this.Id)
@@ -270,19 +258,18 @@ namespace Dravonex.Protocols
                         continue;
                     }
                     i++;
-                    i += num8 - 2;
+                    i += len - 2;
                     i++;
-                    int num3 = i;
-                    destinationArray = new byte[num3 - index];
-                    Array.Copy(buffer, index, destinationArray, 0, num3 - index);
-                    PKU pku = new PKU(destinationArray);
-                    answer = pku;
-                    start_index = index;
-                    length = num3 - index;
+                    int end = i;
+                    byte[] frame = new byte[end - start];
+                    Array.Copy(buffer, start, frame, 0, end - start);
+                    answer = new PKU(frame);
+                    start_index = start;
+                    length = end - start;
                     return true;
                 }
             }
-            return flag;
+            return false;
         }
     }
 }
