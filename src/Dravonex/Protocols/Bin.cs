@@ -144,14 +144,14 @@ namespace Dravonex.Protocols
             var i = 0;
             while (i < buffer.Length)
             {
-                byte b1 = 0, b2;
+                byte cur = 0, prev;
                 var finded = false;
                 while ((i < buffer.Length) && !finded)
                 {
-                    b2 = b1;
-                    b1 = buffer[i];
+                    prev = cur;
+                    cur = buffer[i];
                     i++;
-                    if ((b2 == 0x1B) && (b1 == 0x01))
+                    if ((prev == 0x1B) && (cur == 0x01))
                         finded = true;
                 }
 
@@ -160,22 +160,22 @@ namespace Dravonex.Protocols
 
                 finded = false;
                 // Start points back at the 1B 01 pair so the frame includes its opening bracket.
-                var i1 = i - 2;
+                var start = i - 2;
                 while ((i < buffer.Length) && !finded)
                 {
-                    b2 = b1;
-                    b1 = buffer[i];
+                    prev = cur;
+                    cur = buffer[i];
                     i++;
-                    if ((b2 == 0x1B) && (b1 == 0x00))
+                    if ((prev == 0x1B) && (cur == 0x00))
                         finded = true;
                 }
 
                 if (!finded)
                     return false;
 
-                var i2 = i;
-                var frame = new byte[i2 - i1];
-                Array.Copy(buffer, i1, frame, 0, i2 - i1);
+                var end = i;
+                var frame = new byte[end - start];
+                Array.Copy(buffer, start, frame, 0, end - start);
                 // The brackets are stripped and the stuffing undone before the inner body is parsed.
                 var answerTemp = new Bin(ByteStaff(frame, false), AdressLength);
                 if (!answerTemp.ErrorOnLoad)
@@ -187,8 +187,8 @@ namespace Dravonex.Protocols
                     if ((dest == broadcast) || (answerTemp.SourceAddress == dest))
                     {
                         answer = answerTemp;
-                        start_index = i1;
-                        length = i2 - i1;
+                        start_index = start;
+                        length = end - start;
                         return true;
                     }
                 }
@@ -258,13 +258,6 @@ namespace Dravonex.Protocols
             if (withCRC)
             {
                 buf.Add(new BinCRC(buf.ToArray()).getResult());
-            }
-            else
-            {
-                // With withCRC false the body is kept as it is.
-                var tmp = new byte[buf.Count];
-                Array.Copy(buf.ToArray(), tmp, buf.Count);
-                buf = Utils.BytesToList(tmp);
             }
 
             if (withBrkt)
