@@ -392,10 +392,10 @@ namespace DevicesConfig
         /// then _isEU, then the headerless format. Returns false after showing a message on any
         /// problem, and a read failure lands in the catch.
         /// </summary>
-        bool LoadData(int BlockSize, out int CountBlcks, out bool isArg2)
+        bool LoadData(int BlockSize, out int headerBlockSize, out bool isArg2)
         {
             isArg2 = false;
-            CountBlcks = 0;
+            headerBlockSize = 0;
             if (!File.Exists(tbBenFile.Text))
             {
                 MessageBox.Show("Заданный файл не существует");
@@ -423,9 +423,9 @@ namespace DevicesConfig
                 // wins when both are set.
                 if (newVersion)
                 {
-                    byte[] ggg = br.ReadBytes(4);
-                    string sss;
-                    if ((sss = Encoding.ASCII.GetString(ggg)) != "DRAV")
+                    byte[] signatureBytes = br.ReadBytes(4);
+                    string signature;
+                    if ((signature = Encoding.ASCII.GetString(signatureBytes)) != "DRAV")
                     {
                         MessageBox.Show("Неправильный формат файла.");
                         br.Close();
@@ -439,10 +439,9 @@ namespace DevicesConfig
                     // 1000-byte file has 22 header bytes (4+16+2), so the body is 1000-22-4 = 974
                     // bytes.
                     int BodyLenght = (int)(br.BaseStream.Length - br.BaseStream.Position - 4);
-                    // CountBlcks receives the header's block size, not a block count. Callers get
-                    // it as NumBlocks and use it as the block length for local sends and as a
-                    // length field in the remote write setup.
-                    CountBlcks = BlockData;
+                    // Callers use the header's block size as the block length for local sends and
+                    // as a length field in the remote write setup.
+                    headerBlockSize = BlockData;
                     // Rounded up in the header's block units and later reported in the completion
                     // record, even when Remote splits the body differently. Example: 974 bytes in
                     // 128-byte blocks gives 8. A zero block size throws here and ends in the catch
@@ -461,7 +460,7 @@ namespace DevicesConfig
                     // isArg2 widens the local size field to two bytes. The size test is true when
                     // BlockData mod 16 is above 5: 133 gives 5 (false) and 134 gives 6 (true). The
                     // remote sizes 32, 64 and 128 all give 0.
-                    isArg2 = sss == "ARG2" || BlockData % 16 > 5;
+                    isArg2 = signature == "ARG2" || BlockData % 16 > 5;
                     // The mismatch prompt appears only for isArg2 files outside the loader, when
                     // the device's software version does not start with the file's version. No is
                     // the default answer.
@@ -479,8 +478,8 @@ namespace DevicesConfig
                     br.Close();
                     br = new BinaryReader(BodyStream);
                     br.BaseStream.Position = 0;
-                    bool Igned;
-                    if (!(Igned = BodyLenght % BlockData == 0))
+                    bool isAligned;
+                    if (!(isAligned = BodyLenght % BlockData == 0))
                     {
                         Count++;
                     }
@@ -494,7 +493,7 @@ namespace DevicesConfig
                         // Only the last block can be short. It is filled with 0xFF up to BlockData
                         // and the fill is added to the checksum, so every block sent has the same
                         // length.
-                        if (i == CommBlocks.Length - 1 && !Igned)
+                        if (i == CommBlocks.Length - 1 && !isAligned)
                         {
                             byte[] part = new byte[BlockData - CommBlocks[i].Length];
                             for (int j = 0; j < part.Length; j++)
@@ -625,7 +624,7 @@ namespace DevicesConfig
                 return;
             }
             bool IsArg2;
-            int NumBlocks = 0;
+            int blockSize = 0;
             // cbUART.Checked also serves as the flag that the link runs at 57600. Any failure
             // clears it so the restore after flashing is skipped, and clearing it also updates the
             // static speeder.
@@ -653,17 +652,17 @@ namespace DevicesConfig
             }
             if (!newVersion)
             {
-                if (!LoadData(128, out NumBlocks, out IsArg2))
+                if (!LoadData(128, out blockSize, out IsArg2))
                 {
                     return;
                 }
-                byte[] buf2 = new byte[_E0.Length + seccode.Length + 1];
-                _E0.CopyTo(buf2, 0);
+                byte[] startFrame = new byte[_E0.Length + seccode.Length + 1];
+                _E0.CopyTo(startFrame, 0);
                 // seccode is shorter than the 128-byte block size, so its length fits in this one
                 // byte.
-                buf2[_E0.Length] = (byte)seccode.Length;
-                seccode.CopyTo(buf2, _E0.Length + 1);
-                if (!MainForm.WritingComm(buf2, ProtokolType.BIN, false, false, 0xAA))
+                startFrame[_E0.Length] = (byte)seccode.Length;
+                seccode.CopyTo(startFrame, _E0.Length + 1);
+                if (!MainForm.WritingComm(startFrame, ProtokolType.BIN, false, false, 0xAA))
                 {
                     MessageBox.Show("Устройство не отвечает");
                     return;
@@ -678,21 +677,21 @@ namespace DevicesConfig
                 pbFirmware.Visible = true;
                 lIndic.Visible = true;
                 lIndic.Text = "";
-                byte[] buf1;
+                byte[] frame;
                 int Index;
                 for (int j = 0; j < CommBlocks.Length; j++)
                 {
                     // Old loader block frame: command, block index as two little-endian bytes, one
                     // length byte, then the data. Example: block 300 gets index bytes 0x2C 0x01.
-                    buf1 = (byte[])Array.CreateInstance(typeof(byte), _E1.Length + CommBlocks[j].Length + 3);
-                    _E1.CopyTo(buf1, 0);
+                    frame = new byte[_E1.Length + CommBlocks[j].Length + 3];
+                    _E1.CopyTo(frame, 0);
                     Index = _E1.Length;
-                    buf1[Index++] = (byte)(j);
-                    buf1[Index++] = (byte)(j >> 8);
-                    buf1[Index++] = (byte)CommBlocks[j].Length;
-                    CommBlocks[j].CopyTo(buf1, Index);
+                    frame[Index++] = (byte)(j);
+                    frame[Index++] = (byte)(j >> 8);
+                    frame[Index++] = (byte)CommBlocks[j].Length;
+                    CommBlocks[j].CopyTo(frame, Index);
                     lIndic.Text = (j + 1).ToString() + "/" + CommBlocks.Length.ToString();
-                    if (!MainForm.WritingComm(buf1, ProtokolType.BIN, false, false, 0xAA))
+                    if (!MainForm.WritingComm(frame, ProtokolType.BIN, false, false, 0xAA))
                     {
                         MessageBox.Show("Устройство не отвечает");
                         return;
@@ -714,22 +713,22 @@ namespace DevicesConfig
                 byte[] ComputerName = Encoding.ASCII.GetBytes(SystemInformation.ComputerName);
                 // Seven bytes follow the command: day, month, year mod 100, hour, minute, second,
                 // then the length of the ASCII computer name, which is appended after them.
-                buf1 = (byte[])Array.CreateInstance(typeof(byte), _E5.Length + ComputerName.Length + 7);
-                _E5.CopyTo(buf1, 0);
+                frame = new byte[_E5.Length + ComputerName.Length + 7];
+                _E5.CopyTo(frame, 0);
                 Index = _E5.Length;
-                buf1[Index++] = (byte)cd.Day;
-                buf1[Index++] = (byte)cd.Month;
-                buf1[Index++] = (byte)(cd.Year % 100);
-                buf1[Index++] = (byte)cd.Hour;
-                buf1[Index++] = (byte)cd.Minute;
-                buf1[Index++] = (byte)cd.Second;
-                buf1[Index++] = (byte)(ComputerName.Length);
-                ComputerName.CopyTo(buf1, Index);
+                frame[Index++] = (byte)cd.Day;
+                frame[Index++] = (byte)cd.Month;
+                frame[Index++] = (byte)(cd.Year % 100);
+                frame[Index++] = (byte)cd.Hour;
+                frame[Index++] = (byte)cd.Minute;
+                frame[Index++] = (byte)cd.Second;
+                frame[Index++] = (byte)(ComputerName.Length);
+                ComputerName.CopyTo(frame, Index);
 
                 pbFirmware.Visible = false;
                 // A failure to store this record is reported, but the finish and reset commands
                 // are still sent.
-                if (!MainForm.WritingComm(buf1, ProtokolType.BIN, false, false, 0xAA))
+                if (!MainForm.WritingComm(frame, ProtokolType.BIN, false, false, 0xAA))
                 {
                     MessageBox.Show("Не удалось записать данные о прошивке,\nт.к. устройство не отвечает");
                 }
@@ -763,42 +762,42 @@ namespace DevicesConfig
             {
                 // With the header format the 133 is not used here. The block size comes from the
                 // file header, and BlockSize replaces it only when Remote.
-                if (!LoadData(133, out NumBlocks, out IsArg2))
+                if (!LoadData(133, out blockSize, out IsArg2))
                 {
                     return;
                 }
                 // Frame length is 3 command bytes, 2 index bytes and a size field, then the block.
                 // The size field is 1 byte, or 2 bytes when the block size is over 255 or isArg2
                 // is set. Example: 128-byte blocks without isArg2 give 128+6 = 134 bytes.
-                byte[] buf2 = new byte[NumBlocks + 6 + (NumBlocks > 255
+                byte[] frame = new byte[blockSize + 6 + (blockSize > 255
                     | IsArg2 ? 1 : 0)];
                 pbFirmware.Maximum = CommBlocks.Length;
                 pbFirmware.Visible = true;
                 int Index = 0;
-                // buf2 is reused for every block. Each pass rewrites the header and all block
+                // frame is reused for every block. Each pass rewrites the header and all block
                 // bytes, since LoadData pads every block to full size.
                 for (int j = 0; j < CommBlocks.Length; j++)
                 {
-                    buf2.Initialize();
-                    _E1.CopyTo(buf2, 0);
+                    frame.Initialize();
+                    _E1.CopyTo(frame, 0);
                     Index = _E1.Length;
-                    buf2[Index++] = (byte)(j);
-                    buf2[Index++] = (byte)(j >> 8);
-                    buf2[Index++] = (byte)(NumBlocks);
-                    if (NumBlocks > 255
+                    frame[Index++] = (byte)(j);
+                    frame[Index++] = (byte)(j >> 8);
+                    frame[Index++] = (byte)(blockSize);
+                    if (blockSize > 255
                         | IsArg2)
                     {
-                        buf2[Index++] = (byte)(NumBlocks >> 8);
+                        frame[Index++] = (byte)(blockSize >> 8);
                     }
-                    CommBlocks[j].CopyTo(buf2, Index);
-                    if (CommBlocks[j].Length < NumBlocks)
+                    CommBlocks[j].CopyTo(frame, Index);
+                    if (CommBlocks[j].Length < blockSize)
                     {
-                        for (int i = CommBlocks[j].Length; i < NumBlocks; i++)
+                        for (int i = CommBlocks[j].Length; i < blockSize; i++)
                         {
-                            buf2[i + Index] = 0;
+                            frame[i + Index] = 0;
                         }
                     }
-                    if (!MainForm.WritingComm(buf2, ProtokolType.BIN, false, false, 0xAA))
+                    if (!MainForm.WritingComm(frame, ProtokolType.BIN, false, false, 0xAA))
                     {
                         MessageBox.Show("Устройство не отвечает");
                         return;
@@ -821,21 +820,21 @@ namespace DevicesConfig
                 byte[] ComputerName = Encoding.ASCII.GetBytes(SystemInformation.ComputerName);
                 // This record also carries the block count as two little-endian bytes before the
                 // time fields, so 9 bytes follow the command instead of 7.
-                buf2 = (byte[])Array.CreateInstance(typeof(byte), _E5.Length + ComputerName.Length + 9);
-                _E5.CopyTo(buf2, 0);
+                frame = new byte[_E5.Length + ComputerName.Length + 9];
+                _E5.CopyTo(frame, 0);
                 Index = _E5.Length;
-                buf2[Index++] = (byte)CommBlocks.Length;
-                buf2[Index++] = (byte)(CommBlocks.Length >> 8);
-                buf2[Index++] = (byte)cd.Day;
-                buf2[Index++] = (byte)cd.Month;
-                buf2[Index++] = (byte)(cd.Year % 100);
-                buf2[Index++] = (byte)cd.Hour;
-                buf2[Index++] = (byte)cd.Minute;
-                buf2[Index++] = (byte)cd.Second;
-                buf2[Index++] = (byte)ComputerName.Length;
-                ComputerName.CopyTo(buf2, Index);
+                frame[Index++] = (byte)CommBlocks.Length;
+                frame[Index++] = (byte)(CommBlocks.Length >> 8);
+                frame[Index++] = (byte)cd.Day;
+                frame[Index++] = (byte)cd.Month;
+                frame[Index++] = (byte)(cd.Year % 100);
+                frame[Index++] = (byte)cd.Hour;
+                frame[Index++] = (byte)cd.Minute;
+                frame[Index++] = (byte)cd.Second;
+                frame[Index++] = (byte)ComputerName.Length;
+                ComputerName.CopyTo(frame, Index);
                 pbFirmware.Visible = false;
-                if (!MainForm.WritingComm(buf2, ProtokolType.BIN, false, false, 0xAA))
+                if (!MainForm.WritingComm(frame, ProtokolType.BIN, false, false, 0xAA))
                 {
                     MessageBox.Show("Не удалось записать данные о прошивке,\nт.к. устройство не отвечает");
                 }
@@ -878,14 +877,13 @@ namespace DevicesConfig
                 return;
             }
             ProtokolType Protocol = MainForm.DeviceSets.Protokol;
-            int Len = MainForm.DeviceSets.AddressLen;
-            int NumBlocks = 0;
+            int blockSize = 0;
             int StartBlock = 0;
             bool IsArg2;
             // Combo index 0 gives 32 and 1 gives 64. Anything else, including no selection, gives
             // 128. All three fit in a byte.
             byte blockData = (byte)(cbBlockSize.SelectedIndex == 0 ? 32 : cbBlockSize.SelectedIndex == 1 ? 64 : 128);
-            if (!LoadData(blockData, out NumBlocks, out IsArg2))
+            if (!LoadData(blockData, out blockSize, out IsArg2))
             {
                 return;
             }
@@ -962,18 +960,18 @@ namespace DevicesConfig
                     }
                 }
                 byte Target = NoEEPROM ? (byte)2 : (byte)1; //. Назначение операции (2 - данные, 1 - прошивка)
-                // NumBlocks holds the header block size from LoadData. It is sent as one byte, or
+                // blockSize holds the header block size from LoadData. It is sent as one byte, or
                 // as two little-endian bytes when above 255.
-                if (NumBlocks > 255)
+                if (blockSize > 255)
                 {
-                    if (!WriteComm(_F805.Concat(new byte[] { blockData, Target, (byte)NumBlocks, (byte)(NumBlocks >> 8) }).ToArray(), "Нет связи.", 0x00))
+                    if (!WriteComm(_F805.Concat(new byte[] { blockData, Target, (byte)blockSize, (byte)(blockSize >> 8) }).ToArray(), "Нет связи.", 0x00))
                     {
                         return;
                     }
                 }
                 else
                 {
-                    if (!WriteComm(_F805.Concat(new byte[] { blockData, Target, (byte)NumBlocks }).ToArray(), "Нет связи.", 0x00))
+                    if (!WriteComm(_F805.Concat(new byte[] { blockData, Target, (byte)blockSize }).ToArray(), "Нет связи.", 0x00))
                     {
                         return;
                     }
@@ -1009,15 +1007,15 @@ namespace DevicesConfig
                     CS += (uint)CommBlocks[i].Sum(b => b);
                 }
             }
-            byte[] buf0;
+            byte[] blockFrame;
             for (int j = StartBlock; j < CommBlocks.Length; j++) // Запись блоков
             {
-                buf0 = _F806.Concat(new byte[] { (byte)j, (byte)(j >> 8) }).Concat(CommBlocks[j]).ToArray(); // Код, порядковый номер 2 байта и тело блока
-                // CS is added once per block when the frame is built. Retries resend buf0 without
+                blockFrame = _F806.Concat(new byte[] { (byte)j, (byte)(j >> 8) }).Concat(CommBlocks[j]).ToArray(); // Код, порядковый номер 2 байта и тело блока
+                // CS is added once per block when the frame is built. Retries resend blockFrame without
                 // adding it again.
                 CS += (uint)CommBlocks[j].Sum(b => b);
                 pbFirmware.ResetForeColor();
-                WriteComm(buf0, "Устройство не отвечает", (byte)j);
+                WriteComm(blockFrame, "Устройство не отвечает", (byte)j);
                 pbFirmware.Value = j;
                 lIndic.Text = (j + 1) + "/" + CommBlocks.Length;
                 pbFirmware.Text = (j + 1) + "/" + CommBlocks.Length;
@@ -1038,7 +1036,7 @@ namespace DevicesConfig
                             pbFirmware.ForeColor = System.Drawing.Color.Crimson;
                             pbFirmware.Refresh();
                             pbFirmware.Text = (j + 1) + "/" + CommBlocks.Length;
-                            WriteComm(buf0, "Устройство не отвечает", (byte)j);
+                            WriteComm(blockFrame, "Устройство не отвечает", (byte)j);
                             buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
                             if (!buf.ErrorOnLoad && buf.Code <= 0 && (buf as PKU).Id == (byte)j)
                             {
@@ -1075,23 +1073,23 @@ namespace DevicesConfig
             }
             DateTime cd = System.DateTime.Now;
             byte[] ComputerName = Encoding.ASCII.GetBytes(SystemInformation.ComputerName);
-            byte[] buf1 = (byte[])Array.CreateInstance(typeof(byte), _F808.Length + ComputerName.Length + 9);
-            _F808.CopyTo(buf1, 0);
-            int i1 = _F808.Length;
+            byte[] recordFrame = new byte[_F808.Length + ComputerName.Length + 9];
+            _F808.CopyTo(recordFrame, 0);
+            int pos = _F808.Length;
             // The count here is CountBaseBlocks in the header's block units, not
             // CommBlocks.Length.
-            buf1[i1++] = (byte)(CountBaseBlocks);
-            buf1[i1++] = (byte)(CountBaseBlocks >> 8);
-            buf1[i1++] = (byte)cd.Day;
-            buf1[i1++] = (byte)cd.Month;
-            buf1[i1++] = (byte)(cd.Year % 100);
-            buf1[i1++] = (byte)cd.Hour;
-            buf1[i1++] = (byte)cd.Minute;
-            buf1[i1++] = (byte)cd.Second;
-            buf1[i1++] = (byte)ComputerName.Length;
-            ComputerName.CopyTo(buf1, i1);
+            recordFrame[pos++] = (byte)(CountBaseBlocks);
+            recordFrame[pos++] = (byte)(CountBaseBlocks >> 8);
+            recordFrame[pos++] = (byte)cd.Day;
+            recordFrame[pos++] = (byte)cd.Month;
+            recordFrame[pos++] = (byte)(cd.Year % 100);
+            recordFrame[pos++] = (byte)cd.Hour;
+            recordFrame[pos++] = (byte)cd.Minute;
+            recordFrame[pos++] = (byte)cd.Second;
+            recordFrame[pos++] = (byte)ComputerName.Length;
+            ComputerName.CopyTo(recordFrame, pos);
             pbFirmware.Visible = false;
-            if (!MainForm.WritingComm(buf1, Protocol, false, true, 0x00))
+            if (!MainForm.WritingComm(recordFrame, Protocol, false, true, 0x00))
             {
                 MessageBox.Show("Не удалось записать данные о прошивке,\nт.к. устройство не отвечает");
                 return;
@@ -1136,11 +1134,9 @@ namespace DevicesConfig
                 return;
             }
             string err = "Ошибка в принятых данных.";
-            ProtokolType Protocol = MainForm.DeviceSets.Protokol;
-            int Len = MainForm.DeviceSets.AddressLen;
-            int NumBlocks = 0;
+            int blockSize = 0;
             bool IsArg2;
-            if (!LoadData(148, out NumBlocks, out IsArg2))
+            if (!LoadData(148, out blockSize, out IsArg2))
             {
                 MessageBox.Show("Ошибка чтения данных из файла.");
                 return;
