@@ -170,7 +170,7 @@ namespace DevicesConfig
         internal void CreateDevicesTypes() {
             // routetypes.xml and maindata.xml live in the same folder but are not device
             // descriptions.
-            String[] f = Directory.GetFiles(EXEPath + sDataPath, "*.xml", SearchOption.TopDirectoryOnly).Where(s => !s.ToLower().Contains("routetypes.xml") && !s.ToLower().Contains("maindata.xml")).ToArray();
+            String[] descriptionFiles = Directory.GetFiles(EXEPath + sDataPath, "*.xml", SearchOption.TopDirectoryOnly).Where(s => !s.ToLower().Contains("routetypes.xml") && !s.ToLower().Contains("maindata.xml")).ToArray();
 
             // The selected device name is remembered so the same device stays selected after the
             // list is rebuilt; if it is gone, the selection becomes -1.
@@ -184,42 +184,42 @@ namespace DevicesConfig
             DeviceType.Items.Clear();
             Devices.Clear();
 
-            int ind = -1;
-            List<XElement> xf = new List<XElement>();
-            foreach (String s in f) {
-                XElement root = XDocument.Load(s).Element("root");
+            int selectedIndex = -1;
+            List<XElement> typeElements = new List<XElement>();
+            foreach (String path in descriptionFiles) {
+                XElement root = XDocument.Load(path).Element("root");
                 if (root != null) {
 
                     // Removes the data folder prefix from the full path, leaving the file name
                     // relative to that folder.
-                    String fileName = new String(s.SkipWhile((ch, i) => i < (EXEPath + sDataPath + "\\").Length && ch == (EXEPath + sDataPath + "\\")[i]).ToArray());
+                    String fileName = new String(path.SkipWhile((ch, i) => i < (EXEPath + sDataPath + "\\").Length && ch == (EXEPath + sDataPath + "\\")[i]).ToArray());
 
                     // Files without attributes on root use the old layout and are converted on
                     // disk before being read again.
                     if (!root.HasAttributes) {
-                        ConvertFile(s, fileName);
-                        root = XDocument.Load(s).Element("root");
+                        ConvertFile(path, fileName);
+                        root = XDocument.Load(path).Element("root");
                     }
                     XElement type = new XElement("Type", new XAttribute("name", root.Attribute("name").Value), new XAttribute("xmlfile", fileName));
-                    RefDevice r = new RefDevice();
-                    r.Name = root.Attribute("name").Value;
-                    r.file = fileName;
+                    RefDevice device = new RefDevice();
+                    device.Name = root.Attribute("name").Value;
+                    device.file = fileName;
                     if (!string.IsNullOrEmpty(selectedDevice))
                     {
-                        if (r.Name == selectedDevice)
+                        if (device.Name == selectedDevice)
                         {
-                            ind = DeviceType.Items.Count;
+                            selectedIndex = DeviceType.Items.Count;
                         }
                     }
 
-                    Devices.Add(r);
-                    xf.Add(type);
+                    Devices.Add(device);
+                    typeElements.Add(type);
                     DeviceType.Items.Add(root.Attribute("name").Value);
                 }
             }
-            DeviceType.Tag = xf;
+            DeviceType.Tag = typeElements;
 
-            DeviceType.SelectedIndex = ind;
+            DeviceType.SelectedIndex = selectedIndex;
         }
 
         public void SaveProgramSettings()
@@ -526,39 +526,39 @@ namespace DevicesConfig
                     // The registrar wrapper adds 11 header bytes in front of the command: id, two
                     // fixed bytes, channel, baud rate twice, format, timeout, two fixed bytes and
                     // the length.
-                    Byte[] com = new Byte[Comm.Length + 11];
+                    Byte[] wrapped = new Byte[Comm.Length + 11];
                     int i = 0;
-                    com[i++] = TransSet.TranslatorId;
-                    com[i++] = 0x00;
-                    com[i++] = 0x19;
-                    com[i++] = TransSet.Channel;
-                    com[i++] = TransSet.BaudRate;
-                    com[i++] = TransSet.BaudRate;
+                    wrapped[i++] = TransSet.TranslatorId;
+                    wrapped[i++] = 0x00;
+                    wrapped[i++] = 0x19;
+                    wrapped[i++] = TransSet.Channel;
+                    wrapped[i++] = TransSet.BaudRate;
+                    wrapped[i++] = TransSet.BaudRate;
                     { // Вспомогат. параметры
                         // Bit 7 is always set, the inter-byte value is shifted into bits 2 and up,
                         // and the format is added into the low bits.
-                        Byte aa = (Byte)(0x80 + (TransSet.InterBite << 2));
-                        com[i++] = (Byte)(aa + TransSet.Format);
+                        Byte formatByte = (Byte)(0x80 + (TransSet.InterBite << 2));
+                        wrapped[i++] = (Byte)(formatByte + TransSet.Format);
                     }
                     { // Таймаут
                         // While a route is in use its timeout is added, because the reply must
                         // also travel the route.
-                        int k = RouteWasOpen || this.UseRoute.Checked ? TransSet.Timeout + CurrentRoute.Timeout : TransSet.Timeout;
+                        int timeoutUnits = RouteWasOpen || this.UseRoute.Checked ? TransSet.Timeout + CurrentRoute.Timeout : TransSet.Timeout;
                         // The timeout is sent in 50 ms units and clamped to one byte, so 3000 ms
                         // becomes 60 and anything from 12800 ms up becomes 255.
-                        k = k / 50;
-                        if (k > 255) k = 255;
-                        com[i++] = (Byte)k;
+                        timeoutUnits = timeoutUnits / 50;
+                        if (timeoutUnits > 255) timeoutUnits = 255;
+                        wrapped[i++] = (Byte)timeoutUnits;
                     }
-                    com[i++] = 0xFF;
-                    com[i++] = 0xF9;
+                    wrapped[i++] = 0xFF;
+                    wrapped[i++] = 0xF9;
                     // The length is stored in a single byte, so commands longer than 255 bytes
                     // lose their high length bits.
-                    com[i++] = (Byte)Comm.Length;
-                    Comm.CopyTo(com, i);
-                    com = DeviceWork.PackCommand(com, TransSet.Protocol, mCompressBIN.Checked, true);
+                    wrapped[i++] = (Byte)Comm.Length;
+                    Comm.CopyTo(wrapped, i);
+                    wrapped = DeviceWork.PackCommand(wrapped, TransSet.Protocol, mCompressBIN.Checked, true);
 
-                    return com;
+                    return wrapped;
 
                 case ETransitType.SmartOn:
                     return Comm;
@@ -566,36 +566,36 @@ namespace DevicesConfig
                 case ETransitType.LoRaServer:
                     // For the LoRa server the command is re-encoded as the configured start bytes,
                     // the protocol code and the data; a command that fails to parse gives null.
-                    List<byte> com2 = new List<byte>();
+                    List<byte> loraFrame = new List<byte>();
                     switch (DeviceSets.Protokol) {
                         case ProtokolType.BIN:
                             Bin b = new Bin(Comm, (byte) DeviceSets.AddressLen);
                             if (b.ErrorOnLoad) return null;
-                            com2 = new List<byte>(LoraTransSet.StartBytes);
-                            com2.Add(b.Code);
-                            com2.AddRange(b.Data);
+                            loraFrame = new List<byte>(LoraTransSet.StartBytes);
+                            loraFrame.Add(b.Code);
+                            loraFrame.AddRange(b.Data);
                             break;
                         case ProtokolType.ПКУ:
                             PKU pku = new PKU();
                             pku.FillPKU(Comm, false);
                             if (pku.ErrorOnLoad) return null;
-                            com2 = new List<byte>(LoraTransSet.StartBytes);
-                            com2.Add(pku.Code);
-                            com2.AddRange(pku.Data);
+                            loraFrame = new List<byte>(LoraTransSet.StartBytes);
+                            loraFrame.Add(pku.Code);
+                            loraFrame.AddRange(pku.Data);
                             break;
                         case ProtokolType.BIN2:
                             Bin2 b2 = new Bin2();
                             b2.LoadCommand(Comm);
                             if (b2.ErrorOnLoad) return null;
-                            com2 = new List<byte>(LoraTransSet.StartBytes);
-                            com2.Add(b2.Code);
-                            com2.AddRange(b2.Data);
+                            loraFrame = new List<byte>(LoraTransSet.StartBytes);
+                            loraFrame.Add(b2.Code);
+                            loraFrame.AddRange(b2.Data);
                             break;
                         default:
                             return null;
                     }
 
-                    return com2.ToArray();
+                    return loraFrame.ToArray();
                 default:
                     return null;
             }
@@ -608,7 +608,7 @@ namespace DevicesConfig
                 case ETransitType.Registrar:
                     int start = 0;
                     int end = 0;
-                    Byte[] bb = new Byte[0];
+                    Byte[] reply = new Byte[0];
 
                     source = DeviceWork.UnPackCommand(source, TransSet.Protocol, true);
                     if (Protokol == ProtokolType.BIN && TransSet.Protocol == Protokol && new Bin(source, 1).DestAddress != 0)
@@ -621,38 +621,38 @@ namespace DevicesConfig
                                 break;
                             }
                         }
-                        if (source == null) return bb;
+                        if (source == null) return reply;
                     }
 
                     // Byte 4 of the unpacked registrar reply holds the length of the embedded
                     // payload, which starts at byte 5; replies of five bytes or less, or with a
                     // zero length, yield an empty array.
-                    if (!(source.Length > 5 && source[4] > 0)) return bb;
+                    if (!(source.Length > 5 && source[4] > 0)) return reply;
 
                     { // Выделение посылки из пинговых 055b посылок
                         int length = source[4];
-                        Byte[] b = new Byte[length];
-                        Array.Copy(source, 5, b, 0, length);
+                        Byte[] payload = new Byte[length];
+                        Array.Copy(source, 5, payload, 0, length);
                         
                         start = 0;
-                        end = b.Length - 1;
+                        end = payload.Length - 1;
 
                         // The payload can carry ping frames around the real reply, so start and
                         // end are trimmed to the first and last valid frame boundaries for the
                         // active protocol.
                         if (Protokol == ProtokolType.ASCII) {
-                            while (start < b.Length - 1 && b[start] != 0x2F) start++;
-                            while (end >= 3 && (b[end - 3] != 0x21 || b[end - 1] != 0x0D || b[end] != 0x0A || asciiCRC(new List<byte>(b.Where((by, index) => index >= start && index <= end - 4))) != b[end - 2])) end--;
+                            while (start < payload.Length - 1 && payload[start] != 0x2F) start++;
+                            while (end >= 3 && (payload[end - 3] != 0x21 || payload[end - 1] != 0x0D || payload[end] != 0x0A || asciiSum(new List<byte>(payload.Where((by, index) => index >= start && index <= end - 4))) != payload[end - 2])) end--;
 
                         } else if (Protokol == ProtokolType.BIN) {
-                            while (start < b.Length - 1 && !(b[start] == 0x1B && b[start + 1] == 0x01)) start++;
+                            while (start < payload.Length - 1 && !(payload[start] == 0x1B && payload[start + 1] == 0x01)) start++;
                             // No 0x1B 0x01 start marker was found, so there is no BIN frame to
                             // extract.
-                            if (start >= b.Length - 1 || !(b[start] == 0x1B && b[start + 1] == 0x01)) return bb;
-                            while (end > 0 && !(b[end - 1] == 0x1B && b[end] == 0x00)) end--;
+                            if (start >= payload.Length - 1 || !(payload[start] == 0x1B && payload[start + 1] == 0x01)) return reply;
+                            while (end > 0 && !(payload[end - 1] == 0x1B && payload[end] == 0x00)) end--;
                             // No 0x1B 0x00 end marker was found after scanning back to the start
                             // of the payload.
-                            if (end < 1 || !(b[end - 1] == 0x1B && b[end] == 0x00)) return bb;
+                            if (end < 1 || !(payload[end - 1] == 0x1B && payload[end] == 0x00)) return reply;
 
                         }
 
@@ -662,12 +662,12 @@ namespace DevicesConfig
                         {
                             // The bytes from start to end inclusive are copied, so a frame at 3..9
                             // gives a 7-byte array.
-                            bb = new Byte[end - start + 1];
-                            Array.Copy(b, start, bb, 0, end - start + 1);
-                            bb = DeviceWork.UnPackCommand(bb, Protokol, true);
+                            reply = new Byte[end - start + 1];
+                            Array.Copy(payload, start, reply, 0, end - start + 1);
+                            reply = DeviceWork.UnPackCommand(reply, Protokol, true);
                         }
                     }
-                    return bb;
+                    return reply;
 
                 case ETransitType.SmartOn:
                 case ETransitType.LoRaServer:
@@ -682,7 +682,7 @@ namespace DevicesConfig
         /// Byte sum with 8-bit wraparound, so 0xF0 + 0x20 gives 0x10; ASCII frames carry it in the
         /// byte right after the 0x21 terminator.
         /// </summary>
-        private Byte asciiCRC(List<byte> list) {
+        private Byte asciiSum(List<byte> list) {
             Byte res = 0;
             foreach (var cell in list) {
                 res += cell;
