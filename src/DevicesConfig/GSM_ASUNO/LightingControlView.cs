@@ -95,14 +95,14 @@ namespace DevicesConfig.GSM_ASUNO
             }
             for (int i = 1; i < 13; i++)
             {
-                DateTime time = new DateTime(0x7bc, i, 1);
-                Aga.Controls.Tree.Node item = new Aga.Controls.Tree.Node(time.ToString("MMMM"));
-                model.Nodes.Add(item);
-                for (int j = 1; j <= DateTime.DaysInMonth(0x7bc, i); j++)
+                DateTime time = new DateTime(1980, i, 1);
+                Aga.Controls.Tree.Node monthNode = new Aga.Controls.Tree.Node(time.ToString("MMMM"));
+                model.Nodes.Add(monthNode);
+                for (int j = 1; j <= DateTime.DaysInMonth(1980, i); j++)
                 {
-                    Aga.Controls.Tree.Node node2 = new Aga.Controls.Tree.Node(j.ToString());
-                    node2.Tag = this.Lighting[j, i];
-                    item.Nodes.Add(node2);
+                    Aga.Controls.Tree.Node dayNode = new Aga.Controls.Tree.Node(j.ToString());
+                    dayNode.Tag = this.Lighting[j, i];
+                    monthNode.Nodes.Add(dayNode);
                 }
             }
             this.treeLights.Model = model;
@@ -125,14 +125,14 @@ namespace DevicesConfig.GSM_ASUNO
                 foreach (LightingItem item in day.Items)
                 {
                     DateTime time = item.Time;
-                    LightNode node2 = (LightNode)node.Nodes.FirstOrDefault<Aga.Controls.Tree.Node>(delegate(Aga.Controls.Tree.Node nd)
+                    LightNode existing = (LightNode)node.Nodes.FirstOrDefault<Aga.Controls.Tree.Node>(delegate(Aga.Controls.Tree.Node nd)
                     {
                         return ((LightNode)nd).Time.TimeOfDay == time.TimeOfDay;
                     });
-                    if (node2 != null)
+                    if (existing != null)
                     {
-                        node2.Register = item.Register;
-                        node2.Tag = item;
+                        existing.Register = item.Register;
+                        existing.Tag = item;
                         continue;
                     }
                     node.Nodes.Add(new LightNode(item.Time, item.Register) { Tag = item });
@@ -144,20 +144,20 @@ namespace DevicesConfig.GSM_ASUNO
         private void AddPoint(Aga.Controls.Tree.Node nodeDay, LightingItem item)
         {
             LightNode node = new LightNode(item.Time, item.Register) { Tag = item };
-            LightNode node2 = (LightNode)nodeDay.Nodes.FirstOrDefault<Aga.Controls.Tree.Node>(delegate(Aga.Controls.Tree.Node n)
+            LightNode following = (LightNode)nodeDay.Nodes.FirstOrDefault<Aga.Controls.Tree.Node>(delegate(Aga.Controls.Tree.Node n)
             {
                 return ((LightNode)n).Time.TimeOfDay > node.Time.TimeOfDay;
             });
             LightingDay tag = (LightingDay)nodeDay.Tag;
-            if (node2 == null)
+            if (following == null)
             {
                 nodeDay.Nodes.Add(node);
                 tag.Items.Add(item);
             }
             else
             {
-                nodeDay.Nodes.Insert(node2.Index, node);
-                tag.Items.Insert(node2.Index, item);
+                nodeDay.Nodes.Insert(following.Index, node);
+                tag.Items.Insert(following.Index, item);
             }
             base.Refresh();
         }
@@ -165,14 +165,14 @@ namespace DevicesConfig.GSM_ASUNO
         private void AddPoint(Aga.Controls.Tree.Node nodeDay, DateTime time, BitArray register)
         {
             LightNode node = new LightNode(time, register);
-            LightNode node2 = (LightNode)nodeDay.Nodes.FirstOrDefault<Aga.Controls.Tree.Node>(delegate(Aga.Controls.Tree.Node n)
+            LightNode following = (LightNode)nodeDay.Nodes.FirstOrDefault<Aga.Controls.Tree.Node>(delegate(Aga.Controls.Tree.Node n)
             {
                 return ((LightNode)n).Time.TimeOfDay > node.Time.TimeOfDay;
             });
             LightingDay tag = (LightingDay)nodeDay.Tag;
             LightingItem item = new LightingItem { Register = node.Register, Time = node.Time };
             node.Tag = item;
-            if (node2 == null)
+            if (following == null)
             {
                 nodeDay.Nodes.Add(node);
                 base.Refresh();
@@ -183,11 +183,11 @@ namespace DevicesConfig.GSM_ASUNO
             }
             else
             {
-                nodeDay.Nodes.Insert(node2.Index, node);
+                nodeDay.Nodes.Insert(following.Index, node);
                 base.Refresh();
                 if (tag != null)
                 {
-                    tag.Items.Insert(node2.Index, item);
+                    tag.Items.Insert(following.Index, item);
                 }
             }
         }
@@ -199,7 +199,7 @@ namespace DevicesConfig.GSM_ASUNO
             SunRiseSet set = new SunRiseSet(this._geoSettings.Latitude, this._geoSettings.Longitude, (byte)this._geoSettings.Zone, this._geoSettings.TwilightCorner);
             for (int i = 1; i < 13; i++)
             {
-                for (int j = 1; j <= DateTime.DaysInMonth(0x7bc, i); j++)
+                for (int j = 1; j <= DateTime.DaysInMonth(1980, i); j++)
                 {
                     Aga.Controls.Tree.Node node = model.Nodes[i - 1].Nodes[j - 1];
                     LightingDay tag = (LightingDay)node.Tag;
@@ -248,7 +248,7 @@ namespace DevicesConfig.GSM_ASUNO
             SunRiseSet set = this.RiseSet();
             for (int i = 1; i < 13; i++)
             {
-                for (int j = 1; j <= DateTime.DaysInMonth(0x7bc, i); j++)
+                for (int j = 1; j <= DateTime.DaysInMonth(1980, i); j++)
                 {
                     Aga.Controls.Tree.Node node = model.Nodes[i - 1].Nodes[j - 1];
                     LightingDay tag = (LightingDay)node.Tag;
@@ -262,32 +262,32 @@ namespace DevicesConfig.GSM_ASUNO
                     }
                     if ((mode == 0) || (mode == 2))
                     {
-                        LightingItem item = new LightingItem
+                        LightingItem twilightBegin = new LightingItem
                         {
                             Time = set.TwilightBegin
                         };
-                        this.AddPoint(node, item);
+                        this.AddPoint(node, twilightBegin);
                     }
                     if ((mode == 0) || (mode == 1))
                     {
-                        LightingItem item2 = new LightingItem
+                        LightingItem sunPoint = new LightingItem
                         {
                             Time = set.SunRise
                         };
-                        this.AddPoint(node, item2);
-                        item2 = new LightingItem
+                        this.AddPoint(node, sunPoint);
+                        sunPoint = new LightingItem
                         {
                             Time = set.SunSet
                         };
-                        this.AddPoint(node, item2);
+                        this.AddPoint(node, sunPoint);
                     }
                     if ((mode == 0) || (mode == 2))
                     {
-                        LightingItem item3 = new LightingItem
+                        LightingItem twilightEnd = new LightingItem
                         {
                             Time = set.TwilightEnd
                         };
-                        this.AddPoint(node, item3);
+                        this.AddPoint(node, twilightEnd);
                     }
                 }
             }
@@ -482,7 +482,7 @@ namespace DevicesConfig.GSM_ASUNO
             SunRiseSet set = new SunRiseSet(this._geoSettings.Latitude, this._geoSettings.Longitude, (byte)this._geoSettings.Zone, this._geoSettings.TwilightCorner);
             for (int i = 1; i < 13; i++)
             {
-                for (int j = 1; j <= DateTime.DaysInMonth(0x7bc, i); j++)
+                for (int j = 1; j <= DateTime.DaysInMonth(1980, i); j++)
                 {
                     Aga.Controls.Tree.Node node = model.Nodes[i - 1].Nodes[j - 1];
                     LightingDay tag = (LightingDay)node.Tag;
@@ -516,7 +516,7 @@ namespace DevicesConfig.GSM_ASUNO
             SunRiseSet set = new SunRiseSet(this._geoSettings.Latitude, this._geoSettings.Longitude, (byte)this._geoSettings.Zone, this._geoSettings.TwilightCorner);
             for (int i = 1; i < 13; i++)
             {
-                for (int j = 1; j <= DateTime.DaysInMonth(0x7bc, i); j++)
+                for (int j = 1; j <= DateTime.DaysInMonth(1980, i); j++)
                 {
                     Aga.Controls.Tree.Node node = model.Nodes[i - 1].Nodes[j - 1];
                     LightingDay tag = (LightingDay)node.Tag;
@@ -624,7 +624,7 @@ namespace DevicesConfig.GSM_ASUNO
                     {
                         LightingDay day = this._Lighting[i];
                         StringBuilder builder = new StringBuilder();
-                        DateTime time = new DateTime(0x7bc, day.PointMonth, day.PointDay);
+                        DateTime time = new DateTime(1980, day.PointMonth, day.PointDay);
                         for (int j = 0; j < day.Items.Count; j++)
                         {
                             LightingItem item = day.Items[j];
@@ -1007,17 +1007,17 @@ namespace DevicesConfig.GSM_ASUNO
                     {
                         Node node = parent as Node;
                         node.Nodes.RemoveAt(index);
-                        Node node2 = node.Nodes.FirstOrDefault<Node>(delegate(Node p)
+                        Node following = node.Nodes.FirstOrDefault<Node>(delegate(Node p)
                         {
                             return ((LightingControlView.LightNode) p).Time.TimeOfDay >= this._time.TimeOfDay;
                         });
-                        if (node2 == null)
+                        if (following == null)
                         {
                             node.Nodes.Add(this);
                         }
                         else
                         {
-                            node.Nodes.Insert(node2.Index, this);
+                            node.Nodes.Insert(following.Index, this);
                         }
                         if (this.Tag != null)
                         {
