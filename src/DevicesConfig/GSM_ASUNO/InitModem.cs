@@ -426,9 +426,7 @@ namespace DevicesConfig.GSM_ASUNO
 
             for (int i = 0; i < _frames.Count; i++)
             {
-                FrameItem item = _frames[i];
-                _frames[i] = item;
-                ret.AddRange(BitConverter.GetBytes(item.Adress));
+                ret.AddRange(BitConverter.GetBytes(_frames[i].Adress));
             }
 
             for (int i = 0; i < _frames.Count; i++)
@@ -454,35 +452,35 @@ namespace DevicesConfig.GSM_ASUNO
             UInt16 adrCalc = _frameHeadLenth;
             adrCalc += (UInt16)(FramesCollection.Count(o => o.Count > 0) * _addrByFrameItem);
 
-            foreach (var item in FramesCollection)
+            foreach (var option in FramesCollection)
             {
                 // Each frame address is 2 bytes.
-                adrCalc += (UInt16)(item.Count * _addrByFrameItem);
+                adrCalc += (UInt16)(option.Count * _addrByFrameItem);
             }
 
-            for (int itemNum = 0; itemNum < FramesCollection.Count; itemNum++)
+            for (int optionIndex = 0; optionIndex < FramesCollection.Count; optionIndex++)
             {
-                Option item = FramesCollection[itemNum];
-                if (item.Count == 0)
+                Option option = FramesCollection[optionIndex];
+                if (option.Count == 0)
                 {
                     // An option with no frames is left out of the image, so _option_count can be
                     // lower than FramesCollection.Count.
                     continue;
                 }
                 Int32 lastFrameId = 0;
-                for (int i = 0; i < item.Count; i++)
+                for (int i = 0; i < option.Count; i++)
                 {
                     // The last frame number is saved as the option's end index; this works only
                     // when numbering is 1-based and continuous, as RenumFrames makes it.
-                    lastFrameId = item[i].Number;
+                    lastFrameId = option[i].Number;
 
                     // The stored address is absolute: Address plus the offset inside the image.
-                    _frames.Add(new FrameItem(item[i], (UInt16)(adrCalc + Address)));
+                    _frames.Add(new FrameItem(option[i], (UInt16)(adrCalc + Address)));
 
                     adrCalc += _frames[_frames.Count - 1].Frame.Length;
                 }
 
-                _options.Add(new LastFrameSim((Byte)lastFrameId, item.Sim));
+                _options.Add(new LastFrameSim((Byte)lastFrameId, option.Sim));
             }
 
             _option_count = (Byte)_options.Count;
@@ -552,13 +550,12 @@ namespace DevicesConfig.GSM_ASUNO
 
             for (int opt = 0; opt < FramesCollection.Count; opt++)
             {
-                Option C1 = FramesCollection[opt];
-                for (int f = 0; f < C1.Count; f++)
+                Option option = FramesCollection[opt];
+                for (int frameIndex = 0; frameIndex < option.Count; frameIndex++)
                 {
-                    Frame item = C1[f];
+                    Frame item = option[frameIndex];
                     // Numbering starts at 1 and wraps after 255 because of the Byte cast.
                     item.Number = (Byte)i++;
-                    C1[f] = item;
                 }
             }
         }
