@@ -76,14 +76,14 @@ namespace DevicesConfig
         public static byte[] BitArrayToBytes(BitArray Dump)
         {
             byte[] res = new byte[Dump.Length / 8];
-            for (int bytes = 0; bytes < res.Length; ++bytes)
+            for (int byteIndex = 0; byteIndex < res.Length; ++byteIndex)
             {
-                byte tmp = new byte();
-                for (int bits = 0; bits < 8; ++bits)
+                byte value = new byte();
+                for (int bit = 0; bit < 8; ++bit)
                 {
-                    tmp += (byte)(Dump[bytes * 8 + bits] ? Math.Pow(2, bits) : 0);
+                    value += (byte)(Dump[byteIndex * 8 + bit] ? Math.Pow(2, bit) : 0);
                 }
-                res[bytes] = tmp;
+                res[byteIndex] = value;
             }
             return res;
         }
@@ -184,13 +184,13 @@ namespace DevicesConfig
                     continue;
                 }
                 CurrRow.Cells["ParName"].Value = item.Attribute("name").Value;
-                var xElementsff = from el in DatStr.Values.Elements()
+                var valueTypes = from el in DatStr.Values.Elements()
                                   where item.Element("valtypeid").Value == el.Attribute("valtypeid").Value
                                   select el;
                 // The value type is found by valtypeid; a missing type throws here.
-                var xElementFirst = xElementsff.First();
-                string type = xElementFirst.Attribute("type").Value;
-                CurrRow.Tag = xElementFirst;
+                var valueType = valueTypes.First();
+                string type = valueType.Attribute("type").Value;
+                CurrRow.Tag = valueType;
                 CurrRow.Cells[0].Tag = item.Attribute("paramid").Value;
 
                 int adress = int.Parse(item.Element("adress").Value);
@@ -233,26 +233,26 @@ namespace DevicesConfig
                         if (type == "String")
                         {
 
-                            int len = int.Parse(xElementFirst.Attribute("length").Value);
+                            int len = int.Parse(valueType.Attribute("length").Value);
 			    // A length of 0 means the string may run to the end of the image.
 			    if(len == 0)
 				len = EPROM.Length / 8;
-                            Encoding valueUtf8 = System.Text.Encoding.GetEncoding(xElementFirst.Attribute("codepage").Value);
+                            Encoding valueUtf8 = System.Text.Encoding.GetEncoding(valueType.Attribute("codepage").Value);
                             byte endCode =0;
-                            if (xElementFirst.Attribute("endcode").Value != "")
+                            if (valueType.Attribute("endcode").Value != "")
                             {
-                                endCode = byte.Parse(xElementFirst.Attribute("endcode").Value, System.Globalization.NumberStyles.HexNumber);
+                                endCode = byte.Parse(valueType.Attribute("endcode").Value, System.Globalization.NumberStyles.HexNumber);
                             }
                     // Reserves len characters at the encoding's widest byte count less one, so one
                     // byte each for single-byte code pages.
-                    BitArray bits1 = new BitArray(((valueUtf8.GetMaxByteCount(1)-1) * 8) * len);
-                            for (int tt = 0; tt < bits1.Length && tt < EPROM.Count - adress * 8; tt++)
+                    BitArray textBits = new BitArray(((valueUtf8.GetMaxByteCount(1)-1) * 8) * len);
+                            for (int tt = 0; tt < textBits.Length && tt < EPROM.Count - adress * 8; tt++)
                             {
-                                bits1[tt] = EPROM[adress * 8 + tt];
+                                textBits[tt] = EPROM[adress * 8 + tt];
                             }
                             // The text ends at the first end code; with no end code given, that is
                             // the first zero byte.
-                            byte[] bytes = BitArrayToBytes(bits1).TakeWhile(b => b != endCode).ToArray();
+                            byte[] bytes = BitArrayToBytes(textBits).TakeWhile(b => b != endCode).ToArray();
                             char[] chars1;
                             if(bytes.Length != 0)
                             {
@@ -296,7 +296,7 @@ namespace DevicesConfig
                             switch (type)
                             {
                                 case "ComboBox":
-                                    foreach (XElement var in xElementsff.First().Elements())
+                                    foreach (XElement var in valueTypes.First().Elements())
                                     {
                                         var checkEtalon = var.Value;
                                         ParamValue.CheckMask(ref checkEtalon);
@@ -332,7 +332,7 @@ namespace DevicesConfig
                                 case "BCD":
 
                                     BitArray tbits = new ParamValue("", "", val).Value as BitArray;
-                                    float step = float.Parse(xElementFirst.Attribute("step").Value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                                    float step = float.Parse(valueType.Attribute("step").Value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                                     // BCD digits are scaled by the type's step, so digits 0123
                                     // with step 0.1 show 12.3.
                                     CurrRow.Cells[1].Value = DeviceWork.BCDArrayToInt(BitArrayToBytes(tbits)) * step;
@@ -463,7 +463,7 @@ namespace DevicesConfig
                                     }
                                     // DirectOrder "1" keeps stored byte order; otherwise the last
                                     // stored byte is shown first.
-                                    if (xElementsff.First().Attribute("DirectOrder").Value == "1")
+                                    if (valueTypes.First().Attribute("DirectOrder").Value == "1")
                                     {
                                         CurrRow.Cells[1].Value = String.Format("{0,3}.{1,3}.{2,3}.{3,3}",
                                             bytes[0],
@@ -495,11 +495,11 @@ namespace DevicesConfig
                                          );
                                     }
 
-                                    CurrRow.Cells[1].Tag = xElementsff.First();
+                                    CurrRow.Cells[1].Tag = valueTypes.First();
                                     break;
                                 case "HexArray":
 
-                                    int intarrlen = int.Parse(xElementsff.First().Attribute("length").Value);
+                                    int intarrlen = int.Parse(valueTypes.First().Attribute("length").Value);
                                     // A negative length means all bytes from the address to the
                                     // end of the image.
                                     if (intarrlen < 0)
@@ -512,7 +512,7 @@ namespace DevicesConfig
                                     }
                                     val = Utils.BytesToHexString(bytes);
                                     CurrRow.Cells[1].Value = val;
-                                    CurrRow.Cells[1].Tag = xElementsff.First();
+                                    CurrRow.Cells[1].Tag = valueTypes.First();
                                     CurrRow.Cells[2].Value = new BitArray(bytes);
                                     break;
                                 case "NumericUpDown":
