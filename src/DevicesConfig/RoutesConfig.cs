@@ -56,24 +56,24 @@ namespace DevicesConfig
                 return;
 
             // Single() throws if the root holds more than one RouteTypes element.
-            foreach (XElement typrout in XDoc.Elements("root").Elements("RouteTypes").Single().Elements("RouteType"))
+            foreach (XElement routeType in XDoc.Elements("root").Elements("RouteTypes").Single().Elements("RouteType"))
             {
-                TreeNode nd = tvCommands.Nodes.Add(typrout.Attribute("name").Value);
+                TreeNode nd = tvCommands.Nodes.Add(routeType.Attribute("name").Value);
                 // The node keeps only a copy of the attributes. Its commands live as Tags on the
                 // two child nodes, and bSave_Click rebuilds the element from both.
                 XElement TypeRoute = new XElement("RouteType");
-                TypeRoute.ReplaceAttributes(typrout.Attributes());
+                TypeRoute.ReplaceAttributes(routeType.Attributes());
                 nd.Tag = TypeRoute;
 
-                XElement Params = typrout.Element("OpenRoute");
+                XElement routeCommand = routeType.Element("OpenRoute");
                 // The first child is always OpenRoute and the second CloseRoute. bSave_Click reads
                 // them by index 0 and 1.
-                TreeNode nd2 = nd.Nodes.Add(Params.Element("Name").Value);
-                nd2.Tag = Params;
+                TreeNode nd2 = nd.Nodes.Add(routeCommand.Element("Name").Value);
+                nd2.Tag = routeCommand;
 
-                Params = typrout.Element("CloseRoute");
-                nd2 = nd.Nodes.Add(Params.Element("Name").Value);
-                nd2.Tag = Params;
+                routeCommand = routeType.Element("CloseRoute");
+                nd2 = nd.Nodes.Add(routeCommand.Element("Name").Value);
+                nd2.Tag = routeCommand;
             }
 
             DataStrGrid.Rows.Clear();
@@ -101,17 +101,17 @@ namespace DevicesConfig
             tn.Tag = Route;
 
             TreeNode tn2 = tn.Nodes.Add("Открытие маршрута");
-            XElement Params = new XElement("OpenRoute");
-            Params.SetElementValue("Name", "Открытие маршрута");
+            XElement routeCommand = new XElement("OpenRoute");
+            routeCommand.SetElementValue("Name", "Открытие маршрута");
             // Data "0" means no block is linked. Block codes start at 1.
-            Params.SetElementValue("Data", "0");
-            tn2.Tag = Params;
+            routeCommand.SetElementValue("Data", "0");
+            tn2.Tag = routeCommand;
 
             tn2 = tn.Nodes.Add("Закрытие маршрута");
-            Params = new XElement("CloseRoute");
-            Params.SetElementValue("Name", "Закрытие маршрута");
-            Params.SetElementValue("Data", "0");
-            tn2.Tag = Params;
+            routeCommand = new XElement("CloseRoute");
+            routeCommand.SetElementValue("Name", "Закрытие маршрута");
+            routeCommand.SetElementValue("Data", "0");
+            tn2.Tag = routeCommand;
 
             // LabelEdit must be on before BeginEdit, or the edit does not start.
             tvCommands.LabelEdit = true;

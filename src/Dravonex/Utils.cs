@@ -76,14 +76,14 @@ namespace Dravonex
             byte[] res = new byte[Data.Length];
             for (int z = 0; z < Data.Length; z++)
             {
-                int Low = (Data[z] & 0xF0) / 16;
-                int High = (Data[z] & 0x0F);
+                int tens = (Data[z] & 0xF0) / 16;
+                int units = (Data[z] & 0x0F);
                 // A nibble above 9 is not valid BCD, so the whole byte becomes 0 (0x5A gives 0)
                 // rather than throwing.
-                if ((Low > 9) || (High > 9))
+                if ((tens > 9) || (units > 9))
                     res[z] = 0;
                 else
-                    res[z] = (byte)(Low * 10 + High);
+                    res[z] = (byte)(tens * 10 + units);
             }
             return res;
         }
