@@ -178,34 +178,34 @@ namespace DevicesConfig
             // that includes the 25 extra bytes. That is why ControlFW must have run first.
             var countBlocks = (_dump.Length - 24) / blockSize;
             this.progressFW.Maximum = countBlocks;
-            // Every block is sliced here, including those before the resume index, so buffer[i]
+            // Every block is sliced here, including those before the resume index, so blocks[i]
             // matches the file index i.
-            var buffer = new byte[countBlocks][];
+            var blocks = new byte[countBlocks][];
             this.progressFW.Value = (int)(this.numIndFW.Value);
-            for (var h = 0; h < countBlocks; h++)
+            for (var block = 0; block < countBlocks; block++)
             {
-                buffer[h] = new byte[this.blockSize];
-                Array.Copy(this._dump, h * this.blockSize + 24, buffer[h], 0, this.blockSize);
+                blocks[block] = new byte[this.blockSize];
+                Array.Copy(this._dump, block * this.blockSize + 24, blocks[block], 0, this.blockSize);
             }
             for (var i = (int)this.numIndFW.Value; i < countBlocks; i++)
             {
                 // This keeps the current index in the visible field, so after a failure the user
                 // can restart from this block.
                 this.numIndFW.Value = i;
-                if (!this.WriteParam(0x86, buffer[i]))
+                if (!this.WriteParam(0x86, blocks[i]))
                 {
-                    var flag = false;
+                    var sent = false;
                     // The block gets up to three retries after the first attempt, so at most four
                     // sends.
                     for (var index = 0; index < 3; ++index)
                     {
                         this.listResult.Items.Add("Повтор блока: " + i);
                         this.listResult.SelectedIndex = this.listResult.Items.Count - 1;
-                        flag = this.WriteParam(0x86, buffer[i]);
-                        if (flag)
+                        sent = this.WriteParam(0x86, blocks[i]);
+                        if (sent)
                             break;
                     }
-                    if (!flag)
+                    if (!sent)
                     {
                         this.listResult.Items.Add("Ошибка при передаче блока с индексом: " + i);
                         this.listResult.SelectedIndex = this.listResult.Items.Count - 1;
@@ -332,7 +332,6 @@ namespace DevicesConfig
 
         private bool WriteParam(byte code, byte[] data)
         {
-            var flag = true;
             var comm = new Bin2();
             comm.Code = code;
             comm.SS = 1;
@@ -364,27 +363,27 @@ namespace DevicesConfig
                 this.StatusChange(this.Error(comm.Code), true);
                 return false;
             }
-            return flag;
+            return true;
         }
 
-        private string Error(byte p)
+        private string Error(byte code)
         {
-            var str = "";
-            switch (p)
+            var message = "";
+            switch (code)
             {
-                case 0: str = "OK, команда выполнена"; break;
-                case 1: str = "Команда с неизвестным кодом"; break;
-                case 2: str = "Некорректные данные"; break;
-                case 3: str = "Команда не может быть выполнена."; break;
-                case 4: str = "Данные отсутствуют"; break;
-                case 5: str = "Команда не может быть выполнена в данный момент времени"; break;
-                case 6: str = "Неисправность устройства"; break;
-                case 7: str = "Неверный формат команды"; break;
-                case 8: str = "Не достаточен уровень доступа"; break;
-                case 9: str = "Запрошенный функционал не поддерживается."; break;
-                default: str = "Неизвестная ошибка."; break;
+                case 0: message = "OK, команда выполнена"; break;
+                case 1: message = "Команда с неизвестным кодом"; break;
+                case 2: message = "Некорректные данные"; break;
+                case 3: message = "Команда не может быть выполнена."; break;
+                case 4: message = "Данные отсутствуют"; break;
+                case 5: message = "Команда не может быть выполнена в данный момент времени"; break;
+                case 6: message = "Неисправность устройства"; break;
+                case 7: message = "Неверный формат команды"; break;
+                case 8: message = "Не достаточен уровень доступа"; break;
+                case 9: message = "Запрошенный функционал не поддерживается."; break;
+                default: message = "Неизвестная ошибка."; break;
             }
-            return str;
+            return message;
         }
         private bool ControlVersion()
         {
