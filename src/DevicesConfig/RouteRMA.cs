@@ -6,8 +6,8 @@ namespace DevicesConfig
 {
     partial class RouteRMA : DeviceForm
     {
-        private const byte CodeR = (byte) 25;
-        private const byte CodeW = (byte) 26;
+        private const byte CodeR = 25;
+        private const byte CodeW = 26;
         private const string NoError = "Команда выполнена";
         private const string ErrNoAnsw = "Устройство не отвечает";
         private const string ErrNoRead = "Не удалось считать данные";

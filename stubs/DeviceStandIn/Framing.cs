@@ -89,7 +89,7 @@ namespace DeviceStandIn
                         break;
                     }
                     var n = Math.Min(zeros, 255);
-                    if (n == 0x1B)
+                    if (n == Esc)
                         result.AddRange(new byte[] { Esc, 0x1A, 0x00 });
                     else
                         result.AddRange(new[] { Esc, (byte)n });

@@ -751,10 +751,10 @@ namespace DevicesConfig.GSMRegistrar
             }
             return ReadDB(code, l.ToArray(), out comm);
         }
-        string Error(byte p)
+        string Error(byte code)
         {
             string ret = "";
-            switch (p)
+            switch (code)
             {
                 case 0:
                     ret = "OK, команда выполнена";

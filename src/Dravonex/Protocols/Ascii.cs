@@ -153,7 +153,7 @@ namespace Dravonex.Protocols
             finally
             {
                 if (stream != null)
-                    ((IDisposable)(stream)).Dispose();
+                    stream.Dispose();
             }
             return true;
         }
