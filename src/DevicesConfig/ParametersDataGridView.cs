@@ -112,7 +112,7 @@ namespace DevicesConfig
         /// </summary>
         public static string GetBitValueByMask(BitArray srcBits, int address, string mask, bool reverse)
         {
-            string temp = "";
+            string result = "";
             if (!reverse)
             {
                 // Stops at the end of the image, so a mask that runs past it yields a shorter
@@ -121,28 +121,28 @@ namespace DevicesConfig
                 {
                     if (mask[mask.Length - t - 1] == '1')
                     {
-                        temp = (srcBits[address * 8 + t] ? "1" : "0") + temp;
+                        result = (srcBits[address * 8 + t] ? "1" : "0") + result;
                     }
                 }
-                return temp;
+                return result;
             }
             else
             {
                 // The reversed form takes the plain result and reverses the order of its
                 // 8-character groups, for example "AAAAAAAABBBBBBBB" becomes "BBBBBBBBAAAAAAAA".
-                string tmp = GetBitValueByMask(srcBits, address, mask, false);
-                string rever = "";
-                for (int i = 0; i < tmp.Length; i++)
+                string plain = GetBitValueByMask(srcBits, address, mask, false);
+                string group = "";
+                for (int i = 0; i < plain.Length; i++)
                 {
                     if (i % 8 == 0)
                     {
-                        temp = rever + temp;
-                        rever = "";
+                        result = group + result;
+                        group = "";
                     }
-                    rever += tmp[i];
+                    group += plain[i];
                 }
-                temp = rever + temp;
-                return temp;
+                result = group + result;
+                return result;
             }
         }
 
@@ -654,32 +654,31 @@ namespace DevicesConfig
             switch (type.Attribute("type").Value)
             {
                 case "ComboBox":
-                    var vals = from p in from el in type.Elements()
-                                                     select el
-                                      select new ParamValue(p.Attribute("valuename").Value, p.Attribute("valueid").Value, p.Value);
+                    var vals = from p in type.Elements()
+                               select new ParamValue(p.Attribute("valuename").Value, p.Attribute("valueid").Value, p.Value);
                     BitArray bits = row.Cells[2].Value as BitArray;
                     if (bits == null) return;
 
                     ParamValue val = null;
-                    foreach (ParamValue t in vals)
+                    foreach (ParamValue option in vals)
                     {
                         // An option matches only when it has the same bit count and every bit
                         // agrees.
-                        if (t.Value is BitArray)
-                            if (bits.Count == (t.Value as BitArray).Count)
+                        if (option.Value is BitArray)
+                            if (bits.Count == (option.Value as BitArray).Count)
                             {
-                                bool comp = true;
-                                for (int t1 = 0; t1 < bits.Count; t1++)
+                                bool allMatch = true;
+                                for (int bit = 0; bit < bits.Count; bit++)
                                 {
-                                    if (bits.Get(t1) != (t.Value as BitArray).Get(t1))
+                                    if (bits.Get(bit) != (option.Value as BitArray).Get(bit))
                                     {
-                                        comp = false;
+                                        allMatch = false;
                                         break;
                                     }
                                 }
-                                if (comp)
+                                if (allMatch)
                                 {
-                                    val = t;
+                                    val = option;
                                     break;
                                 }
                             }
@@ -710,38 +709,38 @@ namespace DevicesConfig
                     BitArray maskBit = new BitArray(maskval.Length);
                     for (int i = 0; i < maskval.Length; i++)
                         maskBit.Set(i, maskval[i] == '1');
-                    BitArray val1 = new BitArray(Utils.HexStringToBytes(hex).Reverse().ToArray());
-                    val1 = val1.And(maskBit);
-                    decimal val2 = Extantion.ToInteger(val1);
+                    BitArray rawBits = new BitArray(Utils.HexStringToBytes(hex).Reverse().ToArray());
+                    rawBits = rawBits.And(maskBit);
+                    decimal number = Extantion.ToInteger(rawBits);
                     // Rounds the masked value to the nearest step; the half point is taken from
                     // istep, for example 7 with step 5 and istep 5 gives 5.
-                    decimal remainder = decimal.Remainder(val2, step);
+                    decimal remainder = decimal.Remainder(number, step);
                     if (remainder >= istep / 2)
-                        val2 = val2 - remainder + step;
+                        number = number - remainder + step;
                     else
-                        val2 -= remainder;
-                    val2 = Math.Round(val2, DecimalPlaces(istep));
+                        number -= remainder;
+                    number = Math.Round(number, DecimalPlaces(istep));
                     // Out-of-range values are clamped and re-encoded as limit times step, with the
                     // raw bits cut to the mask length.
-                    if (val2 > max)
+                    if (number > max)
                     {
-                        val2 = max;
-                        val2 = val2*step;
-                        val1 = new BitArray(BitConverter.GetBytes((long)val2));
-                        val1.Length = maskBit.Length;
-                        row.Cells[2].Value = val1;
-                        row.Cells[3].Value = Dravonex.Utils.BytesToHexString(Extantion.ToBytes(val1).Reverse().ToArray());
+                        number = max;
+                        number = number*step;
+                        rawBits = new BitArray(BitConverter.GetBytes((long)number));
+                        rawBits.Length = maskBit.Length;
+                        row.Cells[2].Value = rawBits;
+                        row.Cells[3].Value = Dravonex.Utils.BytesToHexString(Extantion.ToBytes(rawBits).Reverse().ToArray());
                     }
-                    else if (val2 < min)
+                    else if (number < min)
                     {
-                        val2 = min;
-                        val2 = val2 * step;
-                        val1 = new BitArray(BitConverter.GetBytes((long)val2));
-                        val1.Length = maskBit.Length;
-                        row.Cells[2].Value = val1;
-                        row.Cells[3].Value = Dravonex.Utils.BytesToHexString(Extantion.ToBytes(val1).Reverse().ToArray());
+                        number = min;
+                        number = number * step;
+                        rawBits = new BitArray(BitConverter.GetBytes((long)number));
+                        rawBits.Length = maskBit.Length;
+                        row.Cells[2].Value = rawBits;
+                        row.Cells[3].Value = Dravonex.Utils.BytesToHexString(Extantion.ToBytes(rawBits).Reverse().ToArray());
                     }
-                    row.Cells[1].Value = val2;
+                    row.Cells[1].Value = number;
                     break;
             }
         }
