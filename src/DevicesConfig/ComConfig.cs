@@ -250,11 +250,11 @@ namespace DevicesConfig
             if (X == null || X.Name == "GroupCommand" || DataStrGrid.Rows.Count == 0) return;
             uint itemData = Convert.ToUInt32(X.Element("Data").Value);
             if (itemData == 0) return;
-            int i = 0; bool f = false;
-            while (!f && i < DataStrGrid.Rows.Count)
+            int i = 0; bool found = false;
+            while (!found && i < DataStrGrid.Rows.Count)
             {
                 uint dataCode = Convert.ToUInt32(((XElement)DataStrGrid.Rows[i].Tag).Attribute("code").Value);
-                if (itemData == dataCode) { DataStrGrid.Rows[i].Cells[0].Value = true; f = true; }
+                if (itemData == dataCode) { DataStrGrid.Rows[i].Cells[0].Value = true; found = true; }
                 i++;
             }
         }

@@ -113,11 +113,11 @@ namespace DevicesConfig
             for (i = OpenElements[0].idx + 1; i < tmp.Length; i++)
                 tmp[i] = Elements[i - 1];
             Elements = tmp;
-            CommandElement[] t2;
-            t2 = new CommandElement[OpenElements.Length - 1];
+            CommandElement[] remainingOpen;
+            remainingOpen = new CommandElement[OpenElements.Length - 1];
             for (i = 1; i < OpenElements.Length; i++)
-                t2[i - 1] = OpenElements[i];
-            OpenElements = t2;
+                remainingOpen[i - 1] = OpenElements[i];
+            OpenElements = remainingOpen;
             for (i = 0; i < OpenElements.Length; i++)
                 OpenElements[i].Contains = OpenElements[i].Contains.Concat(new int[] { CloseId }).OrderBy(k => k).ToArray();
             if (OpenElements.Length == 0)

@@ -659,7 +659,7 @@ namespace DevicesConfig
                         // row already covers main.
                         if (!hsp)
                         {
-                            BitArray s0 = new BitArray(new byte[] { (byte)main });
+                            BitArray mainBits = new BitArray(new byte[] { (byte)main });
                             byte[] SensorState = new byte[SensorCount];
                             {
                                 byte i = 0;
@@ -668,7 +668,7 @@ namespace DevicesConfig
                                 {
                                     if (SensorMask[i])
                                     {
-                                        SensorState[j++] = (byte)(s0[i] ? 1 : 0);
+                                        SensorState[j++] = (byte)(mainBits[i] ? 1 : 0);
                                     }
                                     i++;
                                 }

@@ -64,28 +64,27 @@ namespace GSMRegistrar
             get { return new ModesOnStartStru((ModesOnStart)(_modeOnStart & 0x1F)); }
             set
             {
-                Byte tmp = 0x00;
+                Byte mode = 0x00;
                 // For the master, slave and gateway modes the stored byte is left unchanged, so
                 // choosing one of these keeps the previous mode.
                 switch (value.Value)
                 {
                     case ModesOnStart.УСПД:
-                        tmp |= 0x00;
                         break;
                     case ModesOnStart.Master_модем:
-                        tmp = _modeOnStart;
+                        mode = _modeOnStart;
                         break;
                     case ModesOnStart.Slave_модем:
-                        tmp = _modeOnStart;
+                        mode = _modeOnStart;
                         break;
                     case ModesOnStart.Шлюз:
-                        tmp = _modeOnStart;
+                        mode = _modeOnStart;
                         break;
                     case ModesOnStart.Технологический:
-                        tmp = 0x04;
+                        mode = 0x04;
                         break;
                 }
-                _modeOnStart = tmp;
+                _modeOnStart = mode;
             }
         }
 

@@ -146,9 +146,9 @@ namespace DevicesConfig.GSM_ASUNO
 			}
 			//формирование вывода данных
 			List<byte> listBytesAnswer = new List<byte>();
-			foreach (var b0 in arrData)
+			foreach (var chunk in arrData)
 			{
-				listBytesAnswer.AddRange(b0);
+				listBytesAnswer.AddRange(chunk);
 			}
 			return listBytesAnswer.ToArray();
 		}
