@@ -116,10 +116,10 @@ namespace DevicesConfig
                 mDelete_Click(null, null);
                 return;
             }
-            ushort x = 0;
+            ushort id = 0;
             // Ids must fit 0..65534, as the column header says. 65535 and anything that does not
             // parse become 0.
-            if ((Devices.CurrentCell.Value == null) || !UInt16.TryParse(Devices.CurrentCell.Value.ToString(), out x) || (x > 65534))
+            if ((Devices.CurrentCell.Value == null) || !UInt16.TryParse(Devices.CurrentCell.Value.ToString(), out id) || (id > 65534))
             {
                 Devices.CurrentCell.Value = 0;
             }
@@ -348,21 +348,21 @@ namespace DevicesConfig
         {
             get
             {
-                byte[] ar = new byte[Devices.Rows.Count * 2];
+                byte[] route = new byte[Devices.Rows.Count * 2];
                 int i = 0;
                 foreach (DataGridViewRow row in Devices.Rows)
                 {
-                    ar[i++] = (byte)(UInt16.Parse(row.Cells[0].Value.ToString()));
-                    ar[i++] = (byte)(UInt16.Parse(row.Cells[0].Value.ToString()) >> 8);
+                    route[i++] = (byte)(UInt16.Parse(row.Cells[0].Value.ToString()));
+                    route[i++] = (byte)(UInt16.Parse(row.Cells[0].Value.ToString()) >> 8);
                 }
-                return ar;
+                return route;
             }
             set
             {
-                int h = (int)(value.Length / 2);
+                int hopCount = value.Length / 2;
                 Devices.Rows.Clear();
-                if (h < 1) return;
-                Devices.Rows.Add(h);
+                if (hopCount < 1) return;
+                Devices.Rows.Add(hopCount);
                 int i = 0;
                 foreach (DataGridViewRow row in Devices.Rows)
                 {

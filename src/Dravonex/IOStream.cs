@@ -542,7 +542,7 @@ namespace Dravonex
             if (!wait_answer) { answerWait = false; return null; }
 
             int from = 0, count = 0, buf_n=0;
-            bool good = false; int n=0;
+            bool good = false;
 
             while (answerWait)
             {
@@ -561,7 +561,6 @@ namespace Dravonex
 
                 Thread.Sleep(50);
                 Application.DoEvents();
-                n++;
             }
 
             if (good)
