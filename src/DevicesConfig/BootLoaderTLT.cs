@@ -21,7 +21,7 @@ namespace DevicesConfig
         private byte[] _EU_SendCS = new byte[] { 0xf8, 0x07 };
         private byte[] _EU_BeginRef = new byte[] { 0xf8, 0x09 };
 
-        Dravonex.Protocols.IDravonexProtocol buf;
+        Dravonex.Protocols.IDravonexProtocol answer;
         byte oldAddrLen;
         int BaudRate;
         byte[][] CommBlocks;
@@ -205,19 +205,19 @@ namespace DevicesConfig
                     MessageBox.Show("");
                     return;
                 }
-                buf = mainForm.ReadAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось перейти в лоадер");
                     return;
                 }
-                if (buf.Data.Length > 0)
+                if (answer.Data.Length > 0)
                 {
                     // Only a NUL-terminated answer is parsed; otherwise _isEU keeps its previous
                     // value.
-                    if (buf.Data[buf.Data.Length - 1] == 0)
+                    if (answer.Data[answer.Data.Length - 1] == 0)
                     {
-                        string ver = Encoding.ASCII.GetString(buf.Data.Where(b => b >= 32).ToArray());
+                        string ver = Encoding.ASCII.GetString(answer.Data.Where(b => b >= 32).ToArray());
                         if (ver.StartsWith("EU10M controller v3"))
                         {
                             _isEU = true;
@@ -242,8 +242,8 @@ namespace DevicesConfig
                 {
                     return;
                 }
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-                PKU ans = buf as PKU;
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+                PKU ans = answer as PKU;
                 if (ans.Data.Length > 0)
                 {
                     string ver = Encoding.ASCII.GetString(ans.Data);
@@ -278,8 +278,8 @@ namespace DevicesConfig
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
                             }
-                            buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, MainForm.DeviceSets.AddressLen, 0, false);
-                            if (buf.ErrorOnLoad || buf.Code > 0)
+                            answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, MainForm.DeviceSets.AddressLen, 0, false);
+                            if (answer.ErrorOnLoad || answer.Code > 0)
                             {
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
@@ -289,22 +289,22 @@ namespace DevicesConfig
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
                             }
-                            buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, MainForm.DeviceSets.AddressLen, 0, false);
-                            if (buf.ErrorOnLoad || buf.Code > 0)
+                            answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, MainForm.DeviceSets.AddressLen, 0, false);
+                            if (answer.ErrorOnLoad || answer.Code > 0)
                             {
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
                             }
                             // The answer must hold at least two bytes; they are sent back after
                             // the next command.
-                            byte[] Id = { buf.Data[0], buf.Data[1] };
+                            byte[] Id = { answer.Data[0], answer.Data[1] };
                             if (!MainForm.WritingComm(_F804.Concat(Id).ToArray(), ProtokolType.BIN, false, true, 0xAA))
                             {
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
                             }
-                            buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, MainForm.DeviceSets.AddressLen, 0, false);
-                            if (buf.ErrorOnLoad || buf.Code > 0)
+                            answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, MainForm.DeviceSets.AddressLen, 0, false);
+                            if (answer.ErrorOnLoad || answer.Code > 0)
                             {
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
@@ -318,8 +318,8 @@ namespace DevicesConfig
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
                             }
-                            buf = mainForm.ReadAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-                            if (buf.ErrorOnLoad || buf.Code > 0)
+                            answer = mainForm.ReadAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+                            if (answer.ErrorOnLoad || answer.Code > 0)
                             {
                                 MessageBox.Show("Не удалось перейти в лоадер");
                                 return;
@@ -346,15 +346,15 @@ namespace DevicesConfig
                 }
                 // Loader answers are read with a one-byte address length. The
                 // DeviceSets.AddressLen saved at construction is put back on close.
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось считать версию загрузчика");
                     return;
                 }
                 // Bytes below 32 are stripped, so a trailing NUL and control bytes never reach the
                 // version check.
-                tbLoaderVer.Text = Encoding.ASCII.GetString(buf.Data.Where(b => b >= 32).ToArray());
+                tbLoaderVer.Text = Encoding.ASCII.GetString(answer.Data.Where(b => b >= 32).ToArray());
                 if (IsNewLdrVersion(tbLoaderVer.Text))
                 {
                     newVersion = true;
@@ -636,8 +636,8 @@ namespace DevicesConfig
                 }
                 else
                 {
-                    buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                    if (buf.ErrorOnLoad || buf.Code > 0)
+                    answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                    if (answer.ErrorOnLoad || answer.Code > 0)
                     {
                         cbUART.Checked = false;
                     }
@@ -667,8 +667,8 @@ namespace DevicesConfig
                     MessageBox.Show("Устройство не отвечает");
                     return;
                 }
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось запустить прошивку");
                     return;
@@ -696,8 +696,8 @@ namespace DevicesConfig
                         MessageBox.Show("Устройство не отвечает");
                         return;
                     }
-                    buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                    if (buf.ErrorOnLoad || buf.Code > 0)
+                    answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                    if (answer.ErrorOnLoad || answer.Code > 0)
                     {
                         MessageBox.Show("Не удалось записать блок данных №" + (j + 1).ToString() + " из " + CommBlocks.Length.ToString());
                         return;
@@ -732,8 +732,8 @@ namespace DevicesConfig
                 {
                     MessageBox.Show("Не удалось записать данные о прошивке,\nт.к. устройство не отвечает");
                 }
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось записать данные о прошивке");
                 }
@@ -743,8 +743,8 @@ namespace DevicesConfig
                     MessageBox.Show("Не удалось завершить прошивку,\nт.к. устройство не отвечает");
                     return;
                 }
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось завершить прошивку");
                     return;
@@ -802,8 +802,8 @@ namespace DevicesConfig
                         MessageBox.Show("Устройство не отвечает");
                         return;
                     }
-                    buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                    if (buf.ErrorOnLoad || buf.Code > 0)
+                    answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                    if (answer.ErrorOnLoad || answer.Code > 0)
                     {
                         MessageBox.Show("Не удалось записать блок данных №" + (j + 1).ToString() + " из " + CommBlocks.Length.ToString());
                         return;
@@ -838,8 +838,8 @@ namespace DevicesConfig
                 {
                     MessageBox.Show("Не удалось записать данные о прошивке,\nт.к. устройство не отвечает");
                 }
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось записать данные о прошивке");
                 }
@@ -847,8 +847,8 @@ namespace DevicesConfig
                 MainForm.WritingComm(_E3, ProtokolType.BIN, false, false, 0xAA); //. Сброс контроллера в память
                 // A missing answer to the reset only turns the final status into a warning; the
                 // form still closes.
-                buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.BIN, 1, 0, false);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MainForm.ChangeStatus("Прошивка выполнена, но нет ответа на перезагрузку.", StatusType.Warning);
                 }
@@ -895,26 +895,26 @@ namespace DevicesConfig
                 {
                     return;
                 }
-                buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось определить наличие или отсутствие EEPROM.");
                     return;
                 }
-                bool NoEEPROM = buf.Data[0] == 0;
+                bool NoEEPROM = answer.Data[0] == 0;
                 // The answer is either one byte, which leaves both limits at 0 and skips their
                 // checks, or at least four bytes: the count in Data[1] and a little-endian free
                 // size in Data[2..3].
-                ushort FreeEep = buf.Data.Length == 1 ? (ushort)0 : (ushort)(buf.Data[2] + (buf.Data[3] << 8));
-                byte NumEep = buf.Data.Length == 1 ? (byte)0 : buf.Data[1];
+                ushort FreeEep = answer.Data.Length == 1 ? (ushort)0 : (ushort)(answer.Data[2] + (answer.Data[3] << 8));
+                byte NumEep = answer.Data.Length == 1 ? (byte)0 : answer.Data[1];
                 if (!NoEEPROM)
                 {
                     if (!WriteComm(_F80A, "", 0x00))
                     {
                         return;
                     }
-                    buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-                    if (buf.ErrorOnLoad || buf.Code > 0)
+                    answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+                    if (answer.ErrorOnLoad || answer.Code > 0)
                     {
                         MessageBox.Show("Ошибка чтения тек. прошивки.");
                         return;
@@ -976,8 +976,8 @@ namespace DevicesConfig
                         return;
                     }
                 }
-                buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось установить параметры записи.");
                     return;
@@ -1023,8 +1023,8 @@ namespace DevicesConfig
 
                 // The block index cut to a byte is the transaction id, and the answer's Id must
                 // echo it. Any other answer counts as a failed write.
-                buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, (byte)j);
-                if (buf.ErrorOnLoad || buf.Code > 0 || (buf as PKU).Id != (byte)j)
+                answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, (byte)j);
+                if (answer.ErrorOnLoad || answer.Code > 0 || (answer as PKU).Id != (byte)j)
                 {
                     bool rewritten = false;
                     if (cbAutoReWrite.Checked && numErrorCount.Value > 0)
@@ -1037,8 +1037,8 @@ namespace DevicesConfig
                             pbFirmware.Refresh();
                             pbFirmware.Text = (j + 1) + "/" + CommBlocks.Length;
                             WriteComm(blockFrame, "Устройство не отвечает", (byte)j);
-                            buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-                            if (!buf.ErrorOnLoad && buf.Code <= 0 && (buf as PKU).Id == (byte)j)
+                            answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+                            if (!answer.ErrorOnLoad && answer.Code <= 0 && (answer as PKU).Id == (byte)j)
                             {
                                 rewritten = true;
                                 break;
@@ -1065,8 +1065,8 @@ namespace DevicesConfig
             // The sum of all sent bytes goes out as four little-endian bytes, with a fixed
             // 5-second wait for the answer. Example: CS 0x0001F2A0 is sent as A0 F2 01 00.
             WriteComm(_F807.Concat(new byte[] { (byte)(CS), (byte)(CS >> 8), (byte)(CS >> 16), (byte)(CS >> 24) }).ToArray(), "", 0x00);
-            buf = MainForm.ReadingAnswer(5000, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-            if (buf.ErrorOnLoad || buf.Code > 0)
+            answer = MainForm.ReadingAnswer(5000, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+            if (answer.ErrorOnLoad || answer.Code > 0)
             {
                 MessageBox.Show("Ошибка контрольной суммы.");
                 return;
@@ -1094,8 +1094,8 @@ namespace DevicesConfig
                 MessageBox.Show("Не удалось записать данные о прошивке,\nт.к. устройство не отвечает");
                 return;
             }
-            buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-            if (buf.ErrorOnLoad || buf.Code > 0)
+            answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+            if (answer.ErrorOnLoad || answer.Code > 0)
             {
                 MessageBox.Show("Не удалось записать данные о прошивке");
                 return;
@@ -1107,18 +1107,18 @@ namespace DevicesConfig
             bFirmware.Text = "Прошить";
         }
 
-        bool is_error(byte[] buf)
+        bool is_error(byte[] frame)
         {
             // Frames shorter than 6 + AddressLen count as errors. A nonzero second-to-last byte
             // returns false without a CRC check. Otherwise the last byte must equal CRC8 of all
             // the bytes before it.
-            bool res = buf.Length < (6 + MainForm.DeviceSets.AddressLen);
+            bool res = frame.Length < (6 + MainForm.DeviceSets.AddressLen);
             if (res) return res;
-            res = buf[buf.Length - 2] == 0;
+            res = frame[frame.Length - 2] == 0;
             if (!res) return res;
-            byte[] crc = new byte[buf.Length - 1];
-            Array.Copy(buf, crc, buf.Length - 1);
-            res = (DeviceWork.CRC8(crc) != buf[buf.Length - 1]);
+            byte[] crc = new byte[frame.Length - 1];
+            Array.Copy(frame, crc, frame.Length - 1);
+            res = (DeviceWork.CRC8(crc) != frame[frame.Length - 1]);
             return res;
         }
 
@@ -1146,8 +1146,8 @@ namespace DevicesConfig
                 MessageBox.Show("Ошибка выполнения команды проверки связи.");
                 return;
             }
-            buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-            if (buf.ErrorOnLoad || buf.Code > 0)
+            answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+            if (answer.ErrorOnLoad || answer.Code > 0)
             {
                 MessageBox.Show(err);
                 return;
@@ -1158,8 +1158,8 @@ namespace DevicesConfig
                 return;
             }
             // The clear command gets at least 10 seconds to answer, whatever the timeout box says.
-            buf = mainForm.ReadAnswer(deviceTimeout < 10000 ? 10000 : deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-            if (buf.ErrorOnLoad || buf.Code > 0)
+            answer = mainForm.ReadAnswer(deviceTimeout < 10000 ? 10000 : deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+            if (answer.ErrorOnLoad || answer.Code > 0)
             {
                 MessageBox.Show(err);
                 return;
@@ -1186,8 +1186,8 @@ namespace DevicesConfig
                         MessageBox.Show("Ошибка выполнения команды проверки связи.");
                         return;
                     }
-                    buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, (byte)i, false);
-                    if (buf.ErrorOnLoad || buf.Code > 0 || ((PKU)buf).Id != (byte)i)
+                    answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, (byte)i, false);
+                    if (answer.ErrorOnLoad || answer.Code > 0 || ((PKU)answer).Id != (byte)i)
                     {
                         if (MessageBox.Show("При записи очередного блока возникла ошибка. Повторить попытку записи этого блока?", "Предупреждение", MessageBoxButtons.OKCancel, MessageBoxIcon.Hand) == DialogResult.OK)
                         {
@@ -1213,8 +1213,8 @@ namespace DevicesConfig
                 MessageBox.Show("Ошибка выполнения команды проверки связи.");
                 return;
             }
-            buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-            if (buf.ErrorOnLoad || buf.Code > 0)
+            answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+            if (answer.ErrorOnLoad || answer.Code > 0)
             {
                 MessageBox.Show("Ошибка проверки контрольной суммы.");
                 return;
@@ -1224,8 +1224,8 @@ namespace DevicesConfig
                 MessageBox.Show("Ошибка выполнения команды проверки связи.");
                 return;
             }
-            buf = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
-            if (buf.ErrorOnLoad || buf.Code > 0)
+            answer = mainForm.ReadAnswer(deviceTimeout, ProtokolType.ПКУ, MainForm.DeviceSets.AddressLen, MainForm.DeviceSets.TransactionId, false);
+            if (answer.ErrorOnLoad || answer.Code > 0)
             {
                 MessageBox.Show("Ошибка перепрошивки устройства");
                 return;
@@ -1237,14 +1237,14 @@ namespace DevicesConfig
             bExit_Click(null, null);
         }
 
-        bool WriteComm(byte[] buf, string p, byte transact = 0xAA)
+        bool WriteComm(byte[] frame, string errorMessage, byte transact = 0xAA)
         {
-            bool b = MainForm.WritingComm(buf, MainForm.DeviceSets.Protokol, false, true, transact);
-            if (!b)
+            bool sent = MainForm.WritingComm(frame, MainForm.DeviceSets.Protokol, false, true, transact);
+            if (!sent)
             {
-                MessageBox.Show(p);
+                MessageBox.Show(errorMessage);
             }
-            return b;
+            return sent;
         }
 
         private void bExit_Click(object sender, EventArgs e)
@@ -1371,15 +1371,15 @@ namespace DevicesConfig
                 {
                     return false;
                 }
-                buf = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
-                if (buf.ErrorOnLoad || buf.Code > 0)
+                answer = MainForm.ReadingAnswer(deviceTimeout, MainForm.DeviceSets.Protokol, MainForm.DeviceSets.AddressLen, 0);
+                if (answer.ErrorOnLoad || answer.Code > 0)
                 {
                     MessageBox.Show("Не удалось прочитать версию лоадера.");
                     return false;
                 }
                 ver = "";
                 // Unlike the local read, spaces are dropped as well; only bytes above 32 are kept.
-                ver = Encoding.ASCII.GetString(buf.Data.Where(b => b > 32).ToArray());
+                ver = Encoding.ASCII.GetString(answer.Data.Where(b => b > 32).ToArray());
                 tbLoaderVer.Text = ver;
                 if (!IsNewLdrVersion(ver))
                 {
