@@ -426,19 +426,18 @@ namespace Dravonex
             return Convert.ToByte(s, 2);
         }
         //интерпретирует записи в журнале
-        public static string InterpretationJurnalRow(byte b1, byte b2)
+        public static string InterpretationJurnalRow(byte code, byte argument)
         {
             string WhatHappenned;
             // Codes with the high bit set (0x80 to 0x8E, 0xC0 to 0xC7) are the start of a
             // condition. The matching code without that bit (0x00 to 0x0D, 0x40 to 0x47) is its
             // end or return, for example 0x81 opening a cover and 0x01 closing it.
-            byte code = b1;
             switch (code)
             {
                 case 0: WhatHappenned = "включение питания"; break;
                 case 0x01: 
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "закрытие крышки клеммного отсека"; break;
@@ -449,7 +448,7 @@ namespace Dravonex
                     }
                 case 0x02: 
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "отключение нагрузки по интерфейсной команде"; break;
@@ -468,7 +467,7 @@ namespace Dravonex
                 case 0x05: WhatHappenned = "разность токов в пределах нормы"; break;
                 case 0x06: WhatHappenned = "новое значение времени"; break;
                 case 0x07: //выполнено действие по расписанию
-                    byte day = b2;
+                    byte day = argument;
                     switch (day)
                     {
                         case 0x00: WhatHappenned = "отключение выхода CALIBR по расписанию"; break;
@@ -479,11 +478,11 @@ namespace Dravonex
                         default: WhatHappenned = "Ошибка раскодирования кода события"; break;
                     }
                     break;
-                // For the command codes, b2 is the command number, shown as two hex digits.
-                case 0x08: WhatHappenned = "интерфейсная команда " + ((byte)b2).ToString("X2") + " не выполнена"; break;
-                case 0x0B: WhatHappenned = "интерфейсная команда " + ((byte)b2).ToString("X2") + " не выполнена через UART1"; break;
-                case 0x0C: WhatHappenned = "интерфейсная команда " + ((byte)b2).ToString("X2") + " не выполнена через UART2"; break;
-                case 0x0D: WhatHappenned = "интерфейсная команда " + ((byte)b2).ToString("X2") + " не выполнена через UART3"; break;
+                // For the command codes, argument is the command number, shown as two hex digits.
+                case 0x08: WhatHappenned = "интерфейсная команда " + argument.ToString("X2") + " не выполнена"; break;
+                case 0x0B: WhatHappenned = "интерфейсная команда " + argument.ToString("X2") + " не выполнена через UART1"; break;
+                case 0x0C: WhatHappenned = "интерфейсная команда " + argument.ToString("X2") + " не выполнена через UART2"; break;
+                case 0x0D: WhatHappenned = "интерфейсная команда " + argument.ToString("X2") + " не выполнена через UART3"; break;
                 case 64: WhatHappenned = "возврат напряжения за верхний предел НДЗ"; break;
                 case 65: WhatHappenned = "возврат напряжения за нижний предел НДЗ"; break;
                 case 66: WhatHappenned = "возврат напряжения за верхний предел ПДЗ"; break;
@@ -494,7 +493,7 @@ namespace Dravonex
                 case 71: WhatHappenned = "возврат частоты за нижний предел ПДЗ"; break;
                 case 128 + 0:
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "отключение питания"; break;
@@ -511,7 +510,7 @@ namespace Dravonex
                     }
                 case 128 + 1:
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "открытие крышки клеммного отсека"; break;
@@ -522,7 +521,7 @@ namespace Dravonex
                     }
                 case 128 + 2:
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "подключение нагрузки по интерфейсной команде"; break;
@@ -539,7 +538,7 @@ namespace Dravonex
                     }
                 case 128 + 3: 
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "параметризация (изменен основной блок)"; break;
@@ -558,7 +557,7 @@ namespace Dravonex
                 case 128 + 5: WhatHappenned = "разность токов выше предельного значения"; break;
                 case 128 + 6: 
                     {
-                        byte action = b2;
+                        byte action = argument;
                         switch (action)
                         {
                             case 0: WhatHappenned = "установка часов интерфейсной командой"; break;
@@ -572,10 +571,10 @@ namespace Dravonex
                     }
                 case 128 + 7: 
                     {
-                        // b2 is a bit field. Bit 7 picks the mode. Bits 4, 5 and 6 decide whether
+                        // argument is a bit field. Bit 7 picks the mode. Bits 4, 5 and 6 decide whether
                         // channels 0, 1 and 2 are reported at all, and bits 0, 1 and 2 give their
                         // state.
-                        BitArray Ddata = new BitArray(new byte[] { b2 });
+                        BitArray Ddata = new BitArray(new byte[] { argument });
                         WhatHappenned = "режим АСУНО -";
                         WhatHappenned += Ddata[7] ? "дистанционное управление. " : "автоматический. ";
                         if (Ddata[4])//если каналы работают
@@ -586,12 +585,12 @@ namespace Dravonex
                             WhatHappenned += Ddata[2] ? "Реле отключения нагрузки включено." : "Реле отключения нагрузки выключено.";
                         break;
                     }
-                case 128 + 8: WhatHappenned = "успешное выполнение интерфейсной команды " + ((byte)b2).ToString("X2"); break;
-                case 128 + 9: WhatHappenned = "изменение регистра флагов на значение " + ((byte)b2).ToString("X2"); break;
-                case 128 + 10: WhatHappenned = "изменение сокращенного статуса на значение " + ((byte)b2).ToString("X2"); break;
-                case 128 + 11: WhatHappenned = "успешное выполнение интерфейсной команды " + ((byte)b2).ToString("X2") + " через UART1"; break;
-                case 128 + 12: WhatHappenned = "успешное выполнение интерфейсной команды " + ((byte)b2).ToString("X2") + " через UART2"; break;
-                case 128 + 13: WhatHappenned = "успешное выполнение интерфейсной команды " + ((byte)b2).ToString("X2") + " через UART3"; break;
+                case 128 + 8: WhatHappenned = "успешное выполнение интерфейсной команды " + argument.ToString("X2"); break;
+                case 128 + 9: WhatHappenned = "изменение регистра флагов на значение " + argument.ToString("X2"); break;
+                case 128 + 10: WhatHappenned = "изменение сокращенного статуса на значение " + argument.ToString("X2"); break;
+                case 128 + 11: WhatHappenned = "успешное выполнение интерфейсной команды " + argument.ToString("X2") + " через UART1"; break;
+                case 128 + 12: WhatHappenned = "успешное выполнение интерфейсной команды " + argument.ToString("X2") + " через UART2"; break;
+                case 128 + 13: WhatHappenned = "успешное выполнение интерфейсной команды " + argument.ToString("X2") + " через UART3"; break;
                 case 128 + 14: WhatHappenned = "попытка несанкционированного доступа "; break;
 
                 case 192 + 0: WhatHappenned = "выход напряжения за верхний предел НДЗ"; break;
