@@ -168,7 +168,7 @@ namespace DevicesConfig.GSM_ASUNO
 							To = From.AddDays(_period - 1 + rest_in_year);
 						}else
 							To = From.AddDays(_period - 1);
-						// A short last row ends on the year's last day.
+						// A last row that would run into the next year ends on 31 December.
 						if (To.Year > 1980)
 							To = new DateTime(1980, 12, 31);
 						if (Count > j)
