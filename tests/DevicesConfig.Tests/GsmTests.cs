@@ -167,6 +167,8 @@ namespace DevicesConfig.Tests
             model.BaseParams.NetAdress = 5;
             model.BaseParams.StartInit = "ATE0\r\nAT+CREG=1";
             model.BaseParams.HaveInit = model.BaseParams.HaveDispatch = true;
+            model.BaseParams.ControlOnOff = new sbyte[] { 1, -1 };
+            model.BaseParams.IsControlOnOff = true;
             model.InitModem.NewVariant().Add(GsmImageTests.Step("AT+CSQ$0D", "OK$0D"));
             model.InitModem.RenumFrames();
             model.DispatchParams.Connect.Add(GsmImageTests.Step("ATD*99#$0D", "CONNECT$0D"));
@@ -230,6 +232,14 @@ namespace DevicesConfig.Tests
             }
             Assert.Empty(errors);
             Assert.Equal(image, model.GetParamsBytes(true).SelectMany(b => b).ToArray());
+
+            // A file cut inside the dispatch frames is refused with a message.
+            using (var read = new BinaryReader(new MemoryStream(image.Take(source.BaseParams.DispatchAddress + 30).ToArray())))
+            {
+                read.BaseStream.Position = model.BeginOffset;
+                Asuno(errors).LoadParams(read);
+            }
+            Assert.Contains("Недостаточный размер массива основных параметров.", errors);
         }
 
         GsmAsunoForm AsunoWindow()

@@ -294,13 +294,22 @@ namespace DevicesConfig.GSM_ASUNO
 
                         for (int i = 0; i < _frames_count; i++) _framesAdresses[i] = reader.ReadUInt16();
 
-                        for (int i = 0; i < _frames_count; i++) _frames[i] = new Frame(reader);
-
-                        // After the frames, the next byte is the CRC. It is compared with a CRC
-                        // computed over the fields just loaded.
-                        if (reader.ReadByte() != CalcCrc())
+                        try
                         {
-                            ErrorMessage = "Неправильная CRC в принятом массиве параметров рассылки.";
+                            for (int i = 0; i < _frames_count; i++) _frames[i] = new Frame(reader);
+
+                            // After the frames, the next byte is the CRC. It is compared with a CRC
+                            // computed over the fields just loaded.
+                            if (reader.ReadByte() != CalcCrc())
+                            {
+                                ErrorMessage = "Неправильная CRC в принятом массиве параметров рассылки.";
+                                return false;
+                            }
+                        }
+                        catch (EndOfStreamException)
+                        {
+                            // The frames ran past the end of the image, so its CRC byte is missing.
+                            ErrorMessage = "Недостаточный размер массива основных параметров.";
                             return false;
                         }
                     }   // ElseIf correct data

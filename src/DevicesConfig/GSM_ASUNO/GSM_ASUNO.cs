@@ -341,6 +341,16 @@ namespace DevicesConfig.GSM_ASUNO
 			// again below after the section addresses are filled.
 			var base_bytes = BaseParams.GetBytes(true);
 			next_address += (ushort) base_bytes.Length;
+			if (BaseParams.IsControlOnOff && BaseParams.ControlOnOff.Length>0)
+			{
+				// The on/off check data is appended directly after the base block, so the init
+				// section begins after it.
+				BaseParams.ControlOnOffAddress = next_address;
+				BaseParams.ControlOnOffLength = (ushort) BaseParams.ControlOnOff.Length;
+				next_address += BaseParams.ControlOnOffLength;
+			}
+			else
+				BaseParams.ControlOnOffAddress = BaseParams.ControlOnOffLength = 0;
 			if (BaseParams.HaveInit)
 			{
 				BaseParams.InitAddress = InitModem.Address = next_address;
@@ -349,16 +359,6 @@ namespace DevicesConfig.GSM_ASUNO
 				next_address += (ushort) init.Length;
 			}else
 				BaseParams.InitAddress = BaseParams.InitLength = 0;
-			if (BaseParams.IsControlOnOff && BaseParams.ControlOnOff.Length>0)
-			{
-				// The on/off check data is appended directly after the base block but next_address
-				// does not advance, so the init section assigned earlier already begins at this
-				// same address.
-				BaseParams.ControlOnOffAddress = next_address;
-				BaseParams.ControlOnOffLength = (ushort) BaseParams.ControlOnOff.Length;
-			}
-			else
-				BaseParams.ControlOnOffAddress = BaseParams.ControlOnOffLength = 0;
 			if (BaseParams.HaveDispatch)
 			{
 				BaseParams.DispatchAddress = DispatchParams.Address = next_address;
