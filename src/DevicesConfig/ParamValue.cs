@@ -52,8 +52,8 @@ namespace DevicesConfig
 		}
 
 		/// <summary>
-		/// Only a BitArray payload with the same name gets the bitwise check, and that check
-		/// returns after comparing bit 0 alone; every other case falls back to reference equality.
+		/// Only a BitArray payload with the same name gets the bitwise check over this payload's
+		/// bits; every other case falls back to reference equality.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
@@ -69,8 +69,8 @@ namespace DevicesConfig
 							{
 								return false;
 							}
-							return true;
 						}
+						return true;
 					}
 				}
 			}
@@ -90,7 +90,7 @@ namespace DevicesConfig
 				mask = Convert.ToString(b_mask, 2);
 			for(int t=0;t<mask.Length;t++)
 			{				if (mask[t] != '0' && mask[t] != '1')
-					mask = mask.Remove(t, 1);
+					mask = mask.Remove(t--, 1);
 			}
 			if((mask.Length % 8) != 0)
 			{
@@ -113,7 +113,7 @@ namespace DevicesConfig
 			for (int t = 0; t < cmask.Length; t++)
 			{
 				if (cmask[t] != '0' && cmask[t] != '1')
-					cmask = cmask.Remove(t, 1);
+					cmask = cmask.Remove(t--, 1);
 			}
 			if ((cmask.Length % 8) != 0)
 			{

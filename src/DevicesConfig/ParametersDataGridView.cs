@@ -406,13 +406,13 @@ namespace DevicesConfig
                                                         // comes first sets the base, so year 24 alone gives
                                                         // 2024, and century 20 then year 24 also gives 2024.
                                                         if (d.Year > 1)
-                                                            d = d.AddYears(bytes[ind] - 1);
+                                                            d = d.AddYears(bytes[ind]);
                                                         else
                                                             d = d.AddYears(2000 + bytes[ind] - 1);
                                                         break;
                                                     case DateTimeParts.century:
                                                         if (d.Year > 1)
-                                                            d = d.AddYears(bytes[ind] * 100 + (d.Year - 2000));
+                                                            d = d.AddYears(bytes[ind] * 100 - 2000);
                                                         else
                                                             d = d.AddYears(bytes[ind] * 100 - 1);
                                                         break;
@@ -493,6 +493,9 @@ namespace DevicesConfig
                                          bytes[1],
                                          bytes[0]
                                          );
+                                        // The bits are kept in the shown order, as the editor
+                                        // keeps them; CreateEprom reverses them back.
+                                        CurrRow.Cells[2].Value = new BitArray(bytes.Reverse().ToArray());
                                     }
 
                                     CurrRow.Cells[1].Tag = valueTypes.First();
@@ -720,12 +723,11 @@ namespace DevicesConfig
                     else
                         number -= remainder;
                     number = Math.Round(number, DecimalPlaces(istep));
-                    // Out-of-range values are clamped and re-encoded as limit times step, with the
-                    // raw bits cut to the mask length.
+                    // Out-of-range values are clamped to the limit, which is shown and re-encoded in
+                    // the hex's own units, with the raw bits cut to the mask length.
                     if (number > max)
                     {
                         number = max;
-                        number = number*step;
                         rawBits = new BitArray(BitConverter.GetBytes((long)number));
                         rawBits.Length = maskBit.Length;
                         row.Cells[2].Value = rawBits;
@@ -734,7 +736,6 @@ namespace DevicesConfig
                     else if (number < min)
                     {
                         number = min;
-                        number = number * step;
                         rawBits = new BitArray(BitConverter.GetBytes((long)number));
                         rawBits.Length = maskBit.Length;
                         row.Cells[2].Value = rawBits;
@@ -1241,6 +1242,9 @@ namespace DevicesConfig
                     int stPos = pos * 8;
                     XElement tp = ((XElement)z.Tag);
                     int byteCount = int.Parse(tp.Attribute("length").Value);
+                    // A length of 0 means the string may run to the end of the image, as on reading.
+                    if (byteCount == 0)
+                        byteCount = EProm.Length / 8;
                     byte endCode = DeviceWork.HexStringToBytes(tp.Attribute("endcode").Value == "" ? "0x00" : tp.Attribute("endcode").Value.PadLeft(2, '0'))[0];
                     Encoding tEncode = System.Text.Encoding.GetEncoding(tp.Attribute("codepage").Value);
                     byte[] label = new byte[0];

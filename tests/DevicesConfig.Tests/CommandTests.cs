@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using DeviceStandIn;
 using Dravonex.Protocols;
 using Xunit;
@@ -70,6 +71,29 @@ namespace DevicesConfig.Tests
             Assert.Equal("Ручной", grid.Rows[0].Cells[1].Value);
             Assert.Equal("AB", grid.Rows[2].Cells[1].Value);
             Assert.Equal(new byte[] { 7, 0 }, MainForm.DDreceive);
+
+            // Types the shipped description lacks: a date with its century first, an address in
+            // reversed order, a mask with two spaces and a string that runs to the image's end.
+            var other = new MainForm.DataStruct(XElement.Parse("<DataStruct code='9' length='12'><Parameters>"
+                + "<Param name='Дата' paramid='1' extend='0' reversebytes='0'><valtypeid>1</valtypeid><adress>0</adress><mask>" + new string('1', 32) + "</mask></Param>"
+                + "<Param name='Адрес' paramid='2' extend='0' reversebytes='0'><valtypeid>2</valtypeid><adress>4</adress><mask>11111111</mask></Param>"
+                + "<Param name='Флаг' paramid='3' extend='0' reversebytes='0'><valtypeid>3</valtypeid><adress>8</adress><mask>1111  1111</mask></Param>"
+                + "<Param name='Имя' paramid='4' extend='0' reversebytes='0'><valtypeid>4</valtypeid><adress>9</adress><mask>11111111</mask></Param>"
+                + "</Parameters><Values><ValType valtypeid='1' type='DateTime' bcd='false'><Part type='century' index='0' /><Part type='year' index='1' />"
+                + "<Part type='month' index='2' /><Part type='day' index='3' /></ValType><ValType valtypeid='2' type='IPAdress' DirectOrder='0' />"
+                + "<ValType valtypeid='3' type='ComboBox' refparams=''><Item valuename='Нет' valueid='0'>00000000</Item><Item valuename='Да' valueid='1'>00010010</Item></ValType>"
+                + "<ValType valtypeid='4' type='String' length='0' codepage='utf-8' endcode='00' /></Values></DataStruct>"));
+            byte[] dated = { 20, 24, 2, 29, 1, 0, 0, 127, 0x12, 0x41, 0x42, 0 };
+            var parameters = (ParametersDataGridView)grid;
+            parameters.FillEpromParameters(new BitArray(dated), other, true);
+            Assert.Equal(new object[] { "29.02.2024 00:00:00", "127.  0.  0.  1", "Да", "AB" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+            Assert.Equal(dated.Skip(4), parameters.CreateEprom(other, true).Skip(4));
+            dated[0] = 24;
+            dated[1] = 20;
+            other.Values.Element("ValType").Elements().First().Attribute("type").Value = "year";
+            other.Values.Element("ValType").Elements().ElementAt(1).Attribute("type").Value = "century";
+            parameters.FillEpromParameters(new BitArray(dated), other, true);
+            Assert.Equal("29.02.2024 00:00:00", grid.Rows[0].Cells[1].Value);
         }
 
         [Fact]
