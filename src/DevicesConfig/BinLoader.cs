@@ -278,9 +278,9 @@ namespace DevicesConfig
 
                 // Sends one clear command per step, with the step's two bytes from BitConverter in
                 // machine byte order, which is low byte first on the Windows platforms this runs
-                // on. The loop runs seven times: FFFF, FDFF, FBFF, F9FF, F7FF, F5FF, F3FF. The
-                // next value, F1FF, is not above F200, so the loop stops.
-                for (ushort step = 0xFFFF; step > 0xF200; step -= 0x200)
+                // on. The loop runs eight times, one for each 512-byte page from F000 up: FFFF,
+                // FDFF, FBFF, F9FF, F7FF, F5FF, F3FF, F1FF.
+                for (ushort step = 0xFFFF; step > 0xF000; step -= 0x200)
                 {
                     byte[] CMD = DeviceWork.HexStringToBytes("FF010D" + DeviceWork.BytesToHexString(BitConverter.GetBytes(step), '\0', false));
                     MainForm.WritingComm(CMD, MainForm.DeviceSets.Protokol, false, false, 170);
@@ -302,20 +302,21 @@ namespace DevicesConfig
                     string s = Prgr[i];
                     if (s.Length >= 32)
                     {
-                        // Only lines of at least 32 characters are used. Each ":10" is removed,
-                        // then the next six characters are dropped, and the following 32 hex
-                        // digits (16 bytes) go to the buffer.
-                        s = s.Replace(":10", "").Remove(0, 6);
-                        Prgr[i] = new string(s.Take(32).ToArray());
+                        // Only lines of at least 32 characters are used. The record's nine
+                        // leading characters (":", byte count, address, type) are dropped, and
+                        // as many hex digit pairs as the byte count gives go to the buffer.
+                        s = s.Remove(0, 9);
+                        Prgr[i] = new string(s.Take(2 * Convert.ToInt32(Prgr[i].Substring(1, 2), 16)).ToArray());
                         prg.Write(DeviceWork.HexStringToBytes(Prgr[i]), 0, Prgr[i].Length / 2);
 
                     }
                 }
                 prg.Position = 0;
 
-                // This count is a plain integer division of the collected bytes by blSize. For
-                // example, 160 bytes in blocks of 64 gives 2.
+                // The count is rounded up so a short tail still gets its own block. For example,
+                // 160 bytes in blocks of 64 gives 3.
                 BlCount = (int)(prg.Length / blSize);
+                if (prg.Length % blSize > 0) BlCount++;
                 progress.Maximum = BlCount;
                 var List = new List<byte>();
                 memadr = long.Parse(tbAdress.Text);
@@ -480,6 +481,11 @@ namespace DevicesConfig
                     }
                     // The error flags from every element are combined into one value.
                     Error |= ReadBlockComm(i, data, ref commandRead, ref ints, ref Data);
+                }
+                if (Error > 0)
+                {
+                    MessageBox.Show(@"Неправильный ответ.");
+                    return;
                 }
 
                 // Only bytes parsed by a DATA element are added. A reply layout without DATA adds

@@ -146,6 +146,10 @@ namespace DevicesConfig.Tests
             {
                 Ui.Get<TextBox>(b, "tbFileName").Text = dump;
                 Ui.Get<TextBox>(b, "tbAdress").Text = "192";
+                // The length byte carries 300 as 44, so the answer is short of the block.
+                Ui.Get<TextBox>(b, "tbBlockSize").Text = Ui.Get<TextBox>(b, "tbByteCount").Text = "300";
+                Click(b, "bStart_Click");
+                Ui.Get<TextBox>(b, "tbBlockSize").Text = "64";
                 Ui.Get<TextBox>(b, "tbByteCount").Text = "214";
                 Click(b, "bStart_Click");
                 Click(b, "bSave_Click");
@@ -154,7 +158,7 @@ namespace DevicesConfig.Tests
                 Assert.Equal(image, view.hexEditBox.Data);
                 view.Close();
             });
-            Assert.Equal(new[] { "Запись произведена.", "Чтение произведено.", "Файл записан." }, boxes);
+            Assert.Equal(new[] { "Запись произведена.", "Неправильный ответ.", "Чтение произведено.", "Файл записан." }, boxes);
             Assert.Equal(image, File.ReadAllBytes(dump));
         }
 
