@@ -28,6 +28,8 @@ namespace DevicesConfig {
         private byte[][] CommBlocks;
         private uint CS;
         private WaitForm frmWait;
+        // The port's rate before the speed-up, or 0; it is put back when the dialog closes.
+        private int baud;
         private IContainer components;
         private TextBox tbSoftVer;
         private Label label1;
@@ -242,9 +244,9 @@ namespace DevicesConfig {
             pbFirmware.Maximum = CommBlocks.Length;
             pbFirmware.Visible = true;
             Refresh();
-            int baud = 0;
             // The port is switched to 115200 only after the device acknowledges the speed command.
-            // The returned value is handed back to COMPortBaudRate after exit.
+            // The returned value is handed back to COMPortBaudRate after exit, or on closing when
+            // the flashing stopped before it.
             if (cbSpeedUp.Visible && cbSpeedUp.Checked) {
                     if (!MainForm.WritingComm(_0D, ProtokolType.BIN, false, false, 170)) {
                         MessageBox.Show("Не удалось увеличить скорость,\nт.к. устройство не отвечает.");
@@ -256,7 +258,9 @@ namespace DevicesConfig {
                         return;
                     }
                     MainForm.mainForm.SwitchConnection(false);
-                    baud = MainForm.mainForm.COMPortBaudRate(115200);
+                    int rate = MainForm.mainForm.COMPortBaudRate(115200);
+                    // A flashing started again after one that stopped keeps the rate saved first.
+                    if (baud == 0) baud = rate;
             }
             if (!Writing(0))
                 return;
@@ -281,6 +285,7 @@ namespace DevicesConfig {
             if (baud > 0) {
                 MainForm.mainForm.SwitchConnection(false);
                 MainForm.mainForm.COMPortBaudRate(baud);
+                baud = 0;
             }
             Close();
         }
@@ -338,6 +343,10 @@ namespace DevicesConfig {
             // overwrites slot 14.
             if (WindowState == FormWindowState.Normal)
                 MainForm.FormsPositions[14] = DesktopBounds;
+            if (baud > 0) {
+                MainForm.mainForm.SwitchConnection(false);
+                MainForm.mainForm.COMPortBaudRate(baud);
+            }
         }
 
         protected override void Dispose(bool disposing) {
