@@ -415,7 +415,8 @@ namespace GSMRegistrar
         public MainParams(byte[] data) : this()
         {
             String error;
-            this.LoadData(data, out error);
+            if (!this.LoadData(data, out error))
+                throw new Exception(error);
         }
 
         /// <summary>

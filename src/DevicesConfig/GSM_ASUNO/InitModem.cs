@@ -176,11 +176,11 @@ namespace DevicesConfig.GSM_ASUNO
                 }
                 else if (_periodic == 0)
                 {
-                    // Enabling from off stores 18 (0x0012): 0 cycles in the high byte and period
-                    // code 18 in the low byte.
-                    _periodic = 18;
+                    // Enabling from off stores one cycle a day (0x0102), as Dispatch does: the
+                    // cycle count in the high byte and period code 2 in the low byte.
+                    _periodic = 0x0102;
                 }
-                else if ((_periodic & 15) > 3)
+                else if ((_periodic & 0xff) > 3)
                 {
                     // Any low-byte code above 3 is cleared to 0 while the cycle count in the high
                     // byte is kept.

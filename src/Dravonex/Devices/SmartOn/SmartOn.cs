@@ -412,9 +412,10 @@ namespace Dravonex.Devices.SmartOn
                 q.CryptoKey = DefPass;
                 q.DS = NetAdress;
                 q.Code = 161;
-                q.Data = new byte[] { (byte)AccType.Value };
                 try
                 {
+                    // With no access level set, reading it fails and the attempt ends below.
+                    q.Data = new byte[] { (byte)AccType.Value };
                     var r = (Bin2)IOS.Query_Execution(q, true, false, -1, false);
                     if ((r != null) && (r.Len > 0))
                     {
